@@ -1,0 +1,14 @@
+/// <summary>
+/// Values follow declaration order from 0, so inserting a member renumbers later ones.
+/// </summary>
+public enum AdsType
+{
+    Banner,
+    Native,
+    AdmobInterstitial,
+    AdmobRewardVideo,
+    AdChoices,
+    VungleInterstitial,
+    VungleRewardVideo,
+    OguryInterstitial
+}

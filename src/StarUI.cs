@@ -1,0 +1,42 @@
+using UnityEngine;
+
+public class StarUI : MonoBehaviour
+{
+    public UILabel starText;
+    public PopupParent PopPa = null;
+
+    public bool UpdateLater = false;
+    public int lateUpdateStar;
+
+    void Start ()
+    {
+        starText.text = Net_ST.I.INVEN_GEM.ToString();
+    }
+
+	void Update ()
+    {
+        // While UpdateLater is set, the label keeps its last text instead of following INVEN_GEM.
+        if(UpdateLater == true)
+        {
+            return;
+        }
+        starText.text = Net_ST.I.INVEN_GEM.ToString();
+    }
+
+    public void OpenShop()
+    {
+        // With no connection the tap does nothing.
+        if(!Net_ST.I.IsConnect())
+        {
+            return;
+        }
+
+        // The shop opens only from STAY. Switching to LOADING first makes further taps do nothing
+        // until the state is back to STAY.
+        if( Singleton<BallManager>.Instance.GameState == BallManager.GamingState.STAY )
+        {
+            Singleton<BallManager>.Instance.GameState = BallManager.GamingState.LOADING;
+            PopPa.ShopLitePopup(0);
+        }
+    }
+}
