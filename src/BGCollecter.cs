@@ -19,6 +19,7 @@ public class BGCollecter : MonoBehaviour
 
 	void Start()
 	{
+		m_target = GetComponent<AudioSource>();
 		Switcher();		//초기검사
 		//배경색을 바꿔준다.
 		Debug.Log("RandomBackground");

@@ -21,7 +21,7 @@ public class BallAdder : MapHolder
     // Use this for initialization
     void Start ()
     {
-        holderKind = GlobalDefines.g_HolderKind.ITEM;
+        holderKind = (int)GlobalDefines.g_HolderKind.ITEM;
         ownTween = GetComponent<TweenRotation>();
     }
     IEnumerator RotationCoroutine()

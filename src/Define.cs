@@ -253,7 +253,7 @@ public struct TableData_Ball
 	public Color prsColorStop;
 	public Color prsColorMove;
 }
-public struct TableData_Map
+public class TableData_Map
 {
 	// 인덱스 - DB와 일치           
 	public int index;

@@ -45,7 +45,7 @@ public class PVP_SystemSupport : Singleton<PVP_SystemSupport> {
 	//리그 아이디
 	public int currentLeagueID = 0;
 
-	public AI_PatterChain PatternChain = null;
+	public AI_PatterChain PatternChain;
 	//AI매칭 변수
 	public bool AI_Matching = false;
 
@@ -99,6 +99,7 @@ public class PVP_SystemSupport : Singleton<PVP_SystemSupport> {
 		if (AI_Matching) return;
 		if(_pauseCheckCoroutine != null) {
 			StopCoroutine(_pauseCheckCoroutine);
+			_pauseCheckCoroutine = null;
 		}
 	}
 
@@ -235,6 +236,7 @@ public class PVP_SystemSupport : Singleton<PVP_SystemSupport> {
 			return;
 		}
 		if(AI_Matching) {
+			SetResultData(PVP_RESULT.lost);
 			SystemUI.OpenResultPopup(PVP_RESULT.lost);
 			Net_ST.I.PVP_INFO.STATE = NetBattle.PVP_STATE.OFF;
 		} else {

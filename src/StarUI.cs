@@ -31,11 +31,11 @@ public class StarUI : MonoBehaviour
             return;
         }
 
-        // The shop opens only from STAY. Switching to LOADING first makes further taps do nothing
-        // until the state is back to STAY.
-        if( Singleton<BallManager>.Instance.GameState == BallManager.GamingState.STAY )
+        // The shop opens only from WAIT. Switching to POPUP first makes further taps do nothing
+        // until the state is back to WAIT.
+        if( Singleton<BallManager>.Instance.GameState == (int)GlobalDefines.g_GameState.WAIT )
         {
-            Singleton<BallManager>.Instance.GameState = BallManager.GamingState.LOADING;
+            Singleton<BallManager>.Instance.GameState = (int)GlobalDefines.g_GameState.POPUP;
             PopPa.ShopLitePopup(0);
         }
     }

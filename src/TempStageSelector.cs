@@ -51,6 +51,8 @@ public class TempStageSelector : MonoBehaviour
     IEnumerator WaitDataInit()
     {
         GameObject loading = STM.I.PopupLoading(PopupParent);
+        // One frame first, so that StartCoroutine has returned and set pvpPopupCoroutine before the end clears it.
+        yield return null;
         // Polls every frame until both PVP balance tables report inited. There is no timeout.
         while (!Singleton<PVP_SystemSupport>.Instance.EntryBalance.Inited() || !Singleton<PVP_SystemSupport>.Instance.BalanceData.Inited())
         {

@@ -1,0 +1,23 @@
+using UnityEngine;
+
+/// <summary>
+/// A block that hides every other turn: while hidden (spriteHide) it is grey and balls pass
+/// through it.
+/// </summary>
+public class HideBlock : Block
+{
+    public bool spriteHide = false;
+    public Color OriginColor;
+
+    public override void BeforeWave(int _mapX, int _mapY)
+    {
+        SetHide(!spriteHide);
+    }
+
+    public void SetHide(bool _hide)
+    {
+        spriteHide = _hide;
+        ownSprite.color = spriteHide ? BlockColorSetter.colorGray : OriginColor;
+        GetComponent<Collider2D>().isTrigger = spriteHide;
+    }
+}

@@ -1,0 +1,34 @@
+// Stands in for the ad network (G.Ads): an ad "plays" at once and succeeds, unless a test set FailNext.
+using System;
+using System.Collections;
+
+public static class G
+{
+    public static class Ads
+    {
+        /// <summary>Makes the next reward video fail (consumed by that show).</summary>
+        public static bool FailNext;
+        public static int ShowCount;
+
+        public static class InterstitialAd
+        {
+            public static IEnumerator ProcessShow(string place)
+            {
+                ShowCount++;
+                yield break;
+            }
+        }
+
+        public static class RewardVideoAd
+        {
+            public static IEnumerator ProcessShow(string place, Action<bool> done)
+            {
+                ShowCount++;
+                bool ok = !FailNext;
+                FailNext = false;
+                done(ok);
+                yield break;
+            }
+        }
+    }
+}

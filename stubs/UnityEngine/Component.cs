@@ -1,0 +1,79 @@
+// Stand-in for the Unity engine: Component, Behaviour (enabled) and MonoBehaviour (coroutines).
+using System.Collections;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public class Component : Object
+    {
+        internal GameObject go;
+
+        public GameObject gameObject => go;
+        public Transform transform => go?.transform;
+        public override string name { get => go.name; set => go.name = value; }
+        public string tag { get => go.tag; set => go.tag = value; }
+
+        public T GetComponent<T>() => go.GetComponent<T>();
+        public Component GetComponent(System.Type type) => go.GetComponent(type);
+        public T[] GetComponents<T>() => go.GetComponents<T>();
+        public T GetComponentInChildren<T>(bool includeInactive = false) => go.GetComponentInChildren<T>(includeInactive);
+        public T[] GetComponentsInChildren<T>(bool includeInactive = false) => go.GetComponentsInChildren<T>(includeInactive);
+        public void SendMessage(string methodName) => go.SendMessage(methodName);
+        public void SendMessage(string methodName, object value) => go.SendMessage(methodName, value);
+    }
+
+    public class Behaviour : Component
+    {
+        internal bool en = true;
+
+        /// <summary>Toggling runs OnEnable/OnDisable on an active MonoBehaviour.</summary>
+        public bool enabled
+        {
+            get => en;
+            set
+            {
+                if (en == value) return;
+                en = value;
+                if (this is MonoBehaviour mb)
+                {
+                    if (value) EngineHost.Enable(mb);
+                    else EngineHost.Disable(mb);
+                }
+            }
+        }
+    }
+
+    public class MonoBehaviour : Behaviour
+    {
+        internal bool awoken, started, live, pending;
+        internal readonly List<Coroutine> routines = new List<Coroutine>();
+
+        /// <summary>Runs the routine at once up to its first yield; on an inactive object logs an error and returns null.</summary>
+        public Coroutine StartCoroutine(IEnumerator routine)
+        {
+            if (go == null || !go.activeInHierarchy || destroyed)
+            {
+                Debug.LogError("Coroutine couldn't be started because the the game object '" + (go != null ? go.name : "") + "' is inactive!");
+                return null;
+            }
+            var c = new Coroutine(this, routine);
+            routines.Add(c);
+            EngineHost.routines.Add(c);
+            c.Advance();
+            return c;
+        }
+
+        public void StopCoroutine(Coroutine routine) => routine?.Finish();
+
+        public void StopCoroutine(IEnumerator routine)
+        {
+            foreach (Coroutine c in routines.ToArray())
+                if (c.root == routine) c.Finish();
+        }
+
+        public void StopAllCoroutines()
+        {
+            foreach (Coroutine c in routines.ToArray()) c.Finish();
+        }
+    }
+}

@@ -1,0 +1,90 @@
+// Stage mode (issue 6): the map's slot states and snake order, playing a stage from its slot,
+// clearing it (stars, mark, money) and failing it.
+using System.Linq;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+public class StageTests
+{
+    static StageSlot[] Slots(int id) => Object.FindObjectsOfType<StageSlot>().Where(s => s.id == id && s.gameObject.activeSelf).ToArray();
+
+    static void PlayStage(int slot)
+    {
+        TestHost.Tap("Slot_" + slot, "DoYourJob");
+        for (int i = 0; i < 300 && Core.Balls.GameState != Core.WAIT; i++) TestHost.Frames(1);
+        Assert.Equal(Scenes.Game, SceneManager.GetActiveScene().name);
+    }
+
+    [Fact]
+    public void TheMapSnakesAndEvery25thSlotIsSpecial()
+    {
+        TestHost.Start();
+        Assert.Contains("Grid/Slot_5/Label: 10", TestHost.Show());
+        Assert.Contains("Grid/Slot_9/Label: 6", TestHost.Show());
+        Assert.All(Slots(0), s => Assert.True(s.BG_now.activeSelf && s.flagObject.activeSelf));
+        Assert.All(Slots(1), s => Assert.True(s.BG_off.activeSelf && !s.starCon.activeSelf));
+        Assert.All(Slots(3), s => Assert.True(s.rightArrow.activeSelf));
+        Assert.All(Slots(4), s => Assert.True(s.topArrow.activeSelf));
+        Assert.All(Slots(6), s => Assert.True(s.leftArrow.activeSelf));
+        StageSlot special = Slots(24).First();
+        Assert.False(special.stageLabel.gameObject.activeSelf);
+        Assert.Equal("stage_clear_high_01_2", special.On_Sprites[0].spriteName);
+        Assert.Equal("stage_clear_high_02_1", Slots(25).First().On_Sprites[0].spriteName);
+    }
+
+    [Fact]
+    public void ClearingAStageEarnsStarsAndMovesTheMapOn()
+    {
+        TestHost.Start();
+        PlayStage(0);
+        Assert.Equal(0, Core.BM.nowMap.index);
+        Assert.True(Core.BM.blockCount > 0);
+        Core.BM.BreakBlockAll(1);
+        string show = TestHost.Show();
+        Assert.Contains("StageClearUI/Title: Stage 1 clear", show);
+        Assert.Contains("StageClearUI/Star3: *", show);
+        Assert.Equal(1, Singleton<PlayerManager>.Instance.stageMark);
+        Assert.Equal(3, Singleton<PlayerManager>.Instance.ClearStar[0]);
+        Assert.Equal(3, Singleton<PlayerManager>.Instance.stageMoney);
+
+        TestHost.Tap("StageClearUI", "Home");
+        TestHost.Frames(3);
+        Assert.Equal(Scenes.Main, SceneManager.GetActiveScene().name);
+        Assert.All(Slots(0), s => Assert.True(s.BG_on.activeSelf && s.crownObject.activeSelf && s.stars[2].transform.GetChild(1).gameObject.activeSelf));
+        Assert.All(Slots(1), s => Assert.True(s.BG_now.activeSelf));
+        Assert.All(Slots(2), s => Assert.True(s.BG_off.activeSelf));
+    }
+
+    [Fact]
+    public void FailingAStageShowsTheFailurePopupAndReplayStartsItAgain()
+    {
+        TestHost.Start();
+        PlayStage(0);
+        Core.BM.blockHolders[0].AddGlood(-1);
+        Singleton<PlayerManager>.Instance.ContinueChance_Stage = 0;
+        Core.BM.GameOver();
+        TestHost.Frames(2);
+        string show = TestHost.Show();
+        Assert.Contains("StageClearUI/Title: Stage 1 failed", show);
+        Assert.DoesNotContain("NextButton", show);
+        Assert.DoesNotContain("Star1", show);
+
+        TestHost.Tap("StageClearUI", "Replay");
+        TestHost.Frames(2);
+        Assert.DoesNotContain("StageClearUI", TestHost.Show());
+        Assert.Equal(Core.WAIT, Core.Balls.GameState);
+        Assert.All(Core.BM.blockHolders, h => Assert.Equal(1, h.HP));
+        Assert.Equal(1, Singleton<PlayerManager>.Instance.ContinueChance_Stage);
+    }
+
+    [Fact]
+    public void StarsComeFromTheTurnsTheMapGives()
+    {
+        TableData_Map map = new TableData_Map { endLine = 2 };
+        Assert.Equal(3, BlockManager.StarsFor(map, 5));
+        Assert.Equal(2, BlockManager.StarsFor(map, 6));
+        Assert.Equal(2, BlockManager.StarsFor(map, 10));
+        Assert.Equal(1, BlockManager.StarsFor(map, 11));
+    }
+}
