@@ -28,7 +28,7 @@ public static partial class Scenes
 
         // The ball manager's object is the ball parent: its local y = 0 is the floor line where
         // Ball.DownTrigger puts a landed ball, and the launch point lies on it.
-        BallManager balls = Make<BallManager>("BallManager", field, 0, Def<float>("g_BallParentY"));
+        BallManager balls = Make<BallManager>("BallManager", field, 0, GlobalDefines.g_BallParentY);
         balls.arrowLiner = MakeArrowLiner(balls.transform);
         balls.adderTweenMark = blocks.transform.Find("AdderTweenMark").gameObject;
         balls.continuePopup = popPa.transform.Find("ContinueUI").gameObject;
@@ -78,7 +78,7 @@ public static partial class Scenes
         s.boomSample = FloatingTextSample("Boom", "");
         s.ExplosionSample = ExplosionSample();
 
-        string[] kinds = DefEnum("g_BlockKind");
+        string[] kinds = System.Enum.GetNames<GlobalDefines.g_BlockKind>();
         s.blockSamples = new GameObject[kinds.Length];
         for (int k = 0; k < kinds.Length; k++) s.blockSamples[k] = BlockSample(kinds[k]);
 
@@ -182,7 +182,7 @@ public static partial class Scenes
         FieldItemSupport s = Make<FieldItemSupport>("FieldItemSupport", field);
         // Samples[k] is the item of g_FieldItem k (END excepted); NONE is a plain placeholder.
         s.Samples = new List<GameObject>();
-        foreach (string kind in DefEnum("g_FieldItem"))
+        foreach (string kind in System.Enum.GetNames<GlobalDefines.g_FieldItem>())
             if (kind != "END") s.Samples.Add(FieldItemSample(kind, s.Samples.Count));
         GameObject holder = Make("ItemHolder");
         holder.AddComponent<ItemHolder>();

@@ -168,10 +168,38 @@ public static class Host
     static void Labels(Transform t, StringBuilder sb)
     {
         if (!t.gameObject.activeSelf) return;
+        StageSlot slot = t.GetComponent<StageSlot>();
+        if (slot != null) { sb.AppendLine(Path(t) + ": " + SlotState(slot)); return; }
+        LastUnClearedStageFlag flag = t.GetComponent<LastUnClearedStageFlag>();
+        if (flag != null) sb.AppendLine(Path(t) + ": " + FlagState(flag));
         UILabel label = t.GetComponent<UILabel>();
         if (label != null && label.enabled && !string.IsNullOrEmpty(label.text))
             sb.AppendLine(Path(t) + ": " + label.text.Replace("\n", "\\n"));
         for (int i = 0; i < t.childCount; i++) Labels(t.GetChild(i), sb);
+    }
+
+    /// <summary>A map slot: its number ("(25)" for a special slot, which hides it), on (cleared),
+    /// off (locked) or now (current), the stars earned, crown, flag, the arrow on to the next
+    /// stage, and the sprite of the shown background.</summary>
+    static string SlotState(StageSlot s)
+    {
+        int state = s.BG_on.activeSelf ? 0 : s.BG_now.activeSelf ? 2 : 1;
+        int stars = 0;
+        foreach (GameObject g in s.stars) if (s.starCon.activeSelf && g.transform.GetChild(1).gameObject.activeSelf) stars++;
+        var w = new List<string> { s.stageLabel.gameObject.activeSelf ? s.stageLabel.text : "(" + (s.id + 1) + ")", new[] { "on", "off", "now" }[state], stars + "*" };
+        if (s.crownObject.activeSelf) w.Add("crown");
+        if (s.flagObject.activeSelf) w.Add("flag");
+        w.Add(s.leftArrow.activeSelf ? "<" : s.rightArrow.activeSelf ? ">" : s.topArrow.activeSelf ? "^" : "-");
+        w.Add((state == 0 ? s.On_Sprites : state == 1 ? s.Off_Sprites : s.Now_Sprites)[0].spriteName);
+        return string.Join(" ", w);
+    }
+
+    /// <summary>The map's flag: the stage whose slot it stands on, or moving.</summary>
+    static string FlagState(LastUnClearedStageFlag f)
+    {
+        foreach (StageSlot s in UnityEngine.Object.FindObjectsOfType<StageSlot>())
+            if (Vector3.Distance(s.transform.parent.localPosition + s.transform.localPosition, f.transform.localPosition) < 1) return "on stage " + (s.id + 1);
+        return f.CoroutineRunning ? "moving" : "off the slots";
     }
 
     public static string Path(Transform t)

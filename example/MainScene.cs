@@ -6,10 +6,12 @@ public static partial class Scenes
 {
     static void BuildMainScene()
     {
-        Camera cam = MakeCamera("Main Camera", null, 6.4f);
+        Camera cam = MakeCamera("Main Camera", null, 1f);
         cam.gameObject.tag = "MainCamera";
 
+        // NGUI's UIRoot: 1280 pixels fill the camera's 2 world units.
         Transform ui = Make("UI Root").transform;
+        ui.localScale = Vector3.one * (2f / 1280);
         ui.gameObject.layer = LayerMask.NameToLayer("UI");
         UIWidget screen = ScreenWidget(ui);
         Transform popups = Make("PopupParent", ui).transform;
@@ -117,14 +119,18 @@ public static partial class Scenes
     /// inactive slot sample and the flag on the current stage.</summary>
     static StageUI StageMap(Transform ui, Transform popups)
     {
-        UIPanel panel = Make<UIPanel>("StagePanel", ui, 0, 60);
+        UIPanel panel = Make<UIPanel>("StagePanel", ui, 70, -420);
         StageUI stage = Make<StageUI>("StageUI", panel.transform);
         stage.ownPanel = panel;
         stage.popupParent = popups;
-        UIGrid grid = Make<UIGrid>("Grid", stage.transform, 0, -480);
-        grid.cellWidth = Def<int>("g_MapSlotTermX");
-        grid.cellHeight = -Def<int>("g_MapSlotTermY");
-        grid.maxPerLine = Def<int>("g_MapSlotPerLine");
+        // Rows go up (g_MapSlotTermY < 0). The grid sits 70 left of the flag's origin, as the
+        // flag measures its way from 70 to its right (LastUnClearedStageFlag.MoveToDestStage).
+        UIGrid grid = Make<UIGrid>("Grid", stage.transform, -70, 0);
+        grid.cellWidth = GlobalDefines.g_MapSlotTermX;
+        grid.cellHeight = GlobalDefines.g_MapSlotTermY;
+        grid.maxPerLine = GlobalDefines.g_MapSlotPerLine;
+        // Centred columns, as StageUI.SlotInit places a recycled slot.
+        grid.pivot = UIWidget.Pivot.Top;
         stage.slotGrid = grid;
         stage.slotSample = StageSlotSample(stage);
 

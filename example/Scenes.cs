@@ -105,18 +105,6 @@ public static partial class Scenes
         return EngineHost.MakePrefab(root);
     }
 
-    /// <summary>A value of the game's GlobalDefines (internal to the game assembly).</summary>
-    public static T Def<T>(string name)
-    {
-        return (T)typeof(BlockSupport).Assembly.GetType("GlobalDefines").GetField(name).GetValue(null);
-    }
-
-    /// <summary>The names of a GlobalDefines enum, in value order (its values are 0, 1, ...).</summary>
-    public static string[] DefEnum(string name)
-    {
-        return System.Enum.GetNames(typeof(BlockSupport).Assembly.GetType("GlobalDefines+" + name));
-    }
-
     /// <summary>Sets a private [SerializeField] field, as the inspector does.</summary>
     public static void Set(object target, string field, object value)
     {

@@ -303,14 +303,7 @@ public class BallManager : Singleton<BallManager>
         if (_stop) shooting = false;
         allShot = true;
         float x = firstDown ? nextStartX : BallStartX;
-        foreach (Ball b in balls)
-        {
-            b.StopAllCoroutines();
-            b.Refresh();
-            b.ownCollider.isTrigger = true;
-            b.isRunning = false;
-            b.transform.localPosition = new Vector3(x, 0);
-        }
+        ParkBalls(x);
         ballCountInField = 0;
         shootFreeze = false;
         if (!_stop && wasShooting)
@@ -357,16 +350,22 @@ public class BallManager : Singleton<BallManager>
             Destroy(balls[balls.Count - 1].gameObject);
             balls.RemoveAt(balls.Count - 1);
         }
+        ParkBalls(BallStartX);
+        if (launchPoint != null) launchPoint.localPosition = new Vector3(BallStartX, 0);
+        ballCountInField = 0;
+    }
+
+    /// <summary>Every ball stopped and waiting (a trigger) at x on the launch line.</summary>
+    void ParkBalls(float x)
+    {
         foreach (Ball b in balls)
         {
             b.StopAllCoroutines();
             b.Refresh();
             b.ownCollider.isTrigger = true;
             b.isRunning = false;
-            b.transform.localPosition = new Vector3(BallStartX, 0);
+            b.transform.localPosition = new Vector3(x, 0);
         }
-        if (launchPoint != null) launchPoint.localPosition = new Vector3(BallStartX, 0);
-        ballCountInField = 0;
     }
 
     /// <summary>The equipped ball's look (PlayerManager.chosenBall) on every ball.</summary>

@@ -125,11 +125,10 @@ public class LastUnClearedStageFlag : MonoBehaviour
 
         CoroutineRunning = true;
 
-        // Distance is measured from a point 70 to the right of the flag's x, with y and z at 0,
-        // not from the flag itself.
+        // Distance is measured from a point 70 to the right of the flag, not from the flag itself.
         while (distance >= 1f)
         {
-            position.x = transform.localPosition.x + xInterval;
+            position = transform.localPosition + Vector3.right * xInterval;
 
             // Translate works in the flag's own space and moves 0.07 units per second along the
             // heading.

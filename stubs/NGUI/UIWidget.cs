@@ -5,6 +5,8 @@ using UnityEngine;
 
 public class UIWidget : MonoBehaviour
 {
+    public enum Pivot { TopLeft, Top }
+
     public int width = 100;
     public int height = 100;
     public Color color = Color.white;

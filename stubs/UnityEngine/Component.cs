@@ -24,9 +24,9 @@ namespace UnityEngine
 
     public class Behaviour : Component
     {
-        internal bool en = true;
+        internal bool en = true, pending;
 
-        /// <summary>Toggling runs OnEnable/OnDisable on an active MonoBehaviour.</summary>
+        /// <summary>Toggling runs OnEnable/OnDisable on an active MonoBehaviour, Switched on another behaviour.</summary>
         public bool enabled
         {
             get => en;
@@ -39,13 +39,20 @@ namespace UnityEngine
                     if (value) EngineHost.Enable(mb);
                     else EngineHost.Disable(mb);
                 }
+                else if (!pending && go != null && !go.IsPrefab && go.activeInHierarchy) Switched(value);
             }
         }
+
+        /// <summary>
+        /// A behaviour other than a MonoBehaviour going live (on: enabled, its object activated, built
+        /// or instantiated) or out (off: disabled or its object deactivated).
+        /// </summary>
+        internal virtual void Switched(bool on) { }
     }
 
     public class MonoBehaviour : Behaviour
     {
-        internal bool awoken, started, live, pending;
+        internal bool awoken, started, live;
         internal readonly List<Coroutine> routines = new List<Coroutine>();
 
         /// <summary>Runs the routine at once up to its first yield; on an inactive object logs an error and returns null.</summary>

@@ -54,16 +54,22 @@ namespace UnityEngine
         public Color color = Color.white;
     }
 
-    /// <summary>isPlaying is true from Play until Stop.</summary>
+    /// <summary>
+    /// isPlaying is true from Play until Stop. Going out (disabled, or its object deactivated) stops it;
+    /// going live (enabled, its object activated, built or instantiated) starts it when playOnAwake,
+    /// with or without a clip.
+    /// </summary>
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
         public float volume = 1f;
         public bool loop;
+        public bool playOnAwake = true;
         public bool isPlaying { get; private set; }
         public void Play() => isPlaying = true;
         public void Stop() => isPlaying = false;
         public void PlayOneShot(AudioClip clip, float volumeScale = 1f) { }
+        internal override void Switched(bool on) => isPlaying = on && playOnAwake;
     }
 
     public class Camera : Behaviour

@@ -161,9 +161,11 @@ namespace UnityEngine
 
         internal static void Added(Component c)
         {
-            if (!(c is MonoBehaviour mb)) return;
-            mb.pending = building;
-            if (!building && !c.go.IsPrefab && c.go.activeInHierarchy) { Awake(mb); Enable(mb); }
+            if (!(c is Behaviour b)) return;
+            b.pending = building;
+            if (building || c.go.IsPrefab || !c.go.activeInHierarchy) return;
+            if (b is MonoBehaviour mb) { Awake(mb); Enable(mb); }
+            else b.Switched(true);
         }
 
         static void Awake(MonoBehaviour mb)
@@ -196,8 +198,9 @@ namespace UnityEngine
         {
             foreach (Component c in g.comps.ToArray())
             {
-                if (!(c is MonoBehaviour mb) || mb.pending) continue;
-                if (activate) { Awake(mb); Enable(mb); }
+                if (!(c is Behaviour b) || b.pending) continue;
+                if (!(b is MonoBehaviour mb)) { if (b.en) b.Switched(activate); }
+                else if (activate) { Awake(mb); Enable(mb); }
                 else { Disable(mb); mb.StopAllCoroutines(); }
             }
             foreach (Transform ch in g.transform.children.ToArray())
@@ -210,10 +213,12 @@ namespace UnityEngine
             var list = new List<MonoBehaviour>();
             foreach (GameObject g in objects.ToArray())
                 foreach (Component c in g.comps)
-                    if (c is MonoBehaviour mb && mb.pending)
+                    if (c is Behaviour b && b.pending)
                     {
-                        mb.pending = false;
-                        if (!g.IsPrefab && g.activeInHierarchy) list.Add(mb);
+                        b.pending = false;
+                        if (g.IsPrefab || !g.activeInHierarchy) continue;
+                        if (b is MonoBehaviour mb) list.Add(mb);
+                        else if (b.en) b.Switched(true);
                     }
             foreach (MonoBehaviour mb in list) Awake(mb);
             foreach (MonoBehaviour mb in list) Enable(mb);
@@ -287,7 +292,7 @@ namespace UnityEngine
                 if (!(kv.Key is Component sc) || sc is Transform) continue;
                 CopyFields(sc, kv.Value, sc.GetType(), map, 0);
                 if (sc is Behaviour sb) ((Behaviour)kv.Value).en = sb.en;
-                if (kv.Value is MonoBehaviour mb) mb.pending = building;
+                if (kv.Value is Behaviour nb) nb.pending = building;
             }
             root.transform.PlaceAtWorldOf(src.transform);
             if (!building && !root.IsPrefab && root.activeInHierarchy) Walk(root, true);
@@ -331,7 +336,7 @@ namespace UnityEngine
                 bool stub = t.Assembly == typeof(Object).Assembly;
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if ((f.Attributes & FieldAttributes.NotSerialized) != 0) continue;
+                    if (f.IsDefined(typeof(NonSerializedAttribute))) continue;
                     if (!stub && (f.IsInitOnly || (!f.IsPublic && !f.IsDefined(typeof(SerializeField))))) continue;
                     if (CopyValue(f.GetValue(src), map, stub, depth, out object v)) f.SetValue(dst, v);
                 }
@@ -371,7 +376,7 @@ namespace UnityEngine
                 r = l;
                 return true;
             }
-            if ((t.Attributes & TypeAttributes.Serializable) != 0 && !t.FullName.StartsWith("System."))
+            if (t.IsDefined(typeof(SerializableAttribute), false) && !t.FullName.StartsWith("System."))
             {
                 object n = t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
                     ? Activator.CreateInstance(t, true) : System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(t);

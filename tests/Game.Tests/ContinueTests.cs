@@ -96,6 +96,6 @@ public class ContinueTests
         Assert.False(Screen("GameOverUI").activeSelf);
         Assert.Equal(1, Singleton<BlockManager>.Instance.Turn);
         Assert.Equal(0, Singleton<PlayerManager>.Instance.classicScore);
-        Assert.Equal(SceneManager.GetActiveScene().name, Scenes.Game);
+        Assert.Equal(Scenes.Game, SceneManager.GetActiveScene().name);
     }
 }

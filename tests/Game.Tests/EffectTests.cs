@@ -33,23 +33,21 @@ public class EffectTests
         TestHost.Start();
         AudioSource menu = GameObject.Find("MainBGUI").GetComponent<AudioSource>();
         AudioSource music = GameObject.Find("BGMPlayer").GetComponent<BGMPlayer>().m_target;
-        STD.I.OPTION_BGM = false;
-        TestHost.Frames(1);
-        Assert.False(menu.enabled);
-        Assert.False(music.enabled);
-        STD.I.OPTION_BGM = true;
-        TestHost.Frames(1);
-        Assert.True(menu.enabled);
-        Assert.True(music.enabled);
+        SwitchBgm(false, menu, music);
+        SwitchBgm(true, menu, music);
 
         TestHost.GoClassic();
         AudioSource game = GameObject.Find("BGCollecter").GetComponent<AudioSource>();
-        STD.I.OPTION_BGM = false;
+        SwitchBgm(false, game);
+        SwitchBgm(true, game);
+    }
+
+    /// <summary>Sets OPTION_BGM, runs a frame: each source is then enabled and playing, or neither.</summary>
+    static void SwitchBgm(bool on, params AudioSource[] sources)
+    {
+        STD.I.OPTION_BGM = on;
         TestHost.Frames(1);
-        Assert.False(game.enabled);
-        STD.I.OPTION_BGM = true;
-        TestHost.Frames(1);
-        Assert.True(game.enabled);
+        foreach (AudioSource s in sources) Assert.Equal((on, on), (s.enabled, s.isPlaying));
     }
 
     [Fact]

@@ -20,8 +20,8 @@ public class StageTests
     public void TheMapSnakesAndEvery25thSlotIsSpecial()
     {
         TestHost.Start();
-        Assert.Contains("Grid/Slot_5/Label: 10", TestHost.Show());
-        Assert.Contains("Grid/Slot_9/Label: 6", TestHost.Show());
+        Assert.Contains("Grid/Slot_5: 10 ", TestHost.Show());
+        Assert.Contains("Grid/Slot_9: 6 ", TestHost.Show());
         Assert.All(Slots(0), s => Assert.True(s.BG_now.activeSelf && s.flagObject.activeSelf));
         Assert.All(Slots(1), s => Assert.True(s.BG_off.activeSelf && !s.starCon.activeSelf));
         Assert.All(Slots(3), s => Assert.True(s.rightArrow.activeSelf));
@@ -76,6 +76,22 @@ public class StageTests
         Assert.Equal(Core.WAIT, Core.Balls.GameState);
         Assert.All(Core.BM.blockHolders, h => Assert.Equal(1, h.HP));
         Assert.Equal(1, Singleton<PlayerManager>.Instance.ContinueChance_Stage);
+    }
+
+    [Fact]
+    public void AfterAClearTheFlagWalksUpFromTheClearedSlotToTheNext()
+    {
+        TestHost.Start();
+        PlayerManager player = Singleton<PlayerManager>.Instance;
+        player.ClearStar.AddRange(new[] { 3, 3, 3, 3, 3 });
+        player.stageMark = 5;
+        LastUnClearedStageFlag.PlayAnimation = true;
+        SceneManager.LoadScene(Scenes.Main);
+        TestHost.Frames(3);
+        Assert.Contains("StageFlag: moving", TestHost.Show());
+        TestHost.Frames(240);
+        Assert.Contains("StageFlag: on stage 6", TestHost.Show());
+        Assert.False(LastUnClearedStageFlag.PlayAnimation);
     }
 
     [Fact]

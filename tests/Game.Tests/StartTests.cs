@@ -16,7 +16,7 @@ public class StartTests
         Assert.StartsWith("scene MainScene", show);
         Assert.Contains("UI Root/Menu/ClassicButton/Label: CLASSIC", show);
         Assert.Contains("UI Root/StarUI/Label: 300", show);
-        Assert.Contains("/Slot_0/Label: 1", show);
+        Assert.Contains("/Slot_0: 1 now", show);
         Assert.Empty(EngineHost.Exceptions);
     }
 
