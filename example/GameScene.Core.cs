@@ -11,7 +11,7 @@ public static partial class Scenes
         balls.ballSamples[(int)Ball.g_BallKind.COPY] = BallSample<CopyBall>("CopyBall");
         balls.ballSamples[(int)Ball.g_BallKind.BOUNCE] = BallSample<BounceBall>("BounceBall");
         balls.ballSamples[(int)Ball.g_BallKind.BOUNCY_COPY] = BallSample<BounceCopyBall>("BounceCopyBall");
-        balls.launchPoint = Renderer("LaunchPoint", balls.transform, "launch_point").transform;
+        balls.launchPoint = Make("LaunchPoint", balls.transform).transform;
         balls.arrowLiner.gameObject.SetActive(false);
 
         StageClearUI clear = popPa.m_StageClearPopup.GetComponent<StageClearUI>();

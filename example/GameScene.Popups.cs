@@ -66,7 +66,6 @@ public static partial class Scenes
         flight.duration = 8f;
         AdAirship ship = root.AddComponent<AdAirship>();
         Set(ship, "tweener", root.AddComponent<UIPlayTween>());
-        Set(ship, "animation", root.AddComponent<Animation>());
         ship.adButton = Make<AdButton>("AdButton", root.transform);
         ship.TvIcon_1 = Sprite("TvIcon_1", root.transform, "airship_tv_1").gameObject;
         ship.TvIcon_1.AddComponent<TweenScale>().duration = 0.3f;
@@ -94,7 +93,7 @@ public static partial class Scenes
         ContinueUI c = go.AddComponent<ContinueUI>();
         c.PopPa = popPa;
         c.gameOverUI = over.gameObject;
-        c.titleLabel = Label("Title", go.transform, "Continue?", 0, 300);
+        Label("Title", go.transform, "Continue?", 0, 300);
         c.retryLabel = Label("RetryLabel", go.transform, "10", 0, 100);
         c.starButton = Make("StarButton", go.transform, -150, -200);
         c.starPrice = Label("Price", c.starButton.transform);
@@ -128,7 +127,6 @@ public static partial class Scenes
         ui.nowStar = Label("NowStar", go.transform, "", 0, 300);
         ui.Prices = new UILabel[0];
         PopupClose close = Make<PopupClose>("Close", go.transform, 300, 300);
-        close.panel = go;
         for (int kind = 1; kind <= 4; kind++)
         {
             ItemSlot slot = Make<ItemSlot>("ItemSlot" + kind, go.transform, (kind - 2.5f) * 160, 0);

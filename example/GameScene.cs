@@ -8,11 +8,9 @@ public static partial class Scenes
 {
     static void BuildGameScene()
     {
-        Camera cam = MakeCamera("Main Camera", null, 6.4f);
-        cam.gameObject.tag = "MainCamera";
+        Camera cam = MakeCamera(6.4f);
 
         Transform ui = Make("UI Root").transform;
-        ui.gameObject.layer = LayerMask.NameToLayer("UI");
         UIWidget screen = ScreenWidget(ui);
         PopupParent popPa = GamePopups(ui);
 
@@ -23,7 +21,7 @@ public static partial class Scenes
         Transform field = Make("Field").transform;
         field.localScale = new Vector3(0.01f, 0.01f, 1);
         BlockSupport blocks = MakeBlockSupport(field, ui, popPa);
-        FieldItemSupport items = MakeFieldItemSupport(field, popPa);
+        FieldItemSupport items = MakeFieldItemSupport(field);
         Walls(field);
 
         // The ball manager's object is the ball parent: its local y = 0 is the floor line where
@@ -35,7 +33,7 @@ public static partial class Scenes
         balls.itemPanel = popPa.transform.Find("ItemUseUI").gameObject;
         CoreParts(balls, popPa);
 
-        Hud(ui, popPa, items, balls);
+        Hud(ui, popPa, balls);
         PvpHud(ui, popPa);
 
         SupportChecker checker = Make<SupportChecker>("SupportChecker");
@@ -46,14 +44,13 @@ public static partial class Scenes
 
     static void Background(Camera cam, UIWidget screen)
     {
-        Transform bgRoot = Make("Background", null, 0, 0).transform;
+        Transform bgRoot = Make("Background").transform;
         bgRoot.localPosition = new Vector3(0, 0, 10);
         GameObject bg = Make("BGCollecter", bgRoot);
         BGCollecter c = bg.AddComponent<BGCollecter>();
         c.Renderer = bg.AddComponent<SpriteRenderer>();
         // The BGM source: BGCollecter takes it (m_target) on Start.
         bg.AddComponent<AudioSource>();
-        c.bgs = Arts("bg_01", "bg_02", "bg_03");
         c.classicBackgrounds = Arts("bg_classic_01", "bg_classic_02");
         c.stageBackgrounds = Arts("bg_stage_01", "bg_stage_02");
         c.pvpBackgrounds = Arts("bg_pvp_01");
@@ -70,10 +67,10 @@ public static partial class Scenes
         BlockSupport s = Make<BlockSupport>("BlockSupport", field);
         s.holderSample = BlockHolderSample();
         s.adderSample = BallAdderSample();
-        s.beamSample = Prefab(Renderer("Beam", null, "beam_line").gameObject);
-        s.beamoxSample = Prefab(Renderer("BeamBox", null, "beam_box").gameObject);
-        s.beamExSample = Prefab(Renderer("BeamEx", null, "beam_line_ex").gameObject);
-        s.beamExBoxSample = Prefab(Renderer("BeamExBox", null, "beam_box_ex").gameObject);
+        s.beamSample = Prefab(Make("Beam"));
+        s.beamoxSample = Prefab(Make("BeamBox"));
+        s.beamExSample = Prefab(Make("BeamEx"));
+        s.beamExBoxSample = Prefab(Make("BeamExBox"));
         s.bellSample = Prefab(Make<AudioSource>("Bell").gameObject);
         s.boomSample = FloatingTextSample("Boom", "");
         s.ExplosionSample = ExplosionSample();
@@ -94,9 +91,7 @@ public static partial class Scenes
         s.waveInfoObject = InfoObject("WaveInfo", ui);
         s.StageInfoObject = InfoObject("StageInfo", ui);
         s.clearEffect = Hidden("ClearEffect", ui);
-        s.nuRecordEffect = Hidden("NewRecordEffect", ui);
         s.clearStagePopup = popPa.m_StageClearPopup;
-        s.startStage = 0;
         // Ball adders turn with this shared tween (BlockManager.AdderTweenMarkObject).
         Make<TweenRotation>("AdderTweenMark", s.transform);
         return s;
@@ -112,12 +107,9 @@ public static partial class Scenes
     /// <summary>The block holder: it keeps the HP and holds the block of its kind.</summary>
     static GameObject BlockHolderSample()
     {
-        GameObject go = Make("BlockHolder");
-        BlockHolder h = go.AddComponent<BlockHolder>();
-        GameObject hp = Make("HP", go.transform);
-        h.hpLabel = hp.AddComponent<TextMesh>();
-        hp.AddComponent<MeshRenderer>();
-        return Prefab(go);
+        BlockHolder h = Make<BlockHolder>("BlockHolder");
+        h.hpLabel = Make<TextMesh>("HP", h.transform);
+        return Prefab(h.gameObject);
     }
 
     /// <summary>A block of one kind: its collider, and the sprite, white flash and damage
@@ -144,7 +136,6 @@ public static partial class Scenes
     static GameObject BallAdderSample()
     {
         GameObject go = Make("BallAdder");
-        go.AddComponent<SpriteRenderer>().sprite = Art("ball_adder");
         CircleCollider2D c = go.AddComponent<CircleCollider2D>();
         c.isTrigger = true;
         c.radius = 0.3f;
@@ -177,30 +168,23 @@ public static partial class Scenes
         return Prefab(go);
     }
 
-    static FieldItemSupport MakeFieldItemSupport(Transform field, PopupParent popPa)
+    static FieldItemSupport MakeFieldItemSupport(Transform field)
     {
         FieldItemSupport s = Make<FieldItemSupport>("FieldItemSupport", field);
         // Samples[k] is the item of g_FieldItem k (END excepted); NONE is a plain placeholder.
         s.Samples = new List<GameObject>();
         foreach (string kind in System.Enum.GetNames<GlobalDefines.g_FieldItem>())
             if (kind != "END") s.Samples.Add(FieldItemSample(kind, s.Samples.Count));
-        GameObject holder = Make("ItemHolder");
-        holder.AddComponent<ItemHolder>();
-        s.holderSample = Prefab(holder);
-        GameObject star = Make("StarEffect");
-        star.AddComponent<SpriteRenderer>().sprite = Art("star_effect");
-        star.AddComponent<StarEffect>();
-        s.starEffectSample = Prefab(star);
+        s.holderSample = Prefab(Make<ItemHolder>("ItemHolder").gameObject);
+        s.starEffectSample = Prefab(Make<StarEffect>("StarEffect").gameObject);
         s.starLabelSample = Prefab(Label("StarLabel", null, "+1").gameObject);
-        s.PopupParent = popPa.transform;
         return s;
     }
 
     /// <summary>A field item: a trigger that the balls pass through, with its sound.</summary>
-    static GameObject ItemSample<T>(string name, string art) where T : FieldItem
+    static GameObject ItemSample<T>(string name) where T : FieldItem
     {
         GameObject go = Make(name);
-        go.AddComponent<SpriteRenderer>().sprite = Art(art);
         CircleCollider2D c = go.AddComponent<CircleCollider2D>();
         c.isTrigger = true;
         c.radius = 0.3f;
@@ -211,26 +195,26 @@ public static partial class Scenes
 
     static GameObject FieldItemSample(string kind, int value)
     {
-        string name = "Item_" + kind, art = "item_" + kind.ToLower();
+        string name = "Item_" + kind;
         GameObject go;
         switch (kind)
         {
             case "BEAM_X": case "BEAM_Y": case "BEAM_BOX": case "BEAM_CROSS":
-                go = ItemSample<BeamItem>(name, art);
+                go = ItemSample<BeamItem>(name);
                 go.GetComponent<BeamItem>().kind = value;   // EraseLine reads the g_FieldItem value
                 break;
-            case "JUMP": go = ItemSample<JumpItem>(name, art); break;
+            case "JUMP": go = ItemSample<JumpItem>(name); break;
             case "STAR":
-                go = ItemSample<StarItem>(name, art);
+                go = ItemSample<StarItem>(name);
                 StarItem star = go.GetComponent<StarItem>();
                 star.ownTween = go.AddComponent<TweenRotation>();
                 star.tweenScale = go.AddComponent<TweenScale>();
                 break;
-            case "DEAD": go = ItemSample<DeadItem>(name, art); break;
-            case "COPY": go = ItemSample<CopyItem>(name, art); break;
-            case "BOUNCE": go = ItemSample<BounceItem>(name, art); break;
-            case "RANDOMSHOT": go = ItemSample<RandomShotItem>(name, art); break;
-            default: go = ItemSample<FieldItem>(name, art); break;
+            case "DEAD": go = ItemSample<DeadItem>(name); break;
+            case "COPY": go = ItemSample<CopyItem>(name); break;
+            case "BOUNCE": go = ItemSample<BounceItem>(name); break;
+            case "RANDOMSHOT": go = ItemSample<RandomShotItem>(name); break;
+            default: go = ItemSample<FieldItem>(name); break;
         }
         return Prefab(go);
     }
@@ -261,17 +245,17 @@ public static partial class Scenes
         ArrowLiner liner = Make<ArrowLiner>("ArrowLiner", ballParent);
         liner.transform.localScale = new Vector3(100, 100, 1);
         liner.CapSample = Prefab(Renderer("Cap", null, "ball_cap").gameObject);
-        liner.BallSample = Prefab(Renderer("Dot", null, "aim_dot").gameObject);
+        GameObject dot = Prefab(Renderer("Dot", null, "aim_dot").gameObject);
         liner.mainLine = Make<ObjectParade>("MainLine", liner.transform);
-        liner.mainLine.dotSample = liner.BallSample;
+        liner.mainLine.dotSample = dot;
         liner.subLine = Make<ObjectParade>("SubLine", liner.transform);
-        liner.subLine.dotSample = liner.BallSample;
+        liner.subLine.dotSample = dot;
         return liner;
     }
 
     /// <summary>The in-game UI: shoot/wait buttons, warning, best score, gems, skill hints, the
     /// ball shop button and the stage roller.</summary>
-    static void Hud(Transform ui, PopupParent popPa, FieldItemSupport items, BallManager balls)
+    static void Hud(Transform ui, PopupParent popPa, BallManager balls)
     {
         ButtonUI b = Make<ButtonUI>("ButtonUI", ui, 0, -560);
         b.WaitUI = Make("WaitUI", b.transform);
@@ -284,7 +268,6 @@ public static partial class Scenes
         b.AccelIconSprite1 = Sprite("Icon1", accel, "accel_off");
         b.AccelIconSprite2 = Sprite("Icon2", accel, "accel_on");
         b.AccelButtonEffect = Hidden("AccelEffect", accel);
-        b.surrenderButton_ShootUI = Hidden("SurrenderButton", b.ShootUI.transform, -250, 0);
 
         WarnUI warn = Make<WarnUI>("WarnUI", ui);
         warn.ownAni = Make<AF_SPRITE_ANI>("WarnAni", warn.transform);
@@ -300,7 +283,6 @@ public static partial class Scenes
         star.starText = Label("Label", star.transform);
         star.PopPa = popPa;
         popPa.StarUI = star.gameObject;
-        items.starLabelParent = Make("StarLabelParent", star.transform).transform;
 
         SkillGuide("SkillGuid_Double", ui, SkillGuid.SkillType.DOUBLE, -100);
         SkillGuide("SkillGuid_Half", ui, SkillGuid.SkillType.HP_HALF, 100);

@@ -75,8 +75,7 @@ public static class Host
                     string err = Tap(w[1], w[2], w.Length > 3 ? string.Join(" ", w, 3, w.Length - 3) : null);
                     if (err != null) output.WriteLine(err);
                     break;
-                case "press": Finger(w, true); break;
-                case "move": Finger(w, true); break;
+                case "press": case "move": Finger(w); break;
                 case "release": Input.SetMouse(finger, false); break;
                 case "key":
                     if (w.Length > 1 && w[1] == "escape") Input.ReleaseKey(KeyCode.Escape);
@@ -118,10 +117,10 @@ public static class Host
         foreach (string l in lines) output.WriteLine(counts[l] > 1 ? l + " (x" + counts[l] + ")" : l);
     }
 
-    static void Finger(string[] w, bool pressed)
+    static void Finger(string[] w)
     {
         finger = new Vector3(float.Parse(w[1]), float.Parse(w[2]), 0);
-        Input.SetMouse(finger, pressed);
+        Input.SetMouse(finger, true);
     }
 
     /// <summary>The screen as text: the scene's name; in the game scene the board and the

@@ -6,13 +6,11 @@ public static partial class Scenes
 {
     static void BuildMainScene()
     {
-        Camera cam = MakeCamera("Main Camera", null, 1f);
-        cam.gameObject.tag = "MainCamera";
+        Camera cam = MakeCamera(1f);
 
         // NGUI's UIRoot: 1280 pixels fill the camera's 2 world units.
         Transform ui = Make("UI Root").transform;
         ui.localScale = Vector3.one * (2f / 1280);
-        ui.gameObject.layer = LayerMask.NameToLayer("UI");
         UIWidget screen = ScreenWidget(ui);
         Transform popups = Make("PopupParent", ui).transform;
 
@@ -56,9 +54,9 @@ public static partial class Scenes
         foreach (string n in new[] { "sparkle", "sparkle1", "sparkle2", "sparkle3", "sparkle4", "shine1", "shine2", "shine3", "glow1", "glow2", "cat_back" })
             atlas.spriteList.Add(new UISpriteData { name = n });
         Prefab(atlas.gameObject);
-        Effect<ImageRotationEffect>("Sparkle", pvp.transform, atlas, "sparkle1", true, 0.1f).AutoStart = true;
-        Effect<CollectionRotateEffect>("Shine", ui, atlas, "shine1", true, 0.2f).AutoStart = true;
-        Set(Effect<CustomRotationEffect>("Glow", classic.transform, atlas, "glow1", true, 0.1f), "m_CustomDelayList", new System.Collections.Generic.List<float> { 0.1f, 0.3f });
+        Effect<ImageRotationEffect>("Sparkle", pvp.transform, atlas, "sparkle1", 0.1f).AutoStart = true;
+        Effect<CollectionRotateEffect>("Shine", ui, atlas, "shine1", 0.2f).AutoStart = true;
+        Set(Effect<CustomRotationEffect>("Glow", classic.transform, atlas, "glow1", 0.1f), "m_CustomDelayList", new System.Collections.Generic.List<float> { 0.1f, 0.3f });
 
         foreach (GameObject button in new[] { classic, pvp })
         {
@@ -92,14 +90,14 @@ public static partial class Scenes
     }
 
     /// <summary>A looping sprite-sequence effect on a UISprite that starts at its first frame.</summary>
-    static T Effect<T>(string name, Transform parent, UIAtlas atlas, string first, bool loop, float delay) where T : MonoBehaviour
+    static T Effect<T>(string name, Transform parent, UIAtlas atlas, string first, float delay) where T : MonoBehaviour
     {
         UISprite sprite = Sprite(name, parent, first);
         T e = sprite.gameObject.AddComponent<T>();
         Set(e, "m_effectImage", sprite);
         Set(e, "m_atlas", atlas);
         Set(e, "m_change_delay", delay);
-        Set(e, "Loop", loop);
+        Set(e, "Loop", true);
         return e;
     }
 

@@ -91,9 +91,11 @@ public static partial class Scenes
         return w;
     }
 
-    public static Camera MakeCamera(string name, Transform parent, float size)
+    /// <summary>The scene's "Main Camera", tagged MainCamera (Camera.main).</summary>
+    public static Camera MakeCamera(float size)
     {
-        Camera cam = Make<Camera>(name, parent, 0, 0);
+        Camera cam = Make<Camera>("Main Camera");
+        cam.gameObject.tag = "MainCamera";
         cam.transform.localPosition = new Vector3(0, 0, -10);
         cam.orthographicSize = size;
         return cam;

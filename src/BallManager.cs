@@ -18,7 +18,6 @@ public class BallManager : Singleton<BallManager>
     public int ballCountInField;
     public int ballIngre;
     public int ballCount = 1;
-    public int ballPower = 1;
     public float BallStartX;
     public TableData_Ball nowBall;
     public float nowAngle;
@@ -43,12 +42,10 @@ public class BallManager : Singleton<BallManager>
     float anchorTimer;
     Coroutine shootRoutine;
     bool shooting;
-    bool allShot;
     bool firstDown;
     int shotCount;
     int downCount;
     float nextStartX;
-    bool ballLoaded;
 
     public bool multiplyUsed
     {
@@ -103,32 +100,29 @@ public class BallManager : Singleton<BallManager>
         if (valid)
         {
             nowAngle = Mathf.Atan2(-shot.x, shot.y) * Mathf.Rad2Deg;
-            if (arrowLiner != null)
+            arrowLiner.gameObject.SetActive(true);
+            arrowLiner.transform.localPosition = new Vector3(BallStartX, 0);
+            arrowLiner.transform.localEulerAngles = new Vector3(0, 0, nowAngle);
+            arrowLiner.MakeLine(new Vector2(drag.x, drag.y).normalized);
+            // A finger held still for g_AnchorLockTime anchors the line.
+            if ((Input.mousePosition - anchorPosition).magnitude > GlobalDefines.g_AnchorFinger)
             {
-                arrowLiner.gameObject.SetActive(true);
-                arrowLiner.transform.localPosition = new Vector3(BallStartX, 0);
-                arrowLiner.transform.localEulerAngles = new Vector3(0, 0, nowAngle);
-                arrowLiner.MakeLine(new Vector2(drag.x, drag.y).normalized);
-                // A finger held still for g_AnchorLockTime anchors the line.
-                if ((Input.mousePosition - anchorPosition).magnitude > GlobalDefines.g_AnchorFinger)
-                {
-                    anchorPosition = Input.mousePosition;
-                    anchorTimer = 0;
-                }
-                else if ((anchorTimer += Time.deltaTime) >= GlobalDefines.g_AnchorLockTime)
-                {
-                    arrowLiner.AnchorLine();
-                }
+                anchorPosition = Input.mousePosition;
+                anchorTimer = 0;
+            }
+            else if ((anchorTimer += Time.deltaTime) >= GlobalDefines.g_AnchorLockTime)
+            {
+                arrowLiner.AnchorLine();
             }
         }
-        else if (arrowLiner != null)
+        else
         {
             arrowLiner.gameObject.SetActive(false);
         }
 
         if (Input.GetMouseButtonUp(0))
         {
-            if (arrowLiner != null) arrowLiner.gameObject.SetActive(false);
+            arrowLiner.gameObject.SetActive(false);
             if (valid) Shoot(shot.normalized);
             else GameState = (int)GlobalDefines.g_GameState.WAIT;
         }
@@ -139,12 +133,11 @@ public class BallManager : Singleton<BallManager>
         return GlobalDefines.g_BallSpeed * SpeedScale * (ShootType == BallShootType.ACCEL ? 2f : 1f);
     }
 
-    public void Shoot(Vector2 _direction)
+    void Shoot(Vector2 _direction)
     {
         Singleton<BlockManager>.Instance.itemAvaliable = false;
         GameState = (int)GlobalDefines.g_GameState.SHOOT;
         shooting = true;
-        allShot = false;
         firstDown = false;
         shotCount = 0;
         downCount = 0;
@@ -164,7 +157,7 @@ public class BallManager : Singleton<BallManager>
             b.isRunning = true;
             b.stoped = false;
             b.stopTimer = 0;
-            b.power = ballPower;
+            b.power = 1;
             b.isDivided = false;
             b.bounceState = Ball.BounceState.NONE;
             b.ownSprite.color = nowBall.prsColorMove;
@@ -173,7 +166,6 @@ public class BallManager : Singleton<BallManager>
             ballCountInField++;
             yield return new WaitForSeconds(ShootType == BallShootType.ACCEL ? GlobalDefines.g_BallDelay / 2f : GlobalDefines.g_BallDelay);
         }
-        allShot = true;
         shootRoutine = null;
         CheckTurnEnd();
     }
@@ -182,7 +174,7 @@ public class BallManager : Singleton<BallManager>
     {
         List<Ball> list = new List<Ball>();
         foreach (Ball b in balls) if (b.isRunning) list.Add(b);
-        foreach (Ball b in copies) if (b != null && b.isRunning) list.Add(b);
+        foreach (Ball b in copies) if (b.isRunning) list.Add(b);
         return list;
     }
 
@@ -206,7 +198,7 @@ public class BallManager : Singleton<BallManager>
         {
             firstDown = true;
             nextStartX = _ball.transform.localPosition.x;
-            if (launchPoint != null) launchPoint.localPosition = new Vector3(nextStartX, 0);
+            launchPoint.localPosition = new Vector3(nextStartX, 0);
             DownCallback(_ball);
         }
         else
@@ -261,7 +253,7 @@ public class BallManager : Singleton<BallManager>
         b.transform.localPosition = _from.transform.localPosition;
         b.ownCollider.isTrigger = false;
         b.isRunning = true;
-        b.ownSprite.color = _kind == Ball.g_BallKind.BASE ? nowBall.prsColorMove : GlobalDefines.g_CopyBallColor;
+        b.ownSprite.color = GlobalDefines.g_CopyBallColor;
         Vector2 v = _from.ownBody.velocity;
         if (v.sqrMagnitude < 1f) v = Vector2.up * Speed();
         b.ownBody.velocity = Quaternion.Euler(0, 0, Random.Range(0, 2) == 0 ? _turn : -_turn) * v;
@@ -273,20 +265,26 @@ public class BallManager : Singleton<BallManager>
     {
         GameObject g = Instantiate(ballSamples[(int)_kind]);
         g.transform.parent = transform;
-        g.transform.localScale = new Vector3(ballSize, ballSize, 1);
         g.name = _kind == Ball.g_BallKind.BASE ? "Ball_" + balls.Count : "Ball_" + _kind;
         g.SetActive(true);
         Ball b = g.GetComponent<Ball>();
         b.kind = _kind;
-        if (Singleton<PlayerManager>.Instance.ballZip.Length > nowBall.design)
-            b.ownSprite.sprite = Singleton<PlayerManager>.Instance.ballZip[nowBall.design];
-        b.ownSprite.color = nowBall.prsColorStop;
+        Dress(b);
         return b;
     }
 
+    /// <summary>The equipped ball's size, sprite and colour (moving or waiting) on _ball.</summary>
+    void Dress(Ball _ball)
+    {
+        _ball.transform.localScale = new Vector3(ballSize, ballSize, 1);
+        _ball.ownSprite.sprite = Singleton<PlayerManager>.Instance.ballZip[nowBall.design];
+        _ball.ownSprite.color = _ball.isRunning ? nowBall.prsColorMove : nowBall.prsColorStop;
+    }
+
+    /// <summary>The turn ends once every ball is shot (the shoot routine is over) and down, and no copy is left.</summary>
     void CheckTurnEnd()
     {
-        if (shooting && allShot && downCount >= shotCount && copies.Count == 0) TurnEnd();
+        if (shooting && shootRoutine == null && downCount >= shotCount && copies.Count == 0) TurnEnd();
     }
 
     /// <summary>
@@ -297,16 +295,14 @@ public class BallManager : Singleton<BallManager>
     {
         if (shootRoutine != null) StopCoroutine(shootRoutine);
         shootRoutine = null;
-        foreach (Ball c in copies) if (c != null) Destroy(c.gameObject);
+        foreach (Ball c in copies) Destroy(c.gameObject);
         copies.Clear();
-        bool wasShooting = shooting;
         if (_stop) shooting = false;
-        allShot = true;
         float x = firstDown ? nextStartX : BallStartX;
         ParkBalls(x);
         ballCountInField = 0;
         shootFreeze = false;
-        if (!_stop && wasShooting)
+        if (!_stop && shooting)
         {
             nextStartX = x;
             downCount = shotCount;
@@ -339,11 +335,6 @@ public class BallManager : Singleton<BallManager>
     /// <summary>The pool holds ballCount balls, all waiting at the launch point.</summary>
     public void ResetBalls()
     {
-        if (!ballLoaded) UpdateBall();
-        for (int i = balls.Count - 1; i >= 0; --i)
-        {
-            if (balls[i] == null) balls.RemoveAt(i);
-        }
         while (balls.Count < ballCount) balls.Add(NewBall(Ball.g_BallKind.BASE));
         while (balls.Count > ballCount)
         {
@@ -351,7 +342,7 @@ public class BallManager : Singleton<BallManager>
             balls.RemoveAt(balls.Count - 1);
         }
         ParkBalls(BallStartX);
-        if (launchPoint != null) launchPoint.localPosition = new Vector3(BallStartX, 0);
+        launchPoint.localPosition = new Vector3(BallStartX, 0);
         ballCountInField = 0;
     }
 
@@ -375,16 +366,8 @@ public class BallManager : Singleton<BallManager>
         List<TableData_Ball> data = Singleton<BallDataManager>.Instance.data;
         int chosen = Singleton<PlayerManager>.Instance.chosenBall;
         nowBall = data[chosen < data.Count ? chosen : 0];
-        ballLoaded = true;
         ballSize = Singleton<PlayerManager>.Instance.GetSize(nowBall.size);
-        Sprite[] zip = Singleton<PlayerManager>.Instance.ballZip;
-        foreach (Ball b in balls)
-        {
-            if (b == null) continue;
-            b.transform.localScale = new Vector3(ballSize, ballSize, 1);
-            if (zip.Length > nowBall.design) b.ownSprite.sprite = zip[nowBall.design];
-            b.ownSprite.color = b.isRunning ? nowBall.prsColorMove : nowBall.prsColorStop;
-        }
+        foreach (Ball b in balls) Dress(b);
     }
 
     public void MultiplyBallIngre(int _multiple)
@@ -411,8 +394,8 @@ public class BallManager : Singleton<BallManager>
         BlockManager bm = Singleton<BlockManager>.Instance;
         PlayerManager player = Singleton<PlayerManager>.Instance;
         ReturnAllBall(true);
-        if (bm.clearStagePopup != null) bm.clearStagePopup.SetActive(false);
-        if (bm.clearEffect != null) bm.clearEffect.SetActive(false);
+        bm.clearStagePopup.SetActive(false);
+        bm.clearEffect.SetActive(false);
         bm.ClearBoard();
         bm.Turn = 1;
         ballIngre = 0;
@@ -425,9 +408,7 @@ public class BallManager : Singleton<BallManager>
             ballCount = 1;
             BallStartX = 0;
             BlockColorSetter.CurrentColorIndex = 0;
-            List<BlockHolder> row = bm.NewRow();
-            bm.Wave();
-            BlockColorSetter.SetColor(row);
+            bm.NewRow();
         }
         else if (bm.NowMode == BlockManager.GameMode.STAGE)
         {
@@ -458,8 +439,6 @@ public class BallManager : Singleton<BallManager>
     {
         BlockManager bm = Singleton<BlockManager>.Instance;
         ResetBalls();
-        bm.gameCleared = false;
-        bm.overLine = false;
         bm.itemAvaliable = true;
         GameState = (int)GlobalDefines.g_GameState.WAIT;
         bm.ScoreRefresh();
@@ -497,7 +476,7 @@ public class BallManager : Singleton<BallManager>
     public void LoadUserdata(UserData _data)
     {
         BallStartX = _data.BallStartX;
-        ballCount = Mathf.Max(1, _data.ballCount);
+        ballCount = _data.ballCount;
         ballIngre = _data.ballIngre;
         saveMultiplied = _data.saveMultiplied;
         multiplyUsed = _data.multipleUsed;

@@ -24,12 +24,10 @@ public class BlockHolder : MapHolder
     {
         kind = _kind;
         doub = _doub;
-        subValue = _doub ? 1 : 0;
         HP = _hp;
         maxHP = _hp;
         mapX = _mapX;
         mapY = _mapY;
-        holderKind = (int)GlobalDefines.g_HolderKind.BLOCK;
 
         GameObject g = Instantiate(Singleton<BlockManager>.Instance.blockSamples[_kind]);
         g.transform.parent = transform;
@@ -41,11 +39,7 @@ public class BlockHolder : MapHolder
         block.Init(this);
 
         int tri = _kind - (int)GlobalDefines.g_BlockKind.TRI_1;
-        Sprite[] triSprite = Singleton<BlockManager>.Instance.triSprite;
-        if (tri >= 0 && tri < 4 && triSprite != null && tri < triSprite.Length)
-        {
-            block.ownSprite.sprite = triSprite[tri];
-        }
+        if (tri >= 0 && tri < 4) block.ownSprite.sprite = Singleton<BlockManager>.Instance.triSprite[tri];
         AddGlood(0);
     }
 
@@ -62,8 +56,8 @@ public class BlockHolder : MapHolder
     {
         HP += _value;
         if (HP > maxHP) maxHP = HP;
-        if (hpLabel != null) hpLabel.text = HP > 0 ? HP.ToString() : string.Empty;
-        if (block != null && block.alphaLayer != null) block.AlphaLayerApper();
+        hpLabel.text = HP > 0 ? HP.ToString() : string.Empty;
+        block.AlphaLayerApper();
     }
 
     /// <summary>
@@ -73,17 +67,13 @@ public class BlockHolder : MapHolder
     public void BoomServe(int _score)
     {
         BlockManager manager = Singleton<BlockManager>.Instance;
-        if (manager.boomSample != null)
-        {
-            GameObject boom = Instantiate(manager.boomSample);
-            boom.transform.parent = transform.parent;
-            boom.transform.localPosition = transform.localPosition;
-            boom.transform.localScale = Vector3.one;
-            boom.name = "Boom";
-            boom.SetActive(true);
-            boomDestroy bd = boom.GetComponent<boomDestroy>();
-            if (bd != null) bd.Init(_score);
-        }
+        GameObject boom = Instantiate(manager.boomSample);
+        boom.transform.parent = transform.parent;
+        boom.transform.localPosition = transform.localPosition;
+        boom.transform.localScale = Vector3.one;
+        boom.name = "Boom";
+        boom.SetActive(true);
+        boom.GetComponent<boomDestroy>().Init(_score);
         manager.RemoveHolder(this);
         manager.ScoreRefresh();
         manager.StageClearCheck();
@@ -119,6 +109,5 @@ public class BlockHolder : MapHolder
         }
         transform.localPosition = goal;
         moving = false;
-        block.AfterWave();
     }
 }

@@ -54,7 +54,7 @@ public class BlockManager : Singleton<BlockManager>
     public List<BlockHolder> blockHolders = new List<BlockHolder>();
     public List<BallAdder> adders = new List<BallAdder>();
     /// <summary>Set when a breakable block moved onto the end line.</summary>
-    public bool overLine;
+    bool overLine;
     /// <summary>Stars and stage money of the last stage clear, for StageClearUI.</summary>
     public int lastStars;
     public int lastMoney;
@@ -83,25 +83,30 @@ public class BlockManager : Singleton<BlockManager>
     /// <summary>Takes every block, adder and field item off the board.</summary>
     public void ClearBoard()
     {
-        foreach (BlockHolder h in blockHolders) if (h != null) Destroy(h.gameObject);
-        foreach (BallAdder a in adders) if (a != null) Destroy(a.gameObject);
-        FieldItemManager items = Singleton<FieldItemManager>.Instance;
-        if (items.itemHolders == null) items.GameStart();
-        items.GameOver();
+        foreach (BlockHolder h in blockHolders) Destroy(h.gameObject);
+        foreach (BallAdder a in adders) Destroy(a.gameObject);
+        Singleton<FieldItemManager>.Instance.GameOver();
         ForgetBoard();
         overLine = false;
         gameCleared = false;
         blockCount = 0;
     }
 
+    /// <summary>A copy of _sample under blockParent at _localPosition, in the cells' scale.</summary>
+    GameObject Place(GameObject _sample, Vector3 _localPosition)
+    {
+        GameObject g = Instantiate(_sample);
+        g.transform.parent = blockParent;
+        g.transform.localPosition = _localPosition;
+        g.transform.localScale = new Vector3(GlobalDefines.g_BlockScaleX, GlobalDefines.g_BlockScaleY, 1);
+        g.SetActive(true);
+        return g;
+    }
+
     public BlockHolder MakeBlock(int _kind, int _hp, bool _doub, int _x, int _y)
     {
-        GameObject g = Instantiate(holderSample);
-        g.transform.parent = blockParent;
-        g.transform.localPosition = CellPosition(_x, _y);
-        g.transform.localScale = new Vector3(GlobalDefines.g_BlockScaleX, GlobalDefines.g_BlockScaleY, 1);
+        GameObject g = Place(holderSample, CellPosition(_x, _y));
         g.name = "Block_" + blockHolders.Count;
-        g.SetActive(true);
         BlockHolder h = g.GetComponent<BlockHolder>();
         h.Init(_kind, _hp, _doub, _x, _y);
         blockMap[_x, _y] = h;
@@ -109,23 +114,18 @@ public class BlockManager : Singleton<BlockManager>
         return h;
     }
 
-    public BallAdder MakeAdder(int _x, int _y)
+    void MakeAdder(int _x, int _y)
     {
-        GameObject g = Instantiate(adderSample);
-        g.transform.parent = blockParent;
-        g.transform.localPosition = CellPosition(_x, _y);
-        g.transform.localScale = new Vector3(GlobalDefines.g_BlockScaleX, GlobalDefines.g_BlockScaleY, 1);
+        GameObject g = Place(adderSample, CellPosition(_x, _y));
         g.name = "BallAdder_" + adders.Count;
-        g.SetActive(true);
         BallAdder a = g.GetComponent<BallAdder>();
         a.mapX = _x;
         a.mapY = _y;
         blockMap[_x, _y] = a;
         adders.Add(a);
-        return a;
     }
 
-    public void MakeItem(int _kind, int _x, int _y)
+    void MakeItem(int _kind, int _x, int _y)
     {
         FieldItemManager items = Singleton<FieldItemManager>.Instance;
         items.CreateNewHolder(_kind, _x, _y);
@@ -136,8 +136,8 @@ public class BlockManager : Singleton<BlockManager>
     }
 
     /// <summary>Classic's new top row (row 0): blocks with HP from the turn, some doub, one ball
-    /// adder and, by g_FieldItemChance, one field item.</summary>
-    public List<BlockHolder> NewRow()
+    /// adder and, by g_FieldItemChance, one field item; then every row comes down one.</summary>
+    public void NewRow()
     {
         List<int> free = new List<int>();
         for (int x = 0; x < GlobalDefines.g_MapWidth; ++x) free.Insert(Random.Range(0, free.Count + 1), x);
@@ -161,7 +161,8 @@ public class BlockManager : Singleton<BlockManager>
         {
             MakeItem(Random.Range(1, Singleton<FieldItemManager>.Instance.Samples.Count), free[0], 0);
         }
-        return row;
+        Wave();
+        BlockColorSetter.SetColor(row);
     }
 
     /// <summary>
@@ -289,15 +290,8 @@ public class BlockManager : Singleton<BlockManager>
         Singleton<FieldItemManager>.Instance.ClearUsedItem();
         Purge();
         Turn++;
-        if (NowMode == GameMode.PVP)
-        {
-            RefreshInfo();
-            return false;
-        }
-        List<BlockHolder> row = null;
-        if (NowMode == GameMode.CLASSIC) row = NewRow();
-        Wave();
-        if (row != null) BlockColorSetter.SetColor(row);
+        if (NowMode == GameMode.CLASSIC) NewRow();
+        else if (NowMode == GameMode.STAGE) Wave();
         RefreshInfo();
         return overLine;
     }
@@ -335,9 +329,9 @@ public class BlockManager : Singleton<BlockManager>
     #region damage
     public void RingBell(int _index)
     {
-        if (bellSample == null || blockBells == null || blockBells.Length == 0 || !STD.I.OPTION_FX) return;
+        if (!STD.I.OPTION_FX) return;
         AudioSource source = bellSample.GetComponent<AudioSource>();
-        source.clip = blockBells[Mathf.Clamp(_index, 0, blockBells.Length - 1)];
+        source.clip = blockBells[_index];
         source.Play();
     }
 
@@ -393,13 +387,8 @@ public class BlockManager : Singleton<BlockManager>
 
     void Effect(GameObject _sample, Vector3 _localPosition, float _angle)
     {
-        if (_sample == null) return;
-        GameObject g = Instantiate(_sample);
-        g.transform.parent = blockParent;
-        g.transform.localPosition = _localPosition;
-        g.transform.localScale = new Vector3(GlobalDefines.g_BlockScaleX, GlobalDefines.g_BlockScaleY, 1);
+        GameObject g = Place(_sample, _localPosition);
         g.transform.localEulerAngles = new Vector3(0, 0, _angle);
-        g.SetActive(true);
         if (g.GetComponent<BombExplosionEffect>() == null) StartCoroutine(DestroyLater(g, GlobalDefines.g_BeamSpeed / 10f));
     }
 
@@ -446,12 +435,12 @@ public class BlockManager : Singleton<BlockManager>
 
     public void ScoreRefresh()
     {
-        if (scoreText != null) scoreText.text = Singleton<PlayerManager>.Instance.classicScore.ToString();
+        scoreText.text = Singleton<PlayerManager>.Instance.classicScore.ToString();
         RefreshInfo();
     }
 
     /// <summary>The HUD's info objects: the turn in classic, the stage and the blocks left in a stage.</summary>
-    public void RefreshInfo()
+    void RefreshInfo()
     {
         SetInfo(waveInfoObject, NowMode == GameMode.CLASSIC, "Turn " + Turn);
         SetInfo(stageInfoObject, NowMode == GameMode.STAGE, nowMap == null ? string.Empty : "Stage " + (nowMap.index + 1));
@@ -460,11 +449,8 @@ public class BlockManager : Singleton<BlockManager>
 
     static void SetInfo(GameObject _info, bool _on, string _text)
     {
-        if (_info == null) return;
         _info.SetActive(_on);
-        UILabel label = _info.GetComponent<UILabel>();
-        if (label == null && _info.transform.childCount > 0) label = _info.transform.GetChild(0).GetComponent<UILabel>();
-        if (label != null) label.text = _text;
+        _info.transform.GetChild(0).GetComponent<UILabel>().text = _text;
     }
     #endregion
 
@@ -473,11 +459,9 @@ public class BlockManager : Singleton<BlockManager>
     public void GameOver()
     {
         itemAvaliable = false;
-        Singleton<BallManager>.Instance.GameState = (int)GlobalDefines.g_GameState.OVER;
-        if (NowMode != GameMode.PVP && Singleton<BallManager>.Instance.continuePopup != null)
-        {
-            Singleton<BallManager>.Instance.continuePopup.SetActive(true);
-        }
+        BallManager balls = Singleton<BallManager>.Instance;
+        balls.GameState = (int)GlobalDefines.g_GameState.OVER;
+        if (NowMode != GameMode.PVP) balls.continuePopup.SetActive(true);
     }
 
     public void StageClearCheck()
@@ -518,26 +502,21 @@ public class BlockManager : Singleton<BlockManager>
         }
         Singleton<BallManager>.Instance.ReturnAllBall(true);
         Singleton<BallManager>.Instance.GameState = (int)GlobalDefines.g_GameState.POPUP;
-        if (clearEffect != null) clearEffect.SetActive(true);
-        if (clearStagePopup != null)
-        {
-            clearStagePopup.SetActive(true);
-            clearStagePopup.GetComponent<StageClearUI>().Init(true, true);
-        }
+        clearEffect.SetActive(true);
+        clearStagePopup.SetActive(true);
+        clearStagePopup.GetComponent<StageClearUI>().Init(true, true);
     }
     #endregion
 
     #region save
     public void SaveUserdata(ref UserData _data)
     {
-        if (_data == null) _data = new UserData();
         int size = GlobalDefines.g_MapWidth * (GlobalDefines.g_EndLine + 1);
         _data.BlockHpArray = new int[size];
         _data.BlockMaxHpArray = new int[size];
         _data.ObjectTypeArray = new int[size];
         _data.TypeDetailArray = new int[size];
         _data.turn = Turn;
-        _data.stageIndex = nowMap == null ? -1 : nowMap.index;
         _data.colorIndex = SavedColorIndex;
         for (int x = 0; x < GlobalDefines.g_MapWidth; ++x)
             for (int y = 0; y <= GlobalDefines.g_EndLine; ++y)
@@ -569,7 +548,7 @@ public class BlockManager : Singleton<BlockManager>
     public void LoadUserdata(UserData _data)
     {
         ClearBoard();
-        Turn = Mathf.Max(1, _data.turn);
+        Turn = _data.turn;
         SavedColorIndex = _data.colorIndex;
         for (int i = 0; i < _data.ObjectTypeArray.Length; ++i)
         {
@@ -580,7 +559,7 @@ public class BlockManager : Singleton<BlockManager>
                 case 1:
                     int detail = _data.TypeDetailArray[i];
                     BlockHolder b = MakeBlock(detail % 100, _data.BlockHpArray[i], detail >= 100, x, y);
-                    if (_data.BlockMaxHpArray != null && _data.BlockMaxHpArray[i] > b.maxHP) b.maxHP = _data.BlockMaxHpArray[i];
+                    if (_data.BlockMaxHpArray[i] > b.maxHP) b.maxHP = _data.BlockMaxHpArray[i];
                     b.AddGlood(0);
                     break;
                 case 2:
@@ -597,22 +576,15 @@ public class BlockManager : Singleton<BlockManager>
         RefreshInfo();
     }
 
-    /// <summary>A copy of the game as it is now (balls, board, player part).</summary>
-    public UserData Snapshot()
-    {
-        UserData d = new UserData();
-        Singleton<BallManager>.Instance.SaveUserdata(ref d);
-        SaveUserdata(ref d);
-        Singleton<PlayerManager>.Instance.SaveUserdata(ref d);
-        return d;
-    }
-
-    /// <summary>The game as it is now becomes the start of the next shot; the one before it is
-    /// what UndoAction brings back.</summary>
+    /// <summary>A copy of the game as it is now (balls, board, player part) becomes the start of
+    /// the next shot; the one before it is what UndoAction brings back.</summary>
     public void KeepTurnStart(bool _newGame)
     {
         undoData = _newGame ? null : lastData;
-        lastData = Snapshot();
+        lastData = new UserData();
+        Singleton<BallManager>.Instance.SaveUserdata(ref lastData);
+        SaveUserdata(ref lastData);
+        Singleton<PlayerManager>.Instance.SaveUserdata(ref lastData);
     }
 
     /// <summary>Saves the game in progress of the mode (PVP keeps none).</summary>
@@ -625,7 +597,6 @@ public class BlockManager : Singleton<BlockManager>
     public void UndoAction()
     {
         UserData d = undoData != null ? undoData : lastData;
-        if (d == null) return;
         Singleton<BallManager>.Instance.LoadUserdata(d);
         Singleton<PlayerManager>.Instance.LoadUserdata(d);
         LoadUserdata(d);

@@ -11,13 +11,13 @@ public class HideBlock : Block
 
     public override void BeforeWave(int _mapX, int _mapY)
     {
-        SetHide(!spriteHide);
+        spriteHide = !spriteHide;
+        ownSprite.color = spriteHide ? BlockColorSetter.colorGray : OriginColor;
+        Hide(spriteHide);
     }
 
-    public void SetHide(bool _hide)
+    protected virtual void Hide(bool _hidden)
     {
-        spriteHide = _hide;
-        ownSprite.color = spriteHide ? BlockColorSetter.colorGray : OriginColor;
-        GetComponent<Collider2D>().isTrigger = spriteHide;
+        GetComponent<Collider2D>().isTrigger = _hidden;
     }
 }

@@ -49,8 +49,6 @@ public class EntryBalanceData
 
 	public bool Inited()
 	{
-		return EntryDictionary != null && EntryDictionary.Count > 0
-			&& PriceDictionary != null && PriceDictionary.Count > 0
-			&& RewardDictionary != null && RewardDictionary.Count > 0;
+		return EntryDictionary != null && PriceDictionary != null && RewardDictionary != null;
 	}
 }

@@ -10,9 +10,6 @@ using SimpleJSON;
 /// </summary>
 public class PVP_EventManager : MonoBehaviour, MonoBehaviour_Event
 {
-	public string balanceDataPath = "Json/PVP_Balance";
-	public string entryDataPath = "Json/PVP_Entry";
-
 	void Awake()
 	{
 		Singleton<PVP_SystemSupport>.Instance.eventManager = this;
@@ -22,7 +19,7 @@ public class PVP_EventManager : MonoBehaviour, MonoBehaviour_Event
 	{
 		PVP_SystemSupport support = Singleton<PVP_SystemSupport>.Instance;
 		AI_BalanceData balance = support.BalanceData;
-		string text = Resources.Load<TextAsset>(balanceDataPath).text;
+		string text = Resources.Load<TextAsset>("Json/PVP_Balance").text;
 		JSONNode data = JSONNode.Parse(text);
 
 		balance.PatternChangeTime = data["PatternChangeTime"].AsInt;
@@ -44,7 +41,7 @@ public class PVP_EventManager : MonoBehaviour, MonoBehaviour_Event
 	public void LoadEntryData()
 	{
 		PVP_SystemSupport support = Singleton<PVP_SystemSupport>.Instance;
-		string text = Resources.Load<TextAsset>(entryDataPath).text;
+		string text = Resources.Load<TextAsset>("Json/PVP_Entry").text;
 		support.ParsingEntryData("Price", text);
 		support.ParsingEntryData("Reward", text);
 		support.ParsingEntryData("Entry", text);
@@ -123,44 +120,25 @@ public class PVP_EventManager : MonoBehaviour, MonoBehaviour_Event
 	}
 
 	/// <summary>
-	/// In the background the opponent's silence is not judged; the pause is timed instead.
+	/// In the background the opponent's silence is not judged; the pause is timed instead. Back
+	/// from it, a pause of pauseTimeOutLimit or more ends the duel, a shorter one goes on with the
+	/// connection check.
 	/// </summary>
 	void OnApplicationPause(bool pause)
 	{
-		if(!pause)
+		PVP_SystemSupport support = Singleton<PVP_SystemSupport>.Instance;
+		if(!Singleton<PVP_System>.Instance.GameStarted || Singleton<PVP_System>.Instance.IsGameOvered)	return;
+		if(pause)
 		{
-			Resumed();
+			support.StopConncectionCheck();
+			support.StartPauseCheck();
 			return;
 		}
-		if(!DuelRunning())	return;
-		Singleton<PVP_SystemSupport>.Instance.StopConncectionCheck();
-		Singleton<PVP_SystemSupport>.Instance.StartPauseCheck();
-	}
-
-	void OnApplicationFocus(bool focus)
-	{
-		if(focus)
-			Resumed();
-	}
-
-	/// <summary>
-	/// Back from the background: a pause of pauseTimeOutLimit or more ends the duel, a shorter one
-	/// goes on with the connection check.
-	/// </summary>
-	void Resumed()
-	{
-		PVP_SystemSupport support = Singleton<PVP_SystemSupport>.Instance;
-		if(!DuelRunning())	return;
 		if(support.PauseTimeOut)
 			support.SystemUI.ClientDisconnectPopup(true);
 		else
 			support.StartCheckConnection();
 		support.StopPauseCheck();
 		support.currentPauseTime = 0;
-	}
-
-	bool DuelRunning()
-	{
-		return Singleton<PVP_System>.Instance.GameStarted && !Singleton<PVP_System>.Instance.IsGameOvered;
 	}
 }

@@ -25,16 +25,10 @@ public class PersonalADManager : Singleton<PersonalADManager>
         return (count - GlobalDefines.Public_Ad_CheckPoint) % GlobalDefines.Public_Ad_Round == 0;
     }
 
-    /// <summary>Plays an interstitial (or, when _interstitial is false, a reward video whose result
-    /// is not used); a caller yields on it.</summary>
+    /// <summary>Plays an interstitial (the one kind its caller asks for); a caller yields on it.</summary>
     public IEnumerator ShowAd(bool _interstitial, string _place)
     {
-        InGameAdShowing = true;
-        if (_interstitial)
-            yield return G.Ads.InterstitialAd.ProcessShow(_place);
-        else
-            yield return G.Ads.RewardVideoAd.ProcessShow(_place, ok => { });
-        InGameAdShowing = false;
+        return G.Ads.InterstitialAd.ProcessShow(_place);
     }
 
     /// <summary>Plays a reward video with a loading popup under _parent, then calls _success or _fail.</summary>
@@ -45,12 +39,10 @@ public class PersonalADManager : Singleton<PersonalADManager>
 
     IEnumerator RewardVideo(Transform _parent, VideoCallback _success, VideoCallback _fail, string _place)
     {
-        InGameAdShowing = true;
         GameObject loading = STM.I.PopupLoading(_parent);
         bool watched = false;
         yield return G.Ads.RewardVideoAd.ProcessShow(_place, ok => watched = ok);
         Destroy(loading);
-        InGameAdShowing = false;
 
         if (watched)
             _success();

@@ -17,8 +17,6 @@ public class PopupParent : MonoBehaviour
     public GameObject poorPopup;
     public GameObject starRatingPopup;
 
-    bool countingStars;
-
     void Update()
     {
         // The airship is gone once its flight has ended.
@@ -41,7 +39,7 @@ public class PopupParent : MonoBehaviour
 
         // A reward still waiting for its stars (the airship went before they landed) is paid now.
         StarUI ui = StarUI.GetComponent<StarUI>();
-        if (ui.lateUpdateStar > 0 && !countingStars && (airship == null || airship.GetComponent<AdAirship>() == null))
+        if (ui.lateUpdateStar > 0 && !ui.UpdateLater && (airship == null || airship.GetComponent<AdAirship>() == null))
             StarAddEffect(ui.lateUpdateStar);
     }
 
@@ -89,7 +87,8 @@ public class PopupParent : MonoBehaviour
         }, () => Destroy(airship), "비행선");
     }
 
-    /// <summary>Pays the gems and counts StarUI's label up to the new total, one a frame.</summary>
+    /// <summary>Pays the gems and counts StarUI's label up to the new total, one a frame (UpdateLater
+    /// holds the label meanwhile).</summary>
     public void StarAddEffect(int _value)
     {
         StarUI ui = StarUI.GetComponent<StarUI>();
@@ -101,7 +100,6 @@ public class PopupParent : MonoBehaviour
 
     IEnumerator CountStars(StarUI _ui)
     {
-        countingStars = true;
         while (_ui.lateUpdateStar > 0)
         {
             _ui.lateUpdateStar--;
@@ -109,6 +107,5 @@ public class PopupParent : MonoBehaviour
             yield return null;
         }
         _ui.UpdateLater = false;
-        countingStars = false;
     }
 }

@@ -2,19 +2,6 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 
 /// <summary>
-/// Counts the scene loads, so that each Singleton knows when to look at a new scene.
-/// </summary>
-public static class SingletonSceneCount
-{
-    public static int loads;
-
-    static SingletonSceneCount()
-    {
-        SceneManager.sceneLoaded += (scene, mode) => loads++;
-    }
-}
-
-/// <summary>
 /// A manager with one instance. Instance answers the cached one while the scene stays the same;
 /// after a scene load the new scene's own instance comes first; else the cached one if it is
 /// alive; else a new GameObject carrying T, kept across scene loads.
@@ -22,17 +9,23 @@ public static class SingletonSceneCount
 public class Singleton<T> : MonoBehaviour where T : MonoBehaviour
 {
     static T instance;
+    static int sceneLoads;
     static int instanceLoads = -1;
     static bool created;
+
+    static Singleton()
+    {
+        SceneManager.sceneLoaded += (scene, mode) => sceneLoads++;
+    }
 
     public static T Instance
     {
         get
         {
-            if (instance != null && instanceLoads == SingletonSceneCount.loads)
+            if (instance != null && instanceLoads == sceneLoads)
                 return instance;
 
-            instanceLoads = SingletonSceneCount.loads;
+            instanceLoads = sceneLoads;
             T found = null;
             foreach (T t in FindObjectsOfType<T>())
             {

@@ -25,7 +25,7 @@ public class StageClearUI : MonoBehaviour
         moneyLabel.text = _clear ? "+" + bm.lastMoney : string.Empty;
         for (int i = 0; i < stars.Length; ++i) stars[i].SetActive(i < earned);
         nextButton.SetActive(_clear && stage < Singleton<MapDataManager>.Instance.data.Count);
-        if (bm.clearEffect != null) bm.clearEffect.SetActive(_clear && _effect);
+        bm.clearEffect.SetActive(_effect);
     }
 
     void Update()

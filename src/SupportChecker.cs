@@ -27,7 +27,6 @@ public class SupportChecker : MonoBehaviour
 
         BlockManager bm = Singleton<BlockManager>.Instance;
         DataManager data = Singleton<DataManager>.Instance;
-        data.Table_Load();
         bm.ForgetBoard();
         bm.AdderTweenMarkObject = ballManager.adderTweenMark;
         ballManager.UpdateBall();
@@ -37,11 +36,10 @@ public class SupportChecker : MonoBehaviour
             case BlockManager.GameMode.CLASSIC:
                 data.Load_userData(BlockManager.GameMode.CLASSIC);
                 UserData saved = data.classicUserData;
-                if (saved != null && saved.ObjectTypeArray != null && saved.ObjectTypeArray.Length > 0)
+                if (saved != null)
                 {
                     ballManager.LoadUserdata(saved);
                     Singleton<PlayerManager>.Instance.LoadUserdata(saved);
-                    bm.nowMap = null;
                     bm.LoadUserdata(saved);
                     ballManager.StartGame(false);
                 }
@@ -51,9 +49,7 @@ public class SupportChecker : MonoBehaviour
                 }
                 break;
             case BlockManager.GameMode.STAGE:
-                if (data.stageUserData == null) data.stageUserData = new UserData();
-                data.CleanUpUserData(BlockManager.GameMode.STAGE);
-                ballManager.MakeNewGame(bm.nowMap == null ? 0 : bm.nowMap.index);
+                ballManager.MakeNewGame();
                 break;
             case BlockManager.GameMode.PVP:
                 if (pvpAsked) Start_PVP_Game();
@@ -73,7 +69,7 @@ public class SupportChecker : MonoBehaviour
         PVP_SystemSupport pvp = Singleton<PVP_SystemSupport>.Instance;
         int[][] leagues = { GlobalDefines.MapIndex_League1, GlobalDefines.MapIndex_League2, GlobalDefines.MapIndex_League3,
             GlobalDefines.MapIndex_League4, GlobalDefines.MapIndex_League5 };
-        int[] list = leagues[Mathf.Clamp(pvp.currentLeagueID, 1, 5) - 1];
+        int[] list = leagues[pvp.currentLeagueID - 1];
         TableData_Map map = Singleton<MapDataManager>.Instance.pvpDataMaps[list[Random.Range(0, list.Length)]];
 
         pvp.CurreDataMap = map;

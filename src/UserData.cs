@@ -20,7 +20,6 @@ public class UserData
 
     // BlockManager
     public int turn;
-    public int stageIndex = -1;
     public int colorIndex;
     /// <summary>HP of the block in each cell (0 for none).</summary>
     public int[] BlockHpArray;

@@ -8,13 +8,11 @@ public static class G
     {
         /// <summary>Makes the next reward video fail (consumed by that show).</summary>
         public static bool FailNext;
-        public static int ShowCount;
 
         public static class InterstitialAd
         {
             public static IEnumerator ProcessShow(string place)
             {
-                ShowCount++;
                 yield break;
             }
         }
@@ -23,7 +21,6 @@ public static class G
         {
             public static IEnumerator ProcessShow(string place, Action<bool> done)
             {
-                ShowCount++;
                 bool ok = !FailNext;
                 FailNext = false;
                 done(ok);

@@ -5,9 +5,9 @@ using UnityEngine;
 public class NGUI_MYSET : MonoBehaviour
 {
     /// <summary>Part of the remaining distance covered each frame.</summary>
-    public float Step = 0.2f;
-    public GameObject xTarget;
-    public GameObject yTarget;
+    const float Step = 0.2f;
+    GameObject xTarget;
+    GameObject yTarget;
 
     public void UTIL_X추적(GameObject target) { xTarget = target; }
     public void UTIL_Y추적(GameObject target) { yTarget = target; }

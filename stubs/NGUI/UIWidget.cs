@@ -1,4 +1,4 @@
-// Stands in for NGUI's widgets: UIWidget (size, colour, depth, anchors), UILabel, UISprite,
+// Stands in for NGUI's widgets: UIWidget (size, colour, anchor), UILabel, UISprite,
 // UITexture, and the atlas data (UIAtlas, UISpriteData).
 using System.Collections.Generic;
 using UnityEngine;
@@ -10,17 +10,8 @@ public class UIWidget : MonoBehaviour
     public int width = 100;
     public int height = 100;
     public Color color = Color.white;
-    public int depth;
-
-    /// <summary>Set by SetAnchor: the target and the pixel offsets of each side.</summary>
+    /// <summary>Set by SetAnchor.</summary>
     public GameObject anchorTarget;
-    public int anchorLeft, anchorBottom, anchorRight, anchorTop;
-
-    public float alpha
-    {
-        get { return color.a; }
-        set { Color c = color; c.a = value; color = c; }
-    }
 
     public void MarkAsChanged() { }
 
@@ -28,11 +19,7 @@ public class UIWidget : MonoBehaviour
     public void SetAnchor(GameObject go, int left, int bottom, int right, int top)
     {
         anchorTarget = go;
-        anchorLeft = left;
-        anchorBottom = bottom;
-        anchorRight = right;
-        anchorTop = top;
-        UIWidget w = go != null ? go.GetComponent<UIWidget>() : null;
+        UIWidget w = go.GetComponent<UIWidget>();
         if (w != null)
         {
             width = w.width - left + right;
@@ -40,7 +27,7 @@ public class UIWidget : MonoBehaviour
         }
     }
 
-    public virtual void MakePixelPerfect() { }
+    public void MakePixelPerfect() { }
 }
 
 public class UILabel : UIWidget

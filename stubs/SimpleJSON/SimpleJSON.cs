@@ -28,13 +28,14 @@ namespace SimpleJSON
             get { return new JSONNode(_n is JsonArray a && i >= 0 && i < a.Count ? a[i] : null); }
         }
 
+        /// <summary>The array's length; 0 for other nodes.</summary>
         public int Count
         {
-            get { return _n is JsonArray a ? a.Count : _n is JsonObject o ? o.Count : 0; }
+            get { return _n is JsonArray a ? a.Count : 0; }
         }
 
         /// <summary>The raw text of a string or number (null for an empty node).</summary>
-        public string Value
+        string Value
         {
             get
             {

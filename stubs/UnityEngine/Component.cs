@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine: Component, Behaviour (enabled) and MonoBehaviour (coroutines).
 using System.Collections;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -11,14 +10,9 @@ namespace UnityEngine
         public GameObject gameObject => go;
         public Transform transform => go?.transform;
         public override string name { get => go.name; set => go.name = value; }
-        public string tag { get => go.tag; set => go.tag = value; }
 
         public T GetComponent<T>() => go.GetComponent<T>();
-        public Component GetComponent(System.Type type) => go.GetComponent(type);
         public T[] GetComponents<T>() => go.GetComponents<T>();
-        public T GetComponentInChildren<T>(bool includeInactive = false) => go.GetComponentInChildren<T>(includeInactive);
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false) => go.GetComponentsInChildren<T>(includeInactive);
-        public void SendMessage(string methodName) => go.SendMessage(methodName);
         public void SendMessage(string methodName, object value) => go.SendMessage(methodName, value);
     }
 
@@ -53,7 +47,6 @@ namespace UnityEngine
     public class MonoBehaviour : Behaviour
     {
         internal bool awoken, started, live;
-        internal readonly List<Coroutine> routines = new List<Coroutine>();
 
         /// <summary>Runs the routine at once up to its first yield; on an inactive object logs an error and returns null.</summary>
         public Coroutine StartCoroutine(IEnumerator routine)
@@ -64,23 +57,24 @@ namespace UnityEngine
                 return null;
             }
             var c = new Coroutine(this, routine);
-            routines.Add(c);
             EngineHost.routines.Add(c);
             c.Advance();
             return c;
         }
 
-        public void StopCoroutine(Coroutine routine) => routine?.Finish();
-
-        public void StopCoroutine(IEnumerator routine)
+        public void StopCoroutine(Coroutine routine)
         {
-            foreach (Coroutine c in routines.ToArray())
-                if (c.root == routine) c.Finish();
+            if (routine != null) routine.done = true;
         }
 
-        public void StopAllCoroutines()
+        public void StopCoroutine(IEnumerator routine) => Stop(c => c.root == routine);
+
+        public void StopAllCoroutines() => Stop(c => true);
+
+        void Stop(System.Predicate<Coroutine> match)
         {
-            foreach (Coroutine c in routines.ToArray()) c.Finish();
+            foreach (Coroutine c in EngineHost.routines)
+                if (c.owner == this && match(c)) c.done = true;
         }
     }
 }

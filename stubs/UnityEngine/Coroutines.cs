@@ -5,9 +5,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class YieldInstruction { }
-
-    public sealed class WaitForSeconds : YieldInstruction
+    public sealed class WaitForSeconds
     {
         internal readonly float seconds;
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
@@ -19,10 +17,10 @@ namespace UnityEngine
         public abstract bool keepWaiting { get; }
         public object Current => null;
         public bool MoveNext() => keepWaiting;
-        public virtual void Reset() { }
+        public void Reset() { }
     }
 
-    public sealed class Coroutine : YieldInstruction
+    public sealed class Coroutine
     {
         internal readonly MonoBehaviour owner;
         internal readonly IEnumerator root;
@@ -39,8 +37,6 @@ namespace UnityEngine
             this.root = root;
             stack.Push(root);
         }
-
-        internal void Finish() { done = true; owner.routines.Remove(this); }
 
         internal bool Ready => !done && Time.frameCount > waitFrame && (waitFor == null || waitFor.done) && Time.timeD >= waitUntil - 1e-6;
 
@@ -69,14 +65,14 @@ namespace UnityEngine
                 catch (System.Exception e)
                 {
                     EngineHost.Report(e);
-                    Finish();
+                    done = true;
                     return;
                 }
                 if (done) return;
                 if (!more)
                 {
                     stack.Pop();
-                    if (stack.Count == 0) { Finish(); ResumeWaiters(); return; }
+                    if (stack.Count == 0) { done = true; ResumeWaiters(); return; }
                     continue;
                 }
                 object y = top.Current;

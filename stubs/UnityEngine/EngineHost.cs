@@ -18,8 +18,8 @@ namespace UnityEngine
         /// <summary>Exceptions thrown by game callbacks and coroutines (logged and swallowed, as Unity does); cleared by Reset.</summary>
         public static readonly List<Exception> Exceptions = new List<Exception>();
 
-        /// <summary>One frame: scene load, Start, Update, coroutines, physics (FixedUpdate, bodies, contacts), LateUpdate, destroys, input edges.</summary>
-        public static void Step(float deltaTime = 1f / 60f)
+        /// <summary>One frame: scene load, Start, Update, coroutines, physics (bodies, contacts), LateUpdate, destroys, input edges.</summary>
+        public static void Step(float deltaTime)
         {
             Time.BeginFrame(deltaTime);
             SceneManager.FinishLoad();
@@ -33,11 +33,10 @@ namespace UnityEngine
             ForStarted(list, "Update");
             foreach (Coroutine c in routines.ToArray())
                 if (c.Ready && !c.owner.destroyed) c.Advance();
-            ForStarted(list, "FixedUpdate");
             Physics2D.Simulate(Time.deltaTime);
             ForStarted(list, "LateUpdate");
             routines.RemoveAll(c => c.done);
-            for (int i = 0; i < 10 && destroyQueue.Count > 0; i++)
+            while (destroyQueue.Count > 0)
             {
                 Object[] q = destroyQueue.ToArray();
                 destroyQueue.Clear();
@@ -46,7 +45,7 @@ namespace UnityEngine
             Input.EndFrame();
         }
 
-        public static void Run(int frames, float deltaTime = 1f / 60f)
+        public static void Run(int frames, float deltaTime)
         {
             for (int i = 0; i < frames; i++) Step(deltaTime);
         }
@@ -54,11 +53,7 @@ namespace UnityEngine
         /// <summary>Drops every object (persistent ones too) without callbacks; keeps the registered scene builders.</summary>
         public static void Reset()
         {
-            foreach (GameObject g in objects)
-            {
-                g.destroyed = true;
-                foreach (Component c in g.comps) c.destroyed = true;
-            }
+            foreach (GameObject g in objects) Drop(g);
             objects.Clear();
             routines.Clear();
             destroyQueue.Clear();
@@ -73,8 +68,6 @@ namespace UnityEngine
         /// <summary>Keeps go's hierarchy out of the scene: never updated or found, no lifecycle calls; Instantiate clones it into the scene.</summary>
         public static GameObject MakePrefab(GameObject go)
         {
-            bool was = go.activeInHierarchy && !go.IsPrefab;
-            if (was) Walk(go, false);
             go.prefab = true;
             return go;
         }
@@ -145,16 +138,12 @@ namespace UnityEngine
         internal static void Send(GameObject g, string name, object value, bool hasArg)
         {
             if (!g.activeInHierarchy) return;
-            bool found = false;
             foreach (Component c in g.comps.ToArray())
             {
                 if (!(c is MonoBehaviour mb) || c.destroyed) continue;
                 Entry e = Find(mb.GetType(), name, hasArg);
-                if (e == null || (!hasArg && e.n == 1)) continue;
-                found = true;
-                Invoke(mb, e, value);
+                if (e != null && (hasArg || e.n == 0)) Invoke(mb, e, value);
             }
-            if (!found) Debug.LogError("SendMessage " + name + " has no receiver!");
         }
 
         internal static void Attach(GameObject g, Component c) => (c.go = g).comps.Add(c);
@@ -201,7 +190,7 @@ namespace UnityEngine
                 if (!(c is Behaviour b) || b.pending) continue;
                 if (!(b is MonoBehaviour mb)) { if (b.en) b.Switched(activate); }
                 else if (activate) { Awake(mb); Enable(mb); }
-                else { Disable(mb); mb.StopAllCoroutines(); }
+                else End(mb);
             }
             foreach (Transform ch in g.transform.children.ToArray())
                 if (ch.go.activeFlag) Walk(ch.go, activate);
@@ -224,20 +213,16 @@ namespace UnityEngine
             foreach (MonoBehaviour mb in list) Enable(mb);
         }
 
-        internal static IEnumerable<Object> FindAll(Type type)
+        /// <summary>The active scene objects (prefabs left out), as Find and FindObjectOfType see them.</summary>
+        internal static IEnumerable<GameObject> Active()
         {
             foreach (GameObject g in objects.ToArray())
-            {
-                if (g.destroyed || g.IsPrefab || !g.activeInHierarchy) continue;
-                if (type == typeof(GameObject)) { yield return g; continue; }
-                foreach (Component c in g.comps)
-                    if (!c.destroyed && type.IsInstanceOfType(c)) yield return c;
-            }
+                if (!g.destroyed && !g.IsPrefab && g.activeInHierarchy) yield return g;
         }
 
         internal static void QueueDestroy(Object obj)
         {
-            if (obj != null && !destroyQueue.Contains(obj)) destroyQueue.Add(obj);
+            if (obj != null) destroyQueue.Add(obj);
         }
 
         internal static void DestroyScene()
@@ -254,49 +239,45 @@ namespace UnityEngine
                 DestroyTree(g);
                 g.transform.parentT?.children.Remove(g.transform);
                 g.transform.parentT = null;
+                return;
             }
-            else if (obj is Component c && !(c is Transform))
-            {
-                if (c is MonoBehaviour mb) EndBehaviour(mb);
-                c.destroyed = true;
-                c.go.comps.Remove(c);
-            }
-            else if (!(obj is Component)) obj.destroyed = true;
+            var c = (Component)obj;
+            if (c is MonoBehaviour mb) End(mb);
+            c.destroyed = true;
+            c.go.comps.Remove(c);
         }
 
-        static void EndBehaviour(MonoBehaviour mb)
+        static void End(MonoBehaviour mb)
         {
             Disable(mb);
             mb.StopAllCoroutines();
-            if (mb.awoken && !mb.destroyed) Call(mb, "OnDestroy");
         }
 
         static void DestroyTree(GameObject g)
         {
             foreach (Component c in g.comps.ToArray())
-                if (c is MonoBehaviour mb) EndBehaviour(mb);
+                if (c is MonoBehaviour mb) End(mb);
             foreach (Transform ch in g.transform.children.ToArray()) DestroyTree(ch.go);
-            g.destroyed = true;
-            foreach (Component c in g.comps) c.destroyed = true;
+            Drop(g);
             objects.Remove(g);
         }
 
-        internal static Object Clone(Object original)
+        static void Drop(GameObject g)
         {
-            GameObject src = original as GameObject ?? ((Component)original).gameObject;
+            g.destroyed = true;
+            foreach (Component c in g.comps) c.destroyed = true;
+        }
+
+        internal static GameObject Clone(GameObject src)
+        {
             var map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
             GameObject root = CopyTree(src, map);
             root.name = src.name + "(Clone)";
             foreach (KeyValuePair<object, object> kv in map)
-            {
-                if (!(kv.Key is Component sc) || sc is Transform) continue;
-                CopyFields(sc, kv.Value, sc.GetType(), map, 0);
-                if (sc is Behaviour sb) ((Behaviour)kv.Value).en = sb.en;
-                if (kv.Value is Behaviour nb) nb.pending = building;
-            }
+                if (kv.Key is Component sc && !(sc is Transform)) CopyFields(sc, kv.Value, map);
             root.transform.PlaceAtWorldOf(src.transform);
-            if (!building && !root.IsPrefab && root.activeInHierarchy) Walk(root, true);
-            return (Object)map[original];
+            if (!building && root.activeInHierarchy) Walk(root, true);
+            return root;
         }
 
         static GameObject CopyTree(GameObject src, Dictionary<object, object> map)
@@ -312,6 +293,11 @@ namespace UnityEngine
                 var n = (Component)Activator.CreateInstance(c.GetType(), true);
                 Attach(g, n);
                 map[c] = n;
+                if (n is Behaviour b)
+                {
+                    b.en = ((Behaviour)c).en;
+                    b.pending = building;
+                }
             }
             foreach (Transform ch in src.transform.children)
             {
@@ -322,66 +308,54 @@ namespace UnityEngine
             return g;
         }
 
-        static readonly HashSet<Type> engineBases = new HashSet<Type> { typeof(object), typeof(Object), typeof(Component), typeof(Behaviour), typeof(MonoBehaviour) };
+        static readonly HashSet<Type> engineBases = new HashSet<Type> { typeof(Component), typeof(Behaviour), typeof(MonoBehaviour) };
 
         /// <summary>
-        /// Copies what Unity serializes: public and [SerializeField] fields, not [NonSerialized], readonly or
-        /// non-serializable ones. Stand-in types (this library) copy all their fields. References into the
-        /// cloned hierarchy point at the clones.
+        /// Copies what Unity serializes: public and [SerializeField] fields, not [NonSerialized] or readonly
+        /// ones. Stand-in types (this library) copy all their fields. References into the cloned hierarchy
+        /// point at the clones.
         /// </summary>
-        static void CopyFields(object src, object dst, Type t, Dictionary<object, object> map, int depth)
+        static void CopyFields(Component src, object dst, Dictionary<object, object> map)
         {
-            for (; t != null && !engineBases.Contains(t); t = t.BaseType)
+            for (Type t = src.GetType(); !engineBases.Contains(t); t = t.BaseType)
             {
                 bool stub = t.Assembly == typeof(Object).Assembly;
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
                     if (f.IsDefined(typeof(NonSerializedAttribute))) continue;
                     if (!stub && (f.IsInitOnly || (!f.IsPublic && !f.IsDefined(typeof(SerializeField))))) continue;
-                    if (CopyValue(f.GetValue(src), map, stub, depth, out object v)) f.SetValue(dst, v);
+                    if (CopyValue(f.GetValue(src), map, stub, out object v)) f.SetValue(dst, v);
                 }
             }
         }
 
-        static bool CopyValue(object v, Dictionary<object, object> map, bool stub, int depth, out object r)
+        /// <summary>The value for the clone (arrays and lists copied); false where the field keeps its default (other objects of the game's types).</summary>
+        static bool CopyValue(object v, Dictionary<object, object> map, bool stub, out object r)
         {
             r = v;
-            if (v == null || v is string) return true;
+            if (v == null || v is string || v.GetType().IsValueType) return true;
             if (v is Object o)
             {
                 if (map.TryGetValue(o, out object m)) r = m;
                 return true;
             }
-            if (v is Delegate) return false;
-            Type t = v.GetType();
-            if (t.IsValueType) return true;
-            if (depth > 10) return false;
             if (v is Array a)
             {
-                if (a.Rank != 1) { r = a.Clone(); return stub; }
-                Array n = Array.CreateInstance(t.GetElementType(), a.Length);
+                Array n = Array.CreateInstance(a.GetType().GetElementType(), a.Length);
                 for (int i = 0; i < a.Length; i++)
-                    if (CopyValue(a.GetValue(i), map, stub, depth + 1, out object e)) n.SetValue(e, i);
+                    if (CopyValue(a.GetValue(i), map, stub, out object e)) n.SetValue(e, i);
                 r = n;
                 return true;
             }
-            if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>))
+            if (v is IList list && v.GetType().IsGenericType && v.GetType().GetGenericTypeDefinition() == typeof(List<>))
             {
-                var l = (IList)Activator.CreateInstance(t);
-                foreach (object e in (IList)v)
+                var l = (IList)Activator.CreateInstance(v.GetType());
+                foreach (object e in list)
                 {
-                    CopyValue(e, map, stub, depth + 1, out object x);
+                    CopyValue(e, map, stub, out object x);
                     l.Add(x);
                 }
                 r = l;
-                return true;
-            }
-            if (t.IsDefined(typeof(SerializableAttribute), false) && !t.FullName.StartsWith("System."))
-            {
-                object n = t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
-                    ? Activator.CreateInstance(t, true) : System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(t);
-                CopyFields(v, n, t, map, depth + 1);
-                r = n;
                 return true;
             }
             return stub;

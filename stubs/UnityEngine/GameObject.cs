@@ -17,8 +17,6 @@ namespace UnityEngine
         public Transform transform => tr;
         public GameObject gameObject => this;
 
-        public GameObject() : this("New Game Object") { }
-
         public GameObject(string name)
         {
             this.name = name;
@@ -69,13 +67,11 @@ namespace UnityEngine
             return c;
         }
 
-        public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
-
-        public Component GetComponent(Type type)
+        public T GetComponent<T>()
         {
             foreach (Component c in comps)
-                if (!c.destroyed && type.IsInstanceOfType(c)) return c;
-            return null;
+                if (!c.destroyed && c is T t) return t;
+            return default;
         }
 
         public T[] GetComponents<T>()
@@ -86,34 +82,13 @@ namespace UnityEngine
             return list.ToArray();
         }
 
-        public T GetComponentInChildren<T>(bool includeInactive = false)
-        {
-            T[] all = GetComponentsInChildren<T>(includeInactive);
-            return all.Length > 0 ? all[0] : default;
-        }
-
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false)
-        {
-            var list = new List<T>();
-            Collect(this, list, includeInactive);
-            return list.ToArray();
-        }
-
-        static void Collect<T>(GameObject g, List<T> list, bool includeInactive)
-        {
-            if (!includeInactive && !g.activeInHierarchy) return;
-            list.AddRange(g.GetComponents<T>());
-            foreach (Transform ch in g.tr.children) Collect(ch.go, list, includeInactive);
-        }
-
         /// <summary>Finds an active scene object by name, or by a path such as "Parent/Child" ("/Root/Child" from a root).</summary>
         public static GameObject Find(string name)
         {
             string[] parts = name.TrimStart('/').Split('/');
             bool fromRoot = name.StartsWith("/");
-            foreach (GameObject g in EngineHost.objects.ToArray())
+            foreach (GameObject g in EngineHost.Active())
             {
-                if (g.destroyed || g.IsPrefab || !g.activeInHierarchy) continue;
                 Transform t = g.tr;
                 int i = parts.Length - 1;
                 while (i >= 0 && t != null && t.go.name == parts[i]) { t = t.parentT; i--; }

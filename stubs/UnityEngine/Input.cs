@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum KeyCode { None = 0, Escape = 27, Space = 32, Return = 13 }
+    public enum KeyCode { Escape = 27 }
 
     public static class Input
     {
@@ -11,7 +11,6 @@ namespace UnityEngine
         static readonly HashSet<KeyCode> keyUps = new HashSet<KeyCode>();
 
         public static Vector3 mousePosition { get; private set; }
-        public static int touchCount => 0;
 
         /// <summary>Host side: the pointer in pixels of the 720x1280 screen, (0,0) bottom left. Press and release edges show during the next frame.</summary>
         public static void SetMouse(Vector3 pixelPosition, bool isPressed)

@@ -31,38 +31,33 @@ namespace UnityEngine
 
         public override int GetHashCode() => System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this);
 
-        public override string ToString() => name + " (" + GetType().FullName + ")";
-
         /// <summary>Removes the object at the end of the frame (a component alone, or a GameObject with its children).</summary>
         public static void Destroy(Object obj) => EngineHost.QueueDestroy(obj);
 
-        public static void DontDestroyOnLoad(Object obj)
-        {
-            GameObject go = obj as GameObject ?? (obj as Component)?.gameObject;
-            if (go != null) go.transform.root.gameObject.persistent = true;
-        }
+        /// <summary>Keeps the root GameObject obj across LoadScene.</summary>
+        public static void DontDestroyOnLoad(Object obj) => ((GameObject)obj).persistent = true;
 
         /// <summary>Clones the hierarchy; the clone's root sits at the original's world position, with no parent.</summary>
-        public static T Instantiate<T>(T original) where T : Object => (T)EngineHost.Clone(original);
+        public static T Instantiate<T>(T original) where T : Object => (T)(Object)EngineHost.Clone(original as GameObject);
 
         public static T FindObjectOfType<T>() where T : Object
         {
-            foreach (Object o in EngineHost.FindAll(typeof(T))) return (T)o;
+            foreach (T o in FindAll<T>()) return o;
             return null;
         }
 
-        public static T[] FindObjectsOfType<T>() where T : Object
+        public static T[] FindObjectsOfType<T>() where T : Object => new List<T>(FindAll<T>()).ToArray();
+
+        static IEnumerable<T> FindAll<T>()
         {
-            var list = new List<T>();
-            foreach (Object o in EngineHost.FindAll(typeof(T))) list.Add((T)o);
-            return list.ToArray();
+            foreach (GameObject g in EngineHost.Active())
+                foreach (Component c in g.comps)
+                    if (!c.destroyed && c is T t) yield return t;
         }
     }
 
-    [AttributeUsage(AttributeTargets.Field)]
     public sealed class SerializeField : Attribute { }
 
-    [AttributeUsage(AttributeTargets.Method, AllowMultiple = true)]
     public sealed class ContextMenu : Attribute
     {
         public ContextMenu(string itemName) { }

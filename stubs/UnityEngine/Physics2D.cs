@@ -1,6 +1,6 @@
-// Stand-in for the Unity engine: 2D physics. Bodies move by their velocity (gravity where gravityScale is set);
-// circle-box and circle-circle contacts (boxes axis-aligned in world space) send OnCollisionEnter2D and bounce the
-// moving circle, or for triggers OnTriggerEnter2D / OnTriggerStay2D; CircleCast finds the first hit along a ray.
+// Stand-in for the Unity engine: 2D physics. Bodies move by their velocity and gravity; contacts of a circle on a body's object
+// with a box or a circle (boxes axis-aligned in world space) send OnCollisionEnter2D and bounce the circle, or for
+// triggers OnTriggerEnter2D / OnTriggerStay2D; CircleCast finds the first box hit along a ray.
 using System;
 using System.Collections.Generic;
 
@@ -9,9 +9,8 @@ namespace UnityEngine
     public class Rigidbody2D : Component
     {
         public Vector2 velocity;
+        /// <summary>How much of Physics2D.gravity pulls the body (the game keeps it 0 for its balls).</summary>
         public float gravityScale = 1f;
-        public bool isKinematic;
-        public bool simulated = true;
         internal Vector2 force;
 
         /// <summary>Mass 1, ForceMode2D.Force: adds force*dt to the velocity at the next physics step.</summary>
@@ -21,19 +20,8 @@ namespace UnityEngine
     public class Collider2D : Behaviour
     {
         public bool isTrigger;
-        public Vector2 offset;
 
-        public Rigidbody2D attachedRigidbody
-        {
-            get
-            {
-                Rigidbody2D rb = null;
-                for (Transform t = transform; t != null && rb == null; t = t.parentT) rb = t.go.GetComponent<Rigidbody2D>();
-                return rb;
-            }
-        }
-
-        internal Vector2 Center => transform.TransformPoint(offset);
+        internal Vector2 Center => transform.position;
     }
 
     public class CircleCollider2D : Collider2D
@@ -50,55 +38,32 @@ namespace UnityEngine
         internal Vector2 Half => new Vector2(size.x * Mathf.Abs(transform.lossyScale.x) / 2, size.y * Mathf.Abs(transform.lossyScale.y) / 2);
     }
 
-    public struct ContactPoint2D
-    {
-        public Vector2 point;
-        /// <summary>Points from the other collider toward the receiver of the message.</summary>
-        public Vector2 normal;
-        public Collider2D collider;
-        public Collider2D otherCollider;
-    }
-
-    /// <summary>What a behaviour's OnCollisionEnter2D receives: collider, gameObject and rigidbody are the OTHER side's.</summary>
+    /// <summary>What a behaviour's OnCollisionEnter2D receives: collider and gameObject are the OTHER side's.</summary>
     public class Collision2D
     {
         public Collider2D collider;
-        public Rigidbody2D rigidbody;
-        public ContactPoint2D[] contacts;
         public GameObject gameObject => collider.gameObject;
         public Transform transform => collider.transform;
     }
 
     public struct RaycastHit2D
     {
-        public Vector2 point;
         public Vector2 normal;
-        public Vector2 centroid;
         public float distance;
         public Collider2D collider;
         public Transform transform => collider != null ? collider.transform : null;
-        public Rigidbody2D rigidbody => collider != null ? collider.attachedRigidbody : null;
-        public static implicit operator bool(RaycastHit2D hit) => hit.collider != null;
     }
 
     public struct LayerMask
     {
-        static readonly string[] names = { "Default", "TransparentFX", "Ignore Raycast", null, "Water", "UI", null, null, "Wall", "Ball", "Block", "Item" };
+        static readonly string[] names = { "Default", "TransparentFX", "Ignore Raycast", null, "Water", "UI", null, null, "Wall", "Ball" };
 
         public static int NameToLayer(string layerName) => Array.IndexOf(names, layerName);
-
-        public static int GetMask(params string[] layerNames)
-        {
-            int m = 0;
-            foreach (string n in layerNames) m |= NameToLayer(n) < 0 ? 0 : 1 << NameToLayer(n);
-            return m;
-        }
     }
 
     public static class Physics2D
     {
-        public static Vector2 gravity { get; set; } = new Vector2(0, -9.81f);
-
+        static readonly Vector2 Gravity = new Vector2(0, -9.81f);
         static HashSet<(Collider2D, Collider2D)> prevTrig = new HashSet<(Collider2D, Collider2D)>();
         static HashSet<(Collider2D, Collider2D)> prevColl = new HashSet<(Collider2D, Collider2D)>();
         /// <summary>The project's layer collision matrix: balls (layer "Ball") pass through each other.</summary>
@@ -108,39 +73,32 @@ namespace UnityEngine
         {
             prevTrig.Clear();
             prevColl.Clear();
-            gravity = new Vector2(0, -9.81f);
         }
 
         static bool Valid(Component c) => c != null && !c.go.IsPrefab && c.go.activeInHierarchy && (!(c is Behaviour b) || b.en);
 
-        static List<Collider2D> Colliders()
+        static List<T> All<T>() where T : Component
         {
-            var list = new List<Collider2D>();
+            var list = new List<T>();
             foreach (GameObject g in EngineHost.objects)
                 foreach (Component c in g.comps)
-                    if (c is Collider2D col && Valid(col)) list.Add(col);
+                    if (c is T t && Valid(t)) list.Add(t);
             return list;
         }
 
         internal static void Simulate(float dt)
         {
-            if (dt <= 0) return;
-            List<Collider2D> cols = Colliders();
-            var bodyOf = new Dictionary<Collider2D, Rigidbody2D>();
-            var bodies = new List<Rigidbody2D>();
-            foreach (Collider2D c in cols) bodyOf[c] = c.attachedRigidbody;
-            foreach (GameObject g in EngineHost.objects.ToArray())
-                bodies.AddRange(g.comps.FindAll(c => c is Rigidbody2D rb && rb.simulated && Valid(rb)).ConvertAll(c => (Rigidbody2D)c));
+            List<Collider2D> cols = All<Collider2D>();
             var trig = new HashSet<(Collider2D, Collider2D)>();
             var coll = new HashSet<(Collider2D, Collider2D)>();
 
-            foreach (Rigidbody2D rb in bodies)
+            foreach (Rigidbody2D rb in All<Rigidbody2D>())
             {
                 if (!Valid(rb)) continue;
-                if (!rb.isKinematic) rb.velocity += (gravity * rb.gravityScale + rb.force) * dt;
+                rb.velocity += (rb.force + Gravity * rb.gravityScale) * dt;
                 rb.force = Vector2.zero;
                 // Sub-steps of at most half the smallest circle's radius, so that nothing tunnels.
-                List<Collider2D> mine = cols.FindAll(c => bodyOf[c] == rb);
+                List<Collider2D> mine = cols.FindAll(c => c.go == rb.go);
                 float minR = float.MaxValue;
                 foreach (Collider2D c in mine)
                     if (c is CircleCollider2D cc && cc.WorldRadius > 0) minR = Mathf.Min(minR, cc.WorldRadius);
@@ -151,9 +109,9 @@ namespace UnityEngine
                     foreach (Collider2D c in mine)
                         foreach (Collider2D o in cols)
                         {
-                            if (o == c || bodyOf[o] == rb || !Valid(c) || !Valid(o) || !Valid(rb)) continue;
+                            if (o.go == rb.go || !Valid(c) || !Valid(o) || !Valid(rb)) continue;
                             if (c.go.layer == ballLayer && o.go.layer == ballLayer) continue;
-                            if (!Overlap(c, o, out Vector2 normal, out float pen, out Vector2 point)) continue;
+                            if (!Overlap(c, o, out Vector2 normal, out float pen)) continue;
                             var key = Key(c, o);
                             if (c.isTrigger || o.isTrigger)
                             {
@@ -162,13 +120,13 @@ namespace UnityEngine
                             }
                             if (pen <= -1e-4f) continue;
                             bool fresh = coll.Add(key) && !prevColl.Contains(key);
-                            if (pen > 0 && c is CircleCollider2D && !rb.isKinematic)
+                            if (pen > 0)
                             {
                                 rb.transform.position += (Vector3)(normal * pen);
                                 float vn = Vector2.Dot(rb.velocity, normal);
-                                if (vn < 0) rb.velocity -= 2 * vn * normal;
+                                if (vn < 0) rb.velocity -= normal * (2 * vn);
                             }
-                            if (fresh) Collide(c, o, normal, point);
+                            if (fresh) Collide(c, o);
                         }
                 }
             }
@@ -180,66 +138,47 @@ namespace UnityEngine
 
         static (Collider2D, Collider2D) Key(Collider2D a, Collider2D b) => a.id < b.id ? (a, b) : (b, a);
 
-        /// <summary>Penetration depth (negative: the gap), the normal from o toward c, and the contact point.</summary>
-        static bool Overlap(Collider2D c, Collider2D o, out Vector2 n, out float pen, out Vector2 point)
+        /// <summary>A body's circle c against o: the penetration depth (negative: the gap) and the normal from o toward c.</summary>
+        static bool Overlap(Collider2D c, Collider2D o, out Vector2 n, out float pen)
         {
-            n = point = Vector2.zero;
+            n = Vector2.zero;
             pen = 0;
-            if (c is CircleCollider2D a)
-            {
-                if (o is CircleCollider2D b) return CircleCircle(a.Center, a.WorldRadius, b.Center, b.WorldRadius, out n, out pen, out point);
-                if (o is BoxCollider2D box) return CircleBox(a.Center, a.WorldRadius, box.Center, box.Half, out n, out pen, out point);
-            }
-            else if (c is BoxCollider2D box && o is CircleCollider2D b)
-            {
-                bool hit = CircleBox(b.Center, b.WorldRadius, box.Center, box.Half, out n, out pen, out point);
-                n = Vector2.zero - n;
-                return hit;
-            }
-            return false;
+            if (!(c is CircleCollider2D a)) return false;
+            if (o is CircleCollider2D b) return CircleCircle(a.Center, a.WorldRadius, b.Center, b.WorldRadius, out n, out pen);
+            return o is BoxCollider2D box && CircleBox(a.Center, a.WorldRadius, box.Center, box.Half, out n, out pen);
         }
 
-        static bool CircleCircle(Vector2 c1, float r1, Vector2 c2, float r2, out Vector2 n, out float pen, out Vector2 point)
+        static bool CircleCircle(Vector2 c1, float r1, Vector2 c2, float r2, out Vector2 n, out float pen)
         {
             Vector2 d = c1 - c2;
             float dist = d.magnitude;
             n = dist > 1e-6f ? d / dist : Vector2.up;
             pen = r1 + r2 - dist;
-            point = c2 + n * r2;
             return pen > -1e-4f;
         }
 
-        static bool CircleBox(Vector2 c, float r, Vector2 b, Vector2 h, out Vector2 n, out float pen, out Vector2 point)
+        static bool CircleBox(Vector2 c, float r, Vector2 b, Vector2 h, out Vector2 n, out float pen)
         {
             Vector2 d = c - b;
             var q = new Vector2(Mathf.Clamp(d.x, -h.x, h.x), Mathf.Clamp(d.y, -h.y, h.y));
             if (q.x == d.x && q.y == d.y)
             {
                 float dx = h.x - Mathf.Abs(d.x), dy = h.y - Mathf.Abs(d.y);
-                if (dx < dy) { n = new Vector2(d.x < 0 ? -1 : 1, 0); pen = r + dx; point = b + new Vector2(n.x * h.x, d.y); }
-                else { n = new Vector2(0, d.y < 0 ? -1 : 1); pen = r + dy; point = b + new Vector2(d.x, n.y * h.y); }
+                if (dx < dy) { n = new Vector2(d.x < 0 ? -1 : 1, 0); pen = r + dx; }
+                else { n = new Vector2(0, d.y < 0 ? -1 : 1); pen = r + dy; }
                 return true;
             }
             Vector2 diff = d - q;
             float dist = diff.magnitude;
             n = diff / dist;
             pen = r - dist;
-            point = b + q;
             return pen > -1e-4f;
         }
 
-        static void Collide(Collider2D c, Collider2D o, Vector2 n, Vector2 point)
+        static void Collide(Collider2D c, Collider2D o)
         {
-            Send(c, "OnCollisionEnter2D", new Collision2D
-            {
-                collider = o, rigidbody = o.attachedRigidbody,
-                contacts = new[] { new ContactPoint2D { point = point, normal = n, collider = o, otherCollider = c } }
-            });
-            Send(o, "OnCollisionEnter2D", new Collision2D
-            {
-                collider = c, rigidbody = c.attachedRigidbody,
-                contacts = new[] { new ContactPoint2D { point = point, normal = Vector2.zero - n, collider = c, otherCollider = o } }
-            });
+            Send(c, "OnCollisionEnter2D", new Collision2D { collider = o });
+            Send(o, "OnCollisionEnter2D", new Collision2D { collider = c });
         }
 
         static void Trigger(string method, Collider2D a, Collider2D b)
@@ -248,41 +187,24 @@ namespace UnityEngine
             if (Valid(a) && Valid(b)) Send(b, method, a);
         }
 
-        /// <summary>To the collider's object and, when it differs, its body's object (disabled behaviours too, as Unity does).</summary>
+        /// <summary>To the behaviours on the collider's object (disabled ones too, as Unity does).</summary>
         static void Send(Collider2D to, string method, object arg)
         {
             if (!Valid(to)) return;
-            GameObject g = to.go;
-            Rigidbody2D rb = to.attachedRigidbody;
-            foreach (GameObject target in rb != null && rb.go != g ? new[] { g, rb.go } : new[] { g })
-                foreach (Component comp in target.comps.ToArray())
-                    if (comp is MonoBehaviour mb && mb.awoken && !mb.destroyed) EngineHost.Call(mb, method, arg);
+            foreach (Component comp in to.go.comps.ToArray())
+                if (comp is MonoBehaviour mb && mb.awoken && !mb.destroyed) EngineHost.Call(mb, method, arg);
         }
 
-        /// <summary>The first collider on the mask's layers that a circle of radius meets moving from origin along direction.</summary>
+        /// <summary>The first box collider on the mask's layers that a circle of radius meets moving from origin along direction.</summary>
         public static RaycastHit2D CircleCast(Vector2 origin, float radius, Vector2 direction, float distance, int layerMask)
         {
             Vector2 d = direction.normalized;
             var best = new RaycastHit2D { distance = float.MaxValue };
-            foreach (Collider2D c in Colliders())
+            foreach (Collider2D c in All<Collider2D>())
             {
-                if ((layerMask & (1 << c.go.layer)) == 0) continue;
-                float t;
-                Vector2 n, p;
-                if (c is CircleCollider2D cc)
-                {
-                    Vector2 center = cc.Center;
-                    if (!RayCircle(origin, d, center, radius + cc.WorldRadius, out t)) continue;
-                    n = (origin + d * t - center).normalized;
-                    p = center + n * cc.WorldRadius;
-                }
-                else if (c is BoxCollider2D box)
-                {
-                    if (!RayBox(origin, d, radius, box.Center, box.Half, out t, out n, out p)) continue;
-                }
-                else continue;
-                if (t <= distance && t < best.distance)
-                    best = new RaycastHit2D { collider = c, distance = t, normal = n, point = p, centroid = origin + d * t };
+                if ((layerMask & (1 << c.go.layer)) == 0 || !(c is BoxCollider2D box)) continue;
+                if (RayBox(origin, d, radius, box.Center, box.Half, out float t, out Vector2 n) && t <= distance && t < best.distance)
+                    best = new RaycastHit2D { collider = c, distance = t, normal = n };
             }
             return best.collider != null ? best : default;
         }
@@ -299,10 +221,10 @@ namespace UnityEngine
             return true;
         }
 
-        static bool RayBox(Vector2 o, Vector2 d, float r, Vector2 b, Vector2 h, out float t, out Vector2 n, out Vector2 p)
+        static bool RayBox(Vector2 o, Vector2 d, float r, Vector2 b, Vector2 h, out float t, out Vector2 n)
         {
             t = 0;
-            n = p = Vector2.zero;
+            n = Vector2.zero;
             float tmin = float.MinValue, tmax = float.MaxValue;
             int axis = -1;
             for (int a = 0; a < 2; a++)
@@ -315,7 +237,7 @@ namespace UnityEngine
                 tmax = Math.Min(tmax, t2);
             }
             if (tmin > tmax || tmax < 0) return false;
-            if (tmin < 0) { n = -d; p = o; return true; }
+            if (tmin < 0) { n = -d; return true; }
             t = tmin;
             Vector2 at = o + d * t;
             bool corner = axis == 0 ? Math.Abs(at.y - b.y) > h.y : Math.Abs(at.x - b.x) > h.x;
@@ -324,11 +246,9 @@ namespace UnityEngine
                 var k = new Vector2(b.x + (at.x > b.x ? h.x : -h.x), b.y + (at.y > b.y ? h.y : -h.y));
                 if (!RayCircle(o, d, k, r, out t)) return false;
                 n = (o + d * t - k).normalized;
-                p = k;
                 return true;
             }
             n = axis == 0 ? (d.x > 0 ? Vector2.left : Vector2.right) : (d.y > 0 ? Vector2.down : Vector2.up);
-            p = at - n * r;
             return true;
         }
     }

@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine: Resources, read from the Resources folder next to the build output.
 using System;
-using System.Collections.Generic;
 using System.IO;
 
 namespace UnityEngine
@@ -11,17 +10,15 @@ namespace UnityEngine
 
         public static T Load<T>(string path) where T : Object => (T)Load(path, typeof(T));
 
-        public static Object Load(string path) => Load(path, typeof(Object));
-
         /// <summary>TextAsset: the file at path with any extension, or null; Material, Sprite and other assets: a new named placeholder.</summary>
         public static Object Load(string path, Type systemTypeInstance)
         {
-            if (systemTypeInstance == typeof(TextAsset) || systemTypeInstance == typeof(Object))
+            if (systemTypeInstance == typeof(TextAsset))
             {
-                string dir = Path.Combine(Root, Path.GetDirectoryName(path) ?? "");
+                string dir = Path.Combine(Root, Path.GetDirectoryName(path));
                 if (!Directory.Exists(dir)) return null;
                 foreach (string f in Directory.GetFiles(dir, Path.GetFileName(path) + ".*"))
-                    if (Path.GetFileNameWithoutExtension(f) == Path.GetFileName(path)) return Text(f);
+                    if (Path.GetFileNameWithoutExtension(f) == Path.GetFileName(path)) return new TextAsset(File.ReadAllText(f));
                 return null;
             }
             var o = (Object)Activator.CreateInstance(systemTypeInstance);
@@ -29,20 +26,8 @@ namespace UnityEngine
             return o;
         }
 
-        /// <summary>The text files directly in the folder, sorted by name.</summary>
-        public static T[] LoadAll<T>(string path) where T : Object
-        {
-            var list = new List<T>();
-            string dir = Path.Combine(Root, path);
-            if (Directory.Exists(dir) && typeof(T).IsAssignableFrom(typeof(TextAsset)))
-            {
-                string[] files = Directory.GetFiles(dir);
-                Array.Sort(files, StringComparer.Ordinal);
-                foreach (string f in files) list.Add((T)(Object)Text(f));
-            }
-            return list.ToArray();
-        }
-
-        static TextAsset Text(string file) => new TextAsset(File.ReadAllText(file)) { name = Path.GetFileNameWithoutExtension(file) };
+        /// <summary>The text files directly in the folder.</summary>
+        public static T[] LoadAll<T>(string path) where T : Object =>
+            Array.ConvertAll(Directory.GetFiles(Path.Combine(Root, path)), f => (T)(Object)new TextAsset(File.ReadAllText(f)));
     }
 }

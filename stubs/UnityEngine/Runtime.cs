@@ -1,33 +1,28 @@
-// Stand-in for the Unity engine: Time, Debug, Screen.
+// Stand-in for the Unity engine: Time and Debug.
 using System;
 
 namespace UnityEngine
 {
-    /// <summary>Frame time set by EngineHost.Step: deltaTime is scaled by timeScale, unscaledDeltaTime is not.</summary>
+    /// <summary>Frame time set by EngineHost.Step. Nothing scales time, so deltaTime and unscaledDeltaTime are one.</summary>
     public static class Time
     {
-        internal static double timeD, unscaledD;
+        internal static double timeD;
+        internal static int frameCount;
         public static float deltaTime { get; private set; }
-        public static float unscaledDeltaTime { get; private set; }
-        public static float timeScale { get; set; } = 1f;
-        public static float time => (float)timeD;
-        public static float unscaledTime => (float)unscaledD;
-        public static int frameCount { get; private set; }
+        public static float unscaledDeltaTime => deltaTime;
+        public static float unscaledTime => (float)timeD;
 
         internal static void BeginFrame(float dt)
         {
             frameCount++;
-            unscaledDeltaTime = dt;
-            deltaTime = dt * timeScale;
-            unscaledD += dt;
-            timeD += deltaTime;
+            deltaTime = dt;
+            timeD += dt;
         }
 
         internal static void Reset()
         {
-            timeD = unscaledD = 0;
-            deltaTime = unscaledDeltaTime = 0;
-            timeScale = 1f;
+            timeD = 0;
+            deltaTime = 0;
             frameCount = 0;
         }
     }
@@ -43,14 +38,7 @@ namespace UnityEngine
         }
 
         public static void Log(object message) => Write("", message);
-        public static void LogWarning(object message) => Write("Warning: ", message);
         public static void LogError(object message) => Write("Error: ", message);
         public static void LogException(Exception exception) => Write("Exception: ", exception);
-    }
-
-    public static class Screen
-    {
-        public static int width => 720;
-        public static int height => 1280;
     }
 }

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine.SceneManagement
 {
-    public enum LoadSceneMode { Single, Additive }
+    public enum LoadSceneMode { Single }
 
     public struct Scene
     {
@@ -40,16 +40,11 @@ namespace UnityEngine.SceneManagement
             if (pending == null) return;
             string name = pending;
             pending = null;
-            if (!builders.TryGetValue(name, out Action build))
-            {
-                Debug.LogError("Scene '" + name + "' couldn't be loaded because it has not been registered.");
-                return;
-            }
             EngineHost.DestroyScene();
             active = name;
             EngineHost.building = true;
-            try { build(); }
-            finally { EngineHost.building = false; }
+            builders[name]();
+            EngineHost.building = false;
             EngineHost.AwakePending();
             sceneLoaded?.Invoke(new Scene(name), LoadSceneMode.Single);
         }

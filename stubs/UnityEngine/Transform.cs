@@ -1,10 +1,9 @@
 // Stand-in for the Unity engine: Transform (parents, local and world position, rotation and scale, children).
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         internal Transform parentT;
         internal readonly List<Transform> children = new List<Transform>();
@@ -42,29 +41,28 @@ namespace UnityEngine
             set => localRotation = parentT == null ? value : Quaternion.Inverse(parentT.rotation) * value;
         }
 
-        public Vector3 lossyScale => parentT == null ? ls : Vector3.Scale(parentT.lossyScale, ls);
+        internal Vector3 lossyScale => parentT == null ? ls : Vector3.Scale(parentT.lossyScale, ls);
 
-        public Transform parent { get => parentT; set => SetParent(value, true); }
-
-        /// <summary>With worldPositionStays the world position, rotation and scale are kept; else the local values.</summary>
-        public void SetParent(Transform p, bool worldPositionStays)
+        /// <summary>Setting it keeps the world position, rotation and scale.</summary>
+        public Transform parent
         {
-            if (ReferenceEquals(p, parentT)) return;
-            Vector3 pos = position, sc = lossyScale;
-            Quaternion rot = rotation;
-            bool was = go.activeInHierarchy;
-            parentT?.children.Remove(this);
-            parentT = p;
-            p?.children.Add(this);
-            if (worldPositionStays)
+            get => parentT;
+            set
             {
+                if (ReferenceEquals(value, parentT)) return;
+                Vector3 pos = position, sc = lossyScale;
+                Quaternion rot = rotation;
+                bool was = go.activeInHierarchy;
+                parentT?.children.Remove(this);
+                parentT = value;
+                value?.children.Add(this);
                 position = pos;
-                Quaternion nr = p == null ? rot : Quaternion.Inverse(p.rotation) * rot;
+                Quaternion nr = value == null ? rot : Quaternion.Inverse(value.rotation) * rot;
                 if (nr != lr) localRotation = nr;
-                Vector3 ps = p == null ? Vector3.one : p.lossyScale;
+                Vector3 ps = value == null ? Vector3.one : value.lossyScale;
                 ls = new Vector3(Div(sc.x, ps.x), Div(sc.y, ps.y), Div(sc.z, ps.z));
+                EngineHost.ActiveChanged(go, was);
             }
-            EngineHost.ActiveChanged(go, was);
         }
 
         internal void CopyLocal(Transform s)
@@ -83,13 +81,13 @@ namespace UnityEngine
 
         static float Div(float a, float b) => b == 0 ? 0 : a / b;
 
-        public Vector3 TransformPoint(Vector3 p)
+        Vector3 TransformPoint(Vector3 p)
         {
             Vector3 x = lp + lr * Vector3.Scale(ls, p);
             return parentT == null ? x : parentT.TransformPoint(x);
         }
 
-        public Vector3 InverseTransformPoint(Vector3 w)
+        Vector3 InverseTransformPoint(Vector3 w)
         {
             Vector3 l = parentT == null ? w : parentT.InverseTransformPoint(w);
             Vector3 d = Quaternion.Inverse(lr) * (l - lp);
@@ -99,36 +97,12 @@ namespace UnityEngine
         /// <summary>Moves along the object's own axes (Space.Self).</summary>
         public void Translate(Vector3 translation) => position += rotation * translation;
 
-        public Transform root
-        {
-            get
-            {
-                Transform t = this;
-                while (t.parentT != null) t = t.parentT;
-                return t;
-            }
-        }
-
         public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
 
-        /// <summary>Finds a child by name or by a path "a/b", inactive children included.</summary>
-        public Transform Find(string n)
-        {
-            Transform t = this;
-            foreach (string part in n.Split('/'))
-            {
-                Transform next = null;
-                foreach (Transform c in t.children)
-                    if (c.go.name == part) { next = c; break; }
-                if (next == null) return null;
-                t = next;
-            }
-            return t;
-        }
+        /// <summary>The first direct child of that name, inactive ones included.</summary>
+        public Transform Find(string n) => children.Find(c => c.go.name == n);
 
         public Transform FindChild(string n) => Find(n);
-
-        public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
     }
 }
