@@ -34,6 +34,14 @@ public class ItemTests
         Use(1);
         Assert.Equal(new[] { 3, 2 }, new[] { a.HP, b.HP });
         Assert.Equal(220, Net_ST.I.INVEN_GEM);
+
+        // The used flag is kept in the save, so after a restart the item still costs gems.
+        TestHost.Restart();
+        TestHost.GoClassic();
+        Core.BM.ClearBoard();
+        a = Core.BM.MakeBlock(Core.TETRA, 10, false, 2, 3);
+        Use(1);
+        Assert.Equal(140, Net_ST.I.INVEN_GEM);
     }
 
     [Fact]
