@@ -275,9 +275,8 @@ public static partial class Scenes
         warn.WarnBack = Sprite("WarnBack", warn.transform, "warn_back").gameObject;
         warn.WarnBack.SetActive(false);
 
-        // BestScoreLabel is internal to the game assembly: added by type, as a scene file does.
-        GameObject best = Make("BestScoreLabel", ui, 250, 560);
-        Set(best.AddComponent(typeof(BlockSupport).Assembly.GetType("BestScoreLabel")), "Label", Label("Label", best.transform));
+        BestScoreLabel best = Make<BestScoreLabel>("BestScoreLabel", ui, 250, 560);
+        best.Label = Label("Label", best.transform);
 
         StarUI star = Make<StarUI>("StarUI", ui, -250, 600);
         star.starText = Label("Label", star.transform);
