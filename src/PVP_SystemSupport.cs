@@ -236,7 +236,6 @@ public class PVP_SystemSupport : Singleton<PVP_SystemSupport> {
 			return;
 		}
 		if(AI_Matching) {
-			SetResultData(PVP_RESULT.lost);
 			SystemUI.OpenResultPopup(PVP_RESULT.lost);
 			Net_ST.I.PVP_INFO.STATE = NetBattle.PVP_STATE.OFF;
 		} else {

@@ -92,7 +92,7 @@ public class PVP_UserInfo : MonoBehaviour
 			int state = Singleton<BallManager>.Instance.GameState;
 			if(state == (int)GlobalDefines.g_GameState.SHOOT && lastState != state)
 				UpdateBallCountLabel(ballCount - 1);
-			if(state == (int)GlobalDefines.g_GameState.WAIT && (ballCount <= 0 || currentBlockCount <= 0))
+			if(state != (int)GlobalDefines.g_GameState.SHOOT && (ballCount <= 0 || currentBlockCount <= 0))
 				turnEnd = true;
 			lastState = state;
 		}

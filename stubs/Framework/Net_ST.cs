@@ -39,6 +39,7 @@ public partial class Net_ST
         _save = File.Exists(_path)
             ? JsonSerializer.Deserialize<Dictionary<string, string>>(File.ReadAllText(_path))
             : new Dictionary<string, string>();
+        PVP_INFO.m_ME_score = LOADTEXT("PVP_SCORE", PVP_INFO.m_ME_score);
     }
 
     public string LOADTEXT(string key, string defaultValue)

@@ -1,5 +1,6 @@
-// PVP (issues 11 and 12): the balance and entry data, the AI chain, the result rule, an AI duel
-// through the built scenes, the refusal, the surrender, the online messages and both disconnects.
+// PVP (issues 11, 12 and 17): the balance and entry data, the AI chain, the result rule, an AI duel
+// through the built scenes, the refusal, the surrender, an online duel with the stand-in opponent
+// and both disconnects. An AI loss is not counted (PVP_SystemSupport.PVP_Lose).
 using System;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -101,7 +102,7 @@ public class PvpTests
         Support.PVP_Timer.GetComponent<PVP_Timer>().remainTime = 0.5f;
         RunUntil(() => GameObject.Find("PvpResultPopup") != null, 120);
         Assert.Equal("LOSE", GameObject.Find("PvpResultPopup").transform.Find("Title").GetComponent<UILabel>().text);
-        Assert.Equal(1, Singleton<PlayerManager>.Instance.PVP_Lost);
+        Assert.Equal(0, Singleton<PlayerManager>.Instance.PVP_Lost);
         Assert.Equal(270, Net_ST.I.INVEN_GEM);
 
         // OK goes back to the main menu's PVP popup.
@@ -124,7 +125,7 @@ public class PvpTests
         Assert.Equal(title, GameObject.Find("PvpResultPopup").transform.Find("Title").GetComponent<UILabel>().text);
         Assert.Equal(gems, Net_ST.I.INVEN_GEM);
         PlayerManager p = Singleton<PlayerManager>.Instance;
-        Assert.Equal(new[] { title == "WIN" ? 1 : 0, title == "DRAW" ? 1 : 0, title == "LOSE" ? 1 : 0 }, new[] { p.PVP_Win, p.PVP_Draw, p.PVP_Lost });
+        Assert.Equal(new[] { title == "WIN" ? 1 : 0, title == "DRAW" ? 1 : 0, 0 }, new[] { p.PVP_Win, p.PVP_Draw, p.PVP_Lost });
         Assert.Equal(NetBattle.PVP_STATE.OFF, Net_ST.I.PVP_INFO.STATE);
     }
 
@@ -139,7 +140,7 @@ public class PvpTests
         TestHost.Tap("PopupOk", "OK");
         TestHost.Frames(1);
         Assert.Equal("LOSE", GameObject.Find("PvpResultPopup").transform.Find("Title").GetComponent<UILabel>().text);
-        Assert.Equal(1, Singleton<PlayerManager>.Instance.PVP_Lost);
+        Assert.Equal(0, Singleton<PlayerManager>.Instance.PVP_Lost);
         Assert.True(Sys.IsGameOvered);
     }
 
@@ -156,7 +157,7 @@ public class PvpTests
     }
 
     [Fact]
-    public void AnOnlineDuelTalksWithTheServer()
+    public void AnOnlineDuelIsPlayedToItsResultAndThePointsLast()
     {
         TestHost.Start();
         Net_ST.I.PvpOpponent = true;
@@ -167,19 +168,24 @@ public class PvpTests
         TestHost.Frames(60);
         Assert.Contains("COUNT|" + Support.AllBlockCount + "|" + Sys.user1.ballCount + "|0", Net_ST.I.PvpReceived);
 
-        // The opponent's counts, as the server would pass them on.
-        Support.eventManager.Event(MSG_TYPE.PVP_MSG, new MSG_paser("COUNT|5|2|1"));
-        Assert.Equal(0f, Support.currentConnectionTime);
-        Assert.Equal(5, Sys.user2.currentBlockCount);
-        Assert.Equal(2, Sys.user2.ballCount);
+        // The stand-in opponent answers with its counts: the same blocks, no balls, its turn over.
+        Assert.Equal(Support.AllBlockCount, Sys.user2.currentBlockCount);
+        Assert.Equal(0, Sys.user2.ballCount);
         Assert.True(Sys.user2.turnEnd);
 
-        // The player's result goes to the server; its score message comes back to the popup.
-        Sys.GameOver();
-        Assert.Contains("RESULT|lost", Net_ST.I.PvpReceived);
-        TestHost.Frames(2);
-        Assert.EndsWith("Lost 1  Score 1185", PopupText("PvpResultPopup"));
-        Assert.Equal(270, Net_ST.I.INVEN_GEM);
+        // Shots until the player's balls run out; the opponent's CONNECT keeps the duel going.
+        for (int shot = 0; shot < 30 && GameObject.Find("PvpResultPopup") == null; shot++)
+            Core.PlayTurn();
+        Assert.Null(GameObject.Find("PopupOk"));
+        Assert.Contains("RESULT|win", Net_ST.I.PvpReceived);
+        Assert.EndsWith("Win 1 Draw 0 Lost 0  Score 1215", PopupText("PvpResultPopup"));
+        Assert.Equal(325, Net_ST.I.INVEN_GEM);
+
+        // The server's new points are read again at the next start.
+        TestHost.Restart();
+        TestHost.Tap("PVPButton", "Make_PVP_Popup");
+        TestHost.Frames(3);
+        Assert.Contains("PVP_Popup(Clone)/League: League 1  (1215 points)", TestHost.Show());
     }
 
     [Fact]
@@ -187,6 +193,7 @@ public class PvpTests
     {
         TestHost.Start();
         Net_ST.I.PvpOpponent = true;
+        Net_ST.I.PvpOpponentSilent = true;
         StartDuel();
         TestHost.Frames(540);
         Assert.Null(GameObject.Find("PopupOk"));
