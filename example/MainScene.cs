@@ -104,7 +104,8 @@ public static partial class Scenes
     static void MainBackground(Transform ui, Camera cam, UIWidget screen)
     {
         GameObject bg = Make("MainBGUI", ui);
-        bg.AddComponent<AudioSource>();
+        // MainBGUI plays its music itself.
+        bg.AddComponent<AudioSource>().playOnAwake = false;
         MainBGUI main = bg.AddComponent<MainBGUI>();
         main.BGname = new[] { "main_bg_01", "main_bg_02", "main_bg_03" };
         main.main = Make<AF_SPRITE_ANI>("Main", bg.transform);

@@ -50,8 +50,7 @@ public class AdAirship : MonoBehaviour
     {
         if(Singleton<BlockManager>.Instance.gameCleared == true)
         {
-            // Destroy(this) removes only this component, not the airship object.
-            Destroy(this);
+            Destroy(gameObject);
             return;
         }
     }

@@ -64,11 +64,12 @@ public class BGCollecter : MonoBehaviour
 		//체크, 최신화
 		m_beforState = STD.I.OPTION_BGM;
 
+		//상태번경
+		m_target.enabled = m_beforState;
+
 		//같다면
 		if (m_target.enabled)
 		{
-			// enabled still holds the old setting here, so the true branch runs when music is
-			// being switched off.
 			m_target.Play();
 			m_target.loop = true;
 		}
@@ -78,9 +79,6 @@ public class BGCollecter : MonoBehaviour
 		{
 			m_target.Stop();
 		}
-
-		//상태번경
-		m_target.enabled = m_beforState;
 	}
 
 	public void BGLotto()

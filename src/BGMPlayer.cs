@@ -21,8 +21,8 @@ public class BGMPlayer : MonoBehaviour
 			return;
 		
 		m_beforState = STD.I.OPTION_BGM;
+		m_target.enabled = m_beforState;
 		
-		// This checks whether the source was enabled before the new setting is applied below.
 		if(m_target.enabled)
 		{
 			m_target.Play();
@@ -32,7 +32,5 @@ public class BGMPlayer : MonoBehaviour
 		{
 			m_target.Stop();
 		}
-		
-		m_target.enabled = m_beforState;
 	}
 }

@@ -179,6 +179,7 @@ public class CollectionRotateEffect : MonoBehaviour
 			SetSpriteCount(spriteName);
 		}
 		Active = true;
+		m_effectImage.enabled = true;
 		waitDelay = false;
 	}
 
@@ -208,9 +209,8 @@ public class CollectionRotateEffect : MonoBehaviour
 				continue;
 			}
 			
-			// Only the last character is compared, so from frame 10 on, this check reads just the
-			// final digit.
-			string number = m_effectImage.spriteName.Substring(m_effectImage.spriteName.Length - 1);
+			// The frame number shown last, after the base name.
+			string number = m_effectImage.spriteName.Substring(spriteName.Length);
 
 			m_effectImage.spriteName = spriteName + currentSpriteNum.ToString();
 			if(currentSpriteNum.ToString() == number)//충돌방지. 넘어저서 겹치는 것
@@ -250,7 +250,7 @@ public class CollectionRotateEffect : MonoBehaviour
 			}
 			else
 			{
-				string number = m_effectImage.spriteName.Substring(m_effectImage.spriteName.Length - 1);//숫자 끝 글짜 
+				string number = m_effectImage.spriteName.Substring(spriteName.Length);//끝 숫자
 
 				m_effectImage.spriteName = spriteName + currentSpriteNum.ToString();
 				if(currentSpriteNum.ToString() == number)//충돌방지. 이미지 겹치는 것

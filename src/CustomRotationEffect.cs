@@ -28,8 +28,8 @@ public class CustomRotationEffect : ImageRotationEffect
 	}
 
 	/// <summary>
-	/// Hides the base EffectStart. The once path goes to the base coroutine, so this class's
-	/// per-frame Once version never runs from here.
+	/// Hides the base EffectStart, so that the loop and once paths take this class's per-frame
+	/// delays.
 	/// </summary>
 	public void EffectStart()
 	{
@@ -45,12 +45,12 @@ public class CustomRotationEffect : ImageRotationEffect
 			}
 			else
 			{
-				StartCoroutine(base.Effect_Coroutine_Loop());
+				StartCoroutine(Effect_Coroutine_Loop());
 			}
 		}
 		else
 		{
-			StartCoroutine(base.Effect_Coroutine_Once());
+			StartCoroutine(Effect_Coroutine_Once());
 		}
 	}
 
@@ -91,17 +91,16 @@ public class CustomRotationEffect : ImageRotationEffect
 			}
 			else
 			{
-				string number = m_effectImage.spriteName.Substring(m_effectImage.spriteName.Length - 1);//숫자 끝 글짜 
+				string number = m_effectImage.spriteName.Substring(spriteName.Length);//끝 숫자
 
-				// Wraps the index to 0 when it goes past the end. The index is never advanced, so
-				// only the first delay is used.
+				// Each step takes the next delay; the index wraps to 0 when it goes past the end.
 				m_DelayListIndex = m_DelayListIndex > m_CustomDelayList.Count - 1 ? 0 : m_DelayListIndex;
 				m_effectImage.spriteName = spriteName + currentSpriteNum.ToString();
 				if (currentSpriteNum.ToString() == number)//충돌방지. 이미지 겹치는 것
 				{
 					currentSpriteNum++;
 				}
-				yield return new WaitForUnscaledSeconds(m_CustomDelayList[m_DelayListIndex]);
+				yield return new WaitForUnscaledSeconds(m_CustomDelayList[m_DelayListIndex++]);
 				if (IsLastImage())
 				{
 					waitDelay = true;

@@ -93,6 +93,7 @@ public class FieldItemManager : Singleton<FieldItemManager> {
         starLabel.transform.localScale = new Vector3(10f, 10f);
         starLabel.transform.localPosition = _position;
         starLabel.name = "StarLabel";
+        starLabel.GetComponent<UILabel>().text = "+" + _starValue.ToString();
     }
     public void CreateStarEffectDelay(Vector3 _position, int _starValue, float _starScale, float _delayTime, Vector3 _delayMove)
     {
@@ -111,7 +112,7 @@ public class FieldItemManager : Singleton<FieldItemManager> {
             return;
         }
 
-        // Unlike CreateStarEffect, this label goes under starLabelParent at its origin and shows
+        // Unlike CreateStarEffect, this label goes under starLabelParent at its origin. It shows
         // the value, e.g. "+3".
         starLabel = (GameObject)Instantiate(starLabelSample);
         starLabel.transform.parent = starLabelParent;

@@ -104,6 +104,7 @@ public class LastUnClearedStageFlag : MonoBehaviour
         // When stopped here, the callback given to GoToDestination never runs. The one passed to
         // StopMove runs in its place.
         StopCoroutine(moveCoroutine);
+        CoroutineRunning = false;
 
         if (action != null)
             action();

@@ -53,6 +53,7 @@ public class MainBGUI : MonoBehaviour
             return;
 
         m_beforState = STD.I.OPTION_BGM;
+        m_target.enabled = m_beforState;
         if (m_target.enabled)
         {
             m_target.Play();
@@ -62,7 +63,6 @@ public class MainBGUI : MonoBehaviour
         {
             m_target.Stop();
         }
-        m_target.enabled = m_beforState;
     }
     
     void BGLotto()

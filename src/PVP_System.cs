@@ -205,9 +205,9 @@ public class PVP_System : Singleton<PVP_System> {
 		});
 	}
 
-	void OnApplicationPause() {
+	void OnApplicationPause(bool pause) {
 		_isPaused = true;
-		if(!IsGameOvered && GameStarted) {
+		if(pause && !IsGameOvered && GameStarted) {
 			_pauseTime = System.DateTime.Now;
 		}
 	}
@@ -222,6 +222,7 @@ public class PVP_System : Singleton<PVP_System> {
 					_isPaused = false;
 				}
 			}
+			_pauseTime = System.DateTime.MinValue;
 		}
 	}
 

@@ -263,7 +263,7 @@ public class PVP_SystemSupport : Singleton<PVP_SystemSupport> {
 		SetResultData(result);
 		string[] scoreToken = AI_Matching ? null : scoremessage.NextToken().Split(',');
 
-		SystemUI.OpenResultPopup(result, scoreToken[0]);
+		SystemUI.OpenResultPopup(result, scoreToken?[0]);
 	}
 
 	public void SendLoadingSuccess() {

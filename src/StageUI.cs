@@ -14,7 +14,7 @@ public class StageUI : MonoBehaviour
     /// </summary>
     List<StageSlot> slotList;       // 현재 제작된 슬롯을 담음
     /// <summary>
-    /// An entry here may still be in slotList. Recycling only takes slots from this list.
+    /// The slots of slotList outside the watched rows. Recycling only takes slots from this list.
     /// </summary>
     List<StageSlot> waitList;       // 현재 보이지 않으나 있는 슬롯을 담음
     public GameObject slotSample;
@@ -118,6 +118,7 @@ public class StageUI : MonoBehaviour
     /// <param name="_endNum"></param>
     void waitCustomerAdd(int _startNum , int _endNum)
     {
+        waitList.Clear();
         for(int i = 0; i < slotList.Count; i++)
         {
             // The kept range is half-open, [start, end).
@@ -190,8 +191,7 @@ public class StageUI : MonoBehaviour
     {
         // The flag is placed on the current stage's slot, offset by the grid's own position.
         Vector3 position = slotGrid.transform.localPosition;
-        // stageMark must be a valid index into slotList.
-        GameObject nowPoint = slotList[Singleton<PlayerManager>.Instance.stageMark].gameObject;
+        GameObject nowPoint = lastSlot;
         position += nowPoint.transform.localPosition;
         stageFlag.Init(position);
     }

@@ -42,17 +42,18 @@ namespace UnityEngine
 
     /// <summary>
     /// isPlaying is true from Play until Stop. Going out (disabled, or its object deactivated) stops it;
-    /// going live (enabled, its object activated, built or instantiated) starts it, as Unity's playOnAwake
-    /// does, with or without a clip.
+    /// going live (enabled, its object activated, built or instantiated) starts it when playOnAwake is
+    /// set, as in Unity, with or without a clip.
     /// </summary>
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
         public bool loop;
+        public bool playOnAwake = true;
         public bool isPlaying { get; private set; }
         public void Play() => isPlaying = true;
         public void Stop() => isPlaying = false;
-        internal override void Switched(bool on) => isPlaying = on;
+        internal override void Switched(bool on) => isPlaying = on && playOnAwake;
     }
 
     public class Camera : Behaviour

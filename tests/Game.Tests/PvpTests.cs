@@ -1,6 +1,6 @@
 // PVP (issues 11, 12 and 17): the balance and entry data, the AI chain, the result rule, an AI duel
 // through the built scenes, the refusal, the surrender, an online duel with the stand-in opponent
-// and both disconnects. An AI loss is not counted (PVP_SystemSupport.PVP_Lose).
+// and the disconnects, by frames and by the clock. An AI loss is not counted (PVP_SystemSupport.PVP_Lose).
 using System;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -220,5 +220,18 @@ public class PvpTests
         TestHost.Frames(1);
         Assert.Equal("The connection was lost.", PopupText());
         Assert.True(Sys.IsGameOvered);
+    }
+
+    [Fact]
+    public void TenSecondsInTheBackgroundByTheClockEndTheDuel()
+    {
+        TestHost.Start();
+        Net_ST.I.PvpOpponent = true;
+        StartDuel();
+        TestHost.Command("pause");
+        System.Threading.Thread.Sleep(10500);
+        TestHost.Command("resume");
+        TestHost.Frames(1);
+        Assert.Equal("The connection was lost.", PopupText());
     }
 }

@@ -1,5 +1,5 @@
 // Stage mode (issue 6): the map's slot states and snake order, playing a stage from its slot,
-// clearing it (stars, mark, money) and failing it.
+// clearing it (stars, mark, money) and failing it; the flag and the slots as the map scrolls.
 using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -92,6 +92,35 @@ public class StageTests
         TestHost.Frames(240);
         Assert.Contains("StageFlag: on stage 6", TestHost.Show());
         Assert.False(LastUnClearedStageFlag.PlayAnimation);
+    }
+
+    [Fact]
+    public void StartingAStageWhileTheFlagWalksStandsItOnTheCurrentStage()
+    {
+        TestHost.Start();
+        PlayerManager player = Singleton<PlayerManager>.Instance;
+        player.ClearStar.AddRange(new[] { 3, 3, 3, 3, 3, 3 });
+        player.stageMark = 6;
+        LastUnClearedStageFlag.PlayAnimation = true;
+        SceneManager.LoadScene(Scenes.Main);
+        TestHost.Frames(3);
+        Object.FindObjectOfType<StageUI>().GoStage(6);
+        Assert.Contains("StageFlag: on stage 7", TestHost.Show());
+    }
+
+    [Fact]
+    public void ScrollingTheMapToAndFroKeepsEveryWatchedStageOnTheMap()
+    {
+        TestHost.Start();
+        StageUI map = Object.FindObjectOfType<StageUI>();
+        // The row the view is centred on follows the board's height; it ends on row 9.
+        foreach (int row in new[] { 10, 12, 13, 12, 9 })
+        {
+            map.transform.localPosition = new Vector3(0, (row - 2) * GlobalDefines.g_MapSlotTermY);
+            TestHost.Frames(1);
+        }
+        for (int id = (9 - GlobalDefines.g_MapScrollWatch) * 5; id < (9 + 1 + GlobalDefines.g_MapScrollWatch) * 5; id++)
+            Assert.Single(Slots(id));
     }
 
     [Fact]
