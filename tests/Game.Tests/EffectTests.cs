@@ -59,13 +59,13 @@ public class EffectTests
     public void ALoopOfTwelveFramesStepsPastTheTenth()
     {
         TestHost.Start();
-        var loops = new MonoBehaviour[] { Fx<ImageRotationEffect>(12, true), Fx<CollectionRotateEffect>(12, true), Fx<CustomRotationEffect>(12, true, 0.1f) };
         ImageRotationEffect noDelay = Fx<ImageRotationEffect>(12, true);
         noDelay.NoDelay = true;
+        var loops = new MonoBehaviour[] { Fx<ImageRotationEffect>(12, true), Fx<CollectionRotateEffect>(12, true), Fx<CustomRotationEffect>(12, true, 0.1f), noDelay };
         var shown = new HashSet<string>[] { new(), new(), new(), new() };
         for (int f = 0; f < 200; f++)
         {
-            for (int i = 0; i < 4; i++) shown[i].Add((i < 3 ? loops[i] : noDelay).GetComponent<UISprite>().spriteName);
+            for (int i = 0; i < loops.Length; i++) shown[i].Add(loops[i].GetComponent<UISprite>().spriteName);
             TestHost.Frames(1);
         }
         Assert.All(shown, names => Assert.Contains("fx12", names));

@@ -78,16 +78,22 @@ public class StageTests
         Assert.Equal(1, Singleton<PlayerManager>.Instance.ContinueChance_Stage);
     }
 
-    [Fact]
-    public void AfterAClearTheFlagWalksUpFromTheClearedSlotToTheNext()
+    /// <summary>The main menu after stage mark (1-based) was cleared: the flag walks to the next slot.</summary>
+    static void FlagWalksTo(int mark)
     {
         TestHost.Start();
         PlayerManager player = Singleton<PlayerManager>.Instance;
-        player.ClearStar.AddRange(new[] { 3, 3, 3, 3, 3 });
-        player.stageMark = 5;
+        for (int i = 0; i < mark; i++) player.ClearStar.Add(3);
+        player.stageMark = mark;
         LastUnClearedStageFlag.PlayAnimation = true;
         SceneManager.LoadScene(Scenes.Main);
         TestHost.Frames(3);
+    }
+
+    [Fact]
+    public void AfterAClearTheFlagWalksUpFromTheClearedSlotToTheNext()
+    {
+        FlagWalksTo(5);
         Assert.Contains("StageFlag: moving", TestHost.Show());
         TestHost.Frames(240);
         Assert.Contains("StageFlag: on stage 6", TestHost.Show());
@@ -97,13 +103,7 @@ public class StageTests
     [Fact]
     public void StartingAStageWhileTheFlagWalksStandsItOnTheCurrentStage()
     {
-        TestHost.Start();
-        PlayerManager player = Singleton<PlayerManager>.Instance;
-        player.ClearStar.AddRange(new[] { 3, 3, 3, 3, 3, 3 });
-        player.stageMark = 6;
-        LastUnClearedStageFlag.PlayAnimation = true;
-        SceneManager.LoadScene(Scenes.Main);
-        TestHost.Frames(3);
+        FlagWalksTo(6);
         Object.FindObjectOfType<StageUI>().GoStage(6);
         Assert.Contains("StageFlag: on stage 7", TestHost.Show());
     }
