@@ -173,7 +173,7 @@ public static partial class Scenes
     }
 
     /// <summary>The PVP popup that TempStageSelector.Make_PVP_Popup clones under the popup
-    /// parent. Its content is the PVP issue's.</summary>
+    /// parent.</summary>
     static GameObject PvpPopupPrefab()
     {
         GameObject root = Make("PVP_Popup");
@@ -186,7 +186,7 @@ public static partial class Scenes
         return Prefab(root);
     }
 
-    /// <summary>The flag choice popup of TempStageSelector.FlagSelectPopup (PVP issue).</summary>
+    /// <summary>The flag choice popup of TempStageSelector.FlagSelectPopup.</summary>
     static GameObject FlagPopupPrefab()
     {
         GameObject root = Make("FlagPopup");

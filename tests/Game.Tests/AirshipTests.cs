@@ -1,4 +1,4 @@
-// The ad airship (issue 13): it comes after the ready time of play, and tapping it pays 20 gems
+// The ad airship: it comes after the ready time of play, and tapping it pays 20 gems
 // once, counted up on StarUI.
 using UnityEngine;
 using Xunit;

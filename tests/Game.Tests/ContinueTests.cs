@@ -1,4 +1,4 @@
-// The continue and game-over screens (issue 7): the countdown, going on for gems or by ad, the
+// The continue and game-over screens: the countdown, going on for gems or by ad, the
 // chances, the poor popup, and the game-over screen's share, retry and home.
 using UnityEngine;
 using UnityEngine.SceneManagement;

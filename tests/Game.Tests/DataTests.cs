@@ -1,4 +1,4 @@
-// The game's tables (issue 2): DataManager.Table_Load reads the shipped stage maps, PVP maps and
+// The game's tables: DataManager.Table_Load reads the shipped stage maps, PVP maps and
 // balls once; a second call adds nothing.
 using Xunit;
 

@@ -1,4 +1,4 @@
-// Backgrounds, sound switches, effects, tracking and the editor tools in the scenes (issue 14);
+// Backgrounds, sound switches, effects, tracking and the editor tools in the scenes;
 // effects of ten frames or more, per-frame delays and restarts.
 using System.Collections.Generic;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// In-game items (issue 8) through the item panel's slots, and each refusal ItemSlot.DoYourJob checks.
+// In-game items through the item panel's slots, and each refusal ItemSlot.DoYourJob checks.
 using UnityEngine;
 using Xunit;
 

@@ -1,4 +1,4 @@
-// Balls move and hit things (issue 4): in the built game scene a ball given a velocity flies,
+// Balls move and hit things: in the built game scene a ball given a velocity flies,
 // bounces off the walls and the blocks, hits a block once a contact, passes through the trigger
 // items and lands on the floor; the aim line's cap sits where the aim meets a wall.
 using UnityEngine;

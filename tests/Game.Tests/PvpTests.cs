@@ -1,4 +1,4 @@
-// PVP (issues 11, 12 and 17): the balance and entry data, the AI chain, the result rule, an AI duel
+// PVP: the balance and entry data, the AI chain, the result rule, an AI duel
 // through the built scenes, the refusal, the surrender, an online duel with the stand-in opponent
 // and the disconnects, by frames and by the clock. An AI loss is not counted (PVP_SystemSupport.PVP_Lose).
 using System;

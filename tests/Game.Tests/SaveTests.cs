@@ -1,4 +1,4 @@
-// Save and resume (issue 9): a classic game saved at a turn's end comes back after a restart.
+// Save and resume: a classic game saved at a turn's end comes back after a restart.
 using Xunit;
 
 public class SaveTests

@@ -1,4 +1,4 @@
-// The ball shop and the stage-money exchange (issue 10): the list, buy, equip, the poor popup,
+// The ball shop and the stage-money exchange: the list, buy, equip, the poor popup,
 // the exchange rates, and all of it kept across a restart.
 using UnityEngine;
 using Xunit;

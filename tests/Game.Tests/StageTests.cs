@@ -1,4 +1,4 @@
-// Stage mode (issue 6): the map's slot states and snake order, playing a stage from its slot,
+// Stage mode: the map's slot states and snake order, playing a stage from its slot,
 // clearing it (stars, mark, money) and failing it; the flag and the slots as the map scrolls.
 using System.Linq;
 using UnityEngine;

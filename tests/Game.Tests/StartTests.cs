@@ -1,4 +1,4 @@
-// The start (issue 3): the host shows the main menu, the classic button loads the game scene in
+// The start: the host shows the main menu, the classic button loads the game scene in
 // classic mode with its objects started, the back key and quit do what they say.
 using System;
 using System.IO;
