@@ -31,8 +31,8 @@ public class Block : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // Game state 4 freezes all block animation.
-        if (Singleton<BallManager>.Instance.GameState == 4)
+        // The POPUP state freezes all block animation.
+        if (Singleton<BallManager>.Instance.GameState == (int)GlobalDefines.g_GameState.POPUP)
         {
             return;
         }
@@ -250,8 +250,8 @@ public class Block : MonoBehaviour
         holder = _holder;
         iron = 1;
 
-        // For kind 0, subValue 1 and doub always end up together.
-        if (holder.kind == 0)
+        // For a TETRA block, subValue 1 and doub always end up together.
+        if (holder.kind == (int)GlobalDefines.g_BlockKind.TETRA)
         {
             if (holder.subValue == 1)
             {

@@ -16,9 +16,9 @@ public class ButtonUI : MonoBehaviour
 	
 	void Update()
 	{
-		// State 0 shows the wait UI and state 2 shows the shoot UI. Any other state leaves both as
+		// WAIT shows the wait UI and SHOOT shows the shoot UI. Any other state leaves both as
 		// they were.
-		if(Singleton<BallManager>.Instance.GameState == 0)
+		if(Singleton<BallManager>.Instance.GameState == (int)GlobalDefines.g_GameState.WAIT)
 		{
 			if(Singleton<BlockManager>.Instance.NowMode == BlockManager.GameMode.PVP)
 				ActiveWaitUiObject_PVP();
@@ -26,7 +26,7 @@ public class ButtonUI : MonoBehaviour
 			WaitUI.SetActive(true);
 			ShootUI.SetActive(false);
 		}
-		else if(Singleton<BallManager>.Instance.GameState == 2)
+		else if(Singleton<BallManager>.Instance.GameState == (int)GlobalDefines.g_GameState.SHOOT)
 		{
 			WaitUI.SetActive(false);
 			ShootUI.SetActive(true);

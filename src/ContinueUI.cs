@@ -89,8 +89,8 @@ public class ContinueUI : MonoBehaviour
 			STD.I.PLAYING_STAGE = "1";
 		}
 		
-		// The game state is held at 4 every frame while this screen is up.
-		Singleton<BallManager>.Instance.GameState = 4;
+		// The game state is held at POPUP every frame while this screen is up.
+		Singleton<BallManager>.Instance.GameState = (int)GlobalDefines.g_GameState.POPUP;
 		
 		// The countdown freezes while any of the three pause flags is set.
 		if(!pause && !gameExitPause && !poorPause)

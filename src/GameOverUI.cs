@@ -91,8 +91,8 @@ public class GameOverUI : MonoBehaviour
 	
 	void Update()
 	{
-		// The game state is held at 4 every frame while this screen is up.
-		Singleton<BallManager>.Instance.GameState = 4;
+		// The game state is held at POPUP every frame while this screen is up.
+		Singleton<BallManager>.Instance.GameState = (int)GlobalDefines.g_GameState.POPUP;
 		
 		if(Input.GetKeyUp(KeyCode.Escape) && !_backKeyClicked)
 		{

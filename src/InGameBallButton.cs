@@ -18,11 +18,11 @@ public class InGameBallButton : MonoBehaviour
 	{
 		if(!Net_ST.I.IsConnect()) return;
 		
-		// The shop opens only offline-free in state 0. The state is set to 4 first so play waits
+		// The shop opens only in the WAIT state. The state is set to POPUP first so play waits
 		// behind the popup.
-		if(Singleton<BallManager>.Instance.GameState == 0)
+		if(Singleton<BallManager>.Instance.GameState == (int)GlobalDefines.g_GameState.WAIT)
 		{
-			Singleton<BallManager>.Instance.GameState = 4;
+			Singleton<BallManager>.Instance.GameState = (int)GlobalDefines.g_GameState.POPUP;
 			PopPa.ShopLitePopup(1);
 		}
 	}

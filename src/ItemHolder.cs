@@ -95,6 +95,6 @@ public class ItemHolder : MapHolder {
 		
 		used = false;
 
-		holderKind = 2;
+		holderKind = (int)GlobalDefines.g_HolderKind.ITEM;
 	}
 }

@@ -89,7 +89,7 @@ public class ItemSlot : MonoBehaviour
 				if(Singleton<BlockManager>.Instance.NowMode != BlockManager.GameMode.PVP)
 				{
 					UImama.PopPa.PoorPopup();
-					Singleton<BallManager>.Instance.GameState = 4;
+					Singleton<BallManager>.Instance.GameState = (int)GlobalDefines.g_GameState.POPUP;
 				}
 				
 				return;

@@ -38,9 +38,9 @@ public class StageUI : MonoBehaviour
         int temp = Mathf.Clamp(Singleton<PlayerManager>.Instance.stageMark, 0, 485);
         // Multiples of 5 step back one, so they stay on their own row. Stage 20 becomes 19, giving
         // Y = 2 * TermY, and stage 21 gives 3 * TermY.
-        temp = (temp % 5 == 0) ? temp -1 : temp;
+        temp = (temp % GlobalDefines.g_MapSlotPerLine == 0) ? temp -1 : temp;
 
-        int Y = (temp / 5 - 1) * GlobalDefines.g_MapSlotTermY;
+        int Y = (temp / GlobalDefines.g_MapSlotPerLine - 1) * GlobalDefines.g_MapSlotTermY;
 
         //원래 포지션을 가지고 와서 전체 판의 높이를 Y만큼 조정해줌
         Vector3 origin = transform.localPosition;
@@ -61,8 +61,8 @@ public class StageUI : MonoBehaviour
         Singleton<DataManager>.Instance.Table_Load();
 
         slotGridArrange(
-            (seeingLine - GlobalDefines.g_MapScrollWatch) * 5,
-            (seeingLine + 1 + GlobalDefines.g_MapScrollWatch) * 5,
+            (seeingLine - GlobalDefines.g_MapScrollWatch) * GlobalDefines.g_MapSlotPerLine,
+            (seeingLine + 1 + GlobalDefines.g_MapScrollWatch) * GlobalDefines.g_MapSlotPerLine,
             true);
         ResetState();
         FocusOnStageMark();

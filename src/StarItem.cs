@@ -18,8 +18,8 @@ public class StarItem : FieldItem
     }
 
     public void Update() {
-        // Rotation pauses while GameState is 4.
-        if (Singleton<BallManager>.Instance.GameState == 4)
+        // Rotation pauses while GameState is POPUP.
+        if (Singleton<BallManager>.Instance.GameState == (int)GlobalDefines.g_GameState.POPUP)
         {
             ownTween.enabled = false;
         }
