@@ -105,7 +105,7 @@ public static partial class Scenes
     {
         GameObject go = Hidden("GameOverUI", p);
         go.AddComponent<UIPlaySound>();
-        go.AddComponent<elknkcEEE>();
+        go.AddComponent<FXSoundOption>();
         GameOverUI g = go.AddComponent<GameOverUI>();
         g.PopPa = popPa;
         g.ClassicResultTitle = Label("ClassicResultTitle", go.transform, "Score", 0, 300).gameObject;

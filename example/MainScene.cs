@@ -61,7 +61,7 @@ public static partial class Scenes
         foreach (GameObject button in new[] { classic, pvp })
         {
             button.AddComponent<UIPlaySound>();
-            button.AddComponent<elknkcEEE>();
+            button.AddComponent<FXSoundOption>();
         }
         TrackingComponent track = classic.AddComponent<TrackingComponent>();
         track.trackingText = "클래식_시작_클릭";

@@ -59,10 +59,10 @@ public class AdAirship : MonoBehaviour
     {
         // delay is the first icon's scale-tween duration. Each cycle waits 1.5 + delay twice.
         float delay = TvIcon_1.GetComponent<TweenScale>().duration;
-        TweenScale tween_1 = TvIcon_1.GetComponent<TweenScale>();
-        TweenScale tween_2 = TvIcon_2.GetComponent<TweenScale>();
-        TweenAlpha tween_3 = TvIcon_3.GetComponent<TweenAlpha>();
-        TweenScale tween_4 = TvIcon_3.GetComponent<TweenScale>();
+        TweenScale icon1Scale = TvIcon_1.GetComponent<TweenScale>();
+        TweenScale icon2Scale = TvIcon_2.GetComponent<TweenScale>();
+        TweenAlpha icon3Alpha = TvIcon_3.GetComponent<TweenAlpha>();
+        TweenScale icon3Scale = TvIcon_3.GetComponent<TweenScale>();
         float imageChangeDelay = 1.5f;
 
         // Unscaled waits keep the icon cycle running while time scale is 0.
@@ -70,30 +70,28 @@ public class AdAirship : MonoBehaviour
         {
             TvIcon_1.SetActive(true);
             TvIcon_2.SetActive(false);
-            tween_1.enabled = true;
-            tween_1.PlayForward();
+            icon1Scale.enabled = true;
+            icon1Scale.PlayForward();
             yield return new WaitForUnscaledSeconds(imageChangeDelay);
-            tween_1.PlayReverse();
-            tween_3.PlayForward();
-            tween_4.PlayForward();
+            icon1Scale.PlayReverse();
+            icon3Alpha.PlayForward();
+            icon3Scale.PlayForward();
             yield return new WaitForUnscaledSeconds(delay);
-            tween_1.enabled = false;
+            icon1Scale.enabled = false;
             TvIcon_1.SetActive(false);
             TvIcon_2.SetActive(true);
-            TvIcon_2.SetActive(true);
-            TvIcon_1.SetActive(false);
-            tween_2.enabled = true;
-            tween_2.PlayForward();
-            tween_3.PlayReverse();
-            tween_4.PlayReverse();
+            icon2Scale.enabled = true;
+            icon2Scale.PlayForward();
+            icon3Alpha.PlayReverse();
+            icon3Scale.PlayReverse();
             yield return new WaitForUnscaledSeconds(imageChangeDelay);
-            tween_2.PlayReverse();
-            tween_3.PlayForward();
-            tween_4.PlayForward();
+            icon2Scale.PlayReverse();
+            icon3Alpha.PlayForward();
+            icon3Scale.PlayForward();
             yield return new WaitForUnscaledSeconds(delay);
-            tween_2.enabled = false;
-            tween_3.PlayReverse();
-            tween_4.PlayReverse();
+            icon2Scale.enabled = false;
+            icon3Alpha.PlayReverse();
+            icon3Scale.PlayReverse();
             TvIcon_2.SetActive(false);
             TvIcon_1.SetActive(true);
         }
@@ -133,9 +131,6 @@ public class AdAirship : MonoBehaviour
 
         float x = 0f;
         float y = 0f;
-
-        TweenPosition tweenPosition = null;
-        TweenAlpha tweenAlpha = null;
 
         // Stars home toward the object named StarUI; Find returns null if none is active.
         GameObject dest = GameObject.Find("StarUI");

@@ -108,7 +108,7 @@ public class ArrowLiner : MonoBehaviour
 		
 			float c2 = _hit.normal.x * _hit.normal.x + _hit.normal.y * _hit.normal.y;
 			// Reflection r = i + 2(n·(-i))/|n|² n, so normals need not be unit length.
-			Vector3 angle = (2.0f * c / c2 * new Vector3 (_hit.normal.x, _hit.normal.y, 0.0f)) + incidence;
+			Vector3 reflection = (2.0f * c / c2 * new Vector3 (_hit.normal.x, _hit.normal.y, 0.0f)) + incidence;
 
 			float check_angle = 0.0f;
 			Quaternion rot;
@@ -121,16 +121,14 @@ public class ArrowLiner : MonoBehaviour
 			if (incidence.x < 0.0f) {
 				check_angle = -Vector3.Angle (incidence, Vector3.up);
 				rot = Quaternion.Euler (0.0f, 0.0f, check_angle);
-				Vector3 check_result = rot * angle;
-				Vector3 goal_result = rot * incidence;
+				Vector3 check_result = rot * reflection;
 				if (check_result.x < 0.0f) {
 					angleCheck = true;
 				}
 			} else {
 				check_angle = Vector3.Angle (incidence, Vector3.up);
 				rot = Quaternion.Euler (0.0f, 0.0f, check_angle);
-				Vector3 check_result = rot * angle;
-				Vector3 goal_result = rot * incidence;
+				Vector3 check_result = rot * reflection;
 				if (check_result.x < 0.0f) {
 					angleCheck = true;
 				}
@@ -139,7 +137,7 @@ public class ArrowLiner : MonoBehaviour
 			}
 
 			// Vector3.Angle is unsigned; angleCheck supplies the sign.
-			sub_angle = Vector3.Angle (angle, incidence);
+			sub_angle = Vector3.Angle (reflection, incidence);
 
 			if (angleCheck) {
 				subLine.transform.localEulerAngles = new Vector3 (0, 0, sub_angle);

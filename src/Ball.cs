@@ -233,13 +233,13 @@ public class Ball : MonoBehaviour
     /// </summary>
     IEnumerator RollRoutine()
     {
-        Vector3 direct = goalPoint - transform.localPosition;
-        float rollTime = direct.magnitude / rollSpeed - 0.01f;
+        Vector3 direction = goalPoint - transform.localPosition;
+        float rollTime = direction.magnitude / rollSpeed - 0.01f;
         while (rollTime > 0.0f)
         {
             if (Singleton<BallManager>.Instance.shootFreeze == false)
             {
-                transform.localPosition += direct.normalized * Time.deltaTime * rollSpeed;
+                transform.localPosition += direction.normalized * Time.deltaTime * rollSpeed;
                 rollTime -= Time.deltaTime;
             }
 
@@ -278,14 +278,14 @@ public class Ball : MonoBehaviour
     /// True when the new direction keeps the sign of the origin on at least one axis. A zero
     /// component matches only another zero.
     /// </summary>
-    bool DirectCheck(Vector3 _origin, Vector3 _nuway)
+    bool DirectCheck(Vector3 _origin, Vector3 _newDirection)
     {
         bool xPass = false;
         bool yPass = false;
 
         if (_origin.x > 0.0f)
         {
-            if (_nuway.x > 0.0f)
+            if (_newDirection.x > 0.0f)
             {
                 xPass = true;
             }
@@ -294,7 +294,7 @@ public class Ball : MonoBehaviour
         else if (_origin.x == 0.0f)
         {
 
-            if (_nuway.x == 0.0f)
+            if (_newDirection.x == 0.0f)
             {
                 xPass = true;
             }
@@ -302,7 +302,7 @@ public class Ball : MonoBehaviour
         else
         {
 
-            if (_nuway.x < 0.0f)
+            if (_newDirection.x < 0.0f)
             {
                 xPass = true;
             }
@@ -311,21 +311,21 @@ public class Ball : MonoBehaviour
 
         if (_origin.y > 0.0f)
         {
-            if (_nuway.y > 0.0f)
+            if (_newDirection.y > 0.0f)
             {
                 yPass = true;
             }
         }
         else if (_origin.y == 0.0f)
         {
-            if (_nuway.y == 0.0f)
+            if (_newDirection.y == 0.0f)
             {
                 yPass = true;
             }
         }
         else
         {
-            if (_nuway.y < 0.0f)
+            if (_newDirection.y < 0.0f)
             {
                 yPass = true;
             }

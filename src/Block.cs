@@ -102,7 +102,7 @@ public class Block : MonoBehaviour
     /// <summary>
     /// Runs only for blocks with no colour yet (alpha 0) that are marked doub.
     /// </summary>
-    public void InitGloodColor()
+    public void InitHPColor()
     {
         if (ownColor.a > 0.0f)
         {
@@ -111,11 +111,11 @@ public class Block : MonoBehaviour
         if (holder.doub)
         {
             spriteType = GlobalDefines.g_BlockColorType;
-            SetGloodColor(spriteType);
+            SetHPColor(spriteType);
         }
     }
 
-    public virtual void SetGloodColor(int _colorType)
+    public virtual void SetHPColor(int _colorType)
     {
         // Clamping lets an out-of-range colour type use the first or last step colour.
         int colorIndex = Mathf.Clamp(_colorType
@@ -169,7 +169,7 @@ public class Block : MonoBehaviour
     }
 
     /// <summary>
-    /// A negative _power adds HP through AddGlood and skips AfterHit. Zero does nothing.
+    /// A negative _power adds HP through AddHP and skips AfterHit. Zero does nothing.
     /// </summary>
     public void CollapseSelf(int _power)
     {
@@ -177,7 +177,7 @@ public class Block : MonoBehaviour
         {
             return;
         }
-        holder.AddGlood(-_power);
+        holder.AddHP(-_power);
 
         if (ownSprite.transform.localScale.x >= ownScale.x)
         {

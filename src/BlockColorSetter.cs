@@ -40,16 +40,16 @@ public class BlockColorSetter
             return;
         }
 
-        List<KeyValuePair<int, List<BlockHolder>>> SortedList = GetSortedListByLine(CreateHolderList(_blockHolders));
+        List<KeyValuePair<int, List<BlockHolder>>> rows = GetSortedListByLine(CreateHolderList(_blockHolders));
 
-        int size = SortedList.Count;
+        int size = rows.Count;
 
         // The starting index is saved before this pass moves it forward.
         Singleton<BlockManager>.Instance.SavedColorIndex = CurrentColorIndex;
 
         for (int i = 0; i < size; i++)
         {
-            ApplyColorsOnBlocks(SortedList[i].Value);
+            ApplyColorsOnBlocks(rows[i].Value);
         }
     }
 

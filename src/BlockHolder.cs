@@ -40,7 +40,7 @@ public class BlockHolder : MapHolder
 
         int tri = _kind - (int)GlobalDefines.g_BlockKind.TRI_1;
         if (tri >= 0 && tri < 4) block.ownSprite.sprite = Singleton<BlockManager>.Instance.triSprite[tri];
-        AddGlood(0);
+        AddHP(0);
     }
 
     /// <summary>True for a block that can be broken (an unbreakable one is not counted).</summary>
@@ -52,7 +52,7 @@ public class BlockHolder : MapHolder
     /// <summary>
     /// Adds _value to HP (negative for damage); a rise above maxHP raises maxHP too.
     /// </summary>
-    public void AddGlood(int _value)
+    public void AddHP(int _value)
     {
         HP += _value;
         if (HP > maxHP) maxHP = HP;

@@ -416,7 +416,7 @@ public class BlockManager : Singleton<BlockManager>
             else
             {
                 int hp = Mathf.Max(1, Mathf.CeilToInt(h.HP * (1f - _rate)));
-                h.AddGlood(hp - h.HP);
+                h.AddHP(hp - h.HP);
             }
         }
         RefreshInfo();
@@ -560,7 +560,7 @@ public class BlockManager : Singleton<BlockManager>
                     int detail = _data.TypeDetailArray[i];
                     BlockHolder b = MakeBlock(detail % 100, _data.BlockHpArray[i], detail >= 100, x, y);
                     if (_data.BlockMaxHpArray[i] > b.maxHP) b.maxHP = _data.BlockMaxHpArray[i];
-                    b.AddGlood(0);
+                    b.AddHP(0);
                     break;
                 case 2:
                     MakeItem(_data.TypeDetailArray[i], x, y);

@@ -79,14 +79,14 @@ public class CollectionRotateEffect : MonoBehaviour
 	/// </summary>
 	private void ExeptHasNoNumberSprite(List<UISpriteData> spriteList)
 	{
-		int length_ = 0;
-		char target_ = ' ';
+		int length = 0;
+		char lastChar = ' ';
 		foreach (UISpriteData item in spriteList)
 		{
-			char[] tmpArray_ = item.name.ToCharArray();
-			length_ = tmpArray_.Length;
-			target_ = tmpArray_[length_ - 1];
-			if (target_ < '0' || target_ > '9')
+			char[] chars = item.name.ToCharArray();
+			length = chars.Length;
+			lastChar = chars[length - 1];
+			if (lastChar < '0' || lastChar > '9')
 				spriteCount--;
 		}
 	}

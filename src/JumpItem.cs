@@ -10,14 +10,14 @@ public class JumpItem : FieldItem {
 
 		// Rotating by this angle toward the vertical aims the ball straight up. The random part
 		// then adds up to ±power degrees, keeping speed.
-		float dist = Vector3.Angle(ball.ownBody.velocity, Vector3.up);
+		float upAngle = Vector3.Angle(ball.ownBody.velocity, Vector3.up);
 
 		float plus_angle = Random.Range(-power,power);
 
 		if (ball.ownBody.velocity.x < 0) {
-			plus_angle -= dist;
+			plus_angle -= upAngle;
 		}else{
-			plus_angle += dist;
+			plus_angle += upAngle;
 		}
 
 		ball.ownBody.velocity = Quaternion.Euler(0, 0, plus_angle) * ball.ownBody.velocity;

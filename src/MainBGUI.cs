@@ -71,23 +71,23 @@ public class MainBGUI : MonoBehaviour
 	    // Each Start moves to the next background after the saved one and wraps around. With 3
 	    // names, 2 goes to 0. BGname must not be empty, or the modulo throws.
 	    value = (value + 1) % BGname.Length;
-	    string goName = BGname[value]+".spb";
+	    string spriteFile = BGname[value]+".spb";
 	    Singleton<PlayerManager>.Instance.bgKind = value;
-	    main.SetSprite(goName);
-	    string ss = string.Empty;
+	    main.SetSprite(spriteFile);
+	    string script = string.Empty;
 	    // "backsize" must be "width,height". The overlay is stretched to the screen widget, so a
 	    // 540-wide image on a 1080-wide widget scales to 2.
-	    ss=main.GetScript("backsize");
+	    script=main.GetScript("backsize");
 	    
-	    if(!string.IsNullOrEmpty(ss))
+	    if(!string.IsNullOrEmpty(script))
 	    {
 		    bgtype=1;
-		    graWidth=int.Parse(ss.Split(',')[0]);
-		    graHeight=int.Parse(ss.Split(',')[1]);
+		    graWidth=int.Parse(script.Split(',')[0]);
+		    graHeight=int.Parse(script.Split(',')[1]);
 		    
 		    nemo.gameObject.SetActive(true);
 		    
-		    nemo.SetSprite(goName);
+		    nemo.SetSprite(spriteFile);
 		    nemo.SetAnimation("back");
 		    nemo.transform.localScale = new Vector3((float)screenWidget.width / graWidth, (float)screenWidget.height / graHeight, 1);
 	    }
@@ -98,17 +98,16 @@ public class MainBGUI : MonoBehaviour
 	    
 	    // "backcolor" must be "r,g,b" in 0–255. Setting bgtype to 2 stops the per-frame rescale
 	    // even if backsize was also present.
-	    ss=main.GetScript("backcolor");
-	    if(!string.IsNullOrEmpty(ss))
+	    script=main.GetScript("backcolor");
+	    if(!string.IsNullOrEmpty(script))
 	    {
 		    bgtype=2;
 		    
-		    int re = int.Parse(ss.Split(',')[0]);
-		    int gr = int.Parse(ss.Split(',')[1]);
-		    int bl = int.Parse(ss.Split(',')[2]);
+		    int re = int.Parse(script.Split(',')[0]);
+		    int gr = int.Parse(script.Split(',')[1]);
+		    int bl = int.Parse(script.Split(',')[2]);
 		    
-		    Color bgColor = new Color(re/255f,gr/255f,bl/255f);
-		    cameraBG.backgroundColor = bgColor;
+		    cameraBG.backgroundColor = new Color(re/255f,gr/255f,bl/255f);
 	    }
     }
 	

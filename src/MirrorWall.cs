@@ -24,7 +24,7 @@ public class MirrorWall : MonoBehaviour
         // Every object tagged "Ball" is assumed to carry a Ball with ownBody.
         if (_col.gameObject.tag == "Ball")
         {
-            Ball temp = _col.gameObject.GetComponent<Ball>();
+            Ball ball = _col.gameObject.GetComponent<Ball>();
             // Only the component moving into the wall is flipped. With horizontal and plus, (3,
             // -2) becomes (-3, -2), and (-3, -2) is left alone, so a ball is never flipped back
             // toward the wall.
@@ -32,16 +32,16 @@ public class MirrorWall : MonoBehaviour
             {
                 if (plus)
                 {
-                    if (temp.ownBody.velocity.x > 0)
+                    if (ball.ownBody.velocity.x > 0)
                     {
-                        temp.ownBody.velocity = new Vector2(-temp.ownBody.velocity.x, temp.ownBody.velocity.y);
+                        ball.ownBody.velocity = new Vector2(-ball.ownBody.velocity.x, ball.ownBody.velocity.y);
                     }
                 }
                 else
                 {
-                    if (temp.ownBody.velocity.x < 0)
+                    if (ball.ownBody.velocity.x < 0)
                     {
-                        temp.ownBody.velocity = new Vector2(-temp.ownBody.velocity.x, temp.ownBody.velocity.y);
+                        ball.ownBody.velocity = new Vector2(-ball.ownBody.velocity.x, ball.ownBody.velocity.y);
                     }
                 }
             }
@@ -49,16 +49,16 @@ public class MirrorWall : MonoBehaviour
             {
                 if (plus)
                 {
-                    if (temp.ownBody.velocity.y > 0)
+                    if (ball.ownBody.velocity.y > 0)
                     {
-                        temp.ownBody.velocity = new Vector2(temp.ownBody.velocity.x, -temp.ownBody.velocity.y);
+                        ball.ownBody.velocity = new Vector2(ball.ownBody.velocity.x, -ball.ownBody.velocity.y);
                     }
                 }
                 else
                 {
-                    if (temp.ownBody.velocity.y < 0)
+                    if (ball.ownBody.velocity.y < 0)
                     {
-                        temp.ownBody.velocity = new Vector2(temp.ownBody.velocity.x, -temp.ownBody.velocity.y);
+                        ball.ownBody.velocity = new Vector2(ball.ownBody.velocity.x, -ball.ownBody.velocity.y);
                     }
                 }
             }
@@ -72,21 +72,21 @@ public class MirrorWall : MonoBehaviour
     {
         if (_col.gameObject.tag == "Ball")
         {
-            Ball temp = _col.gameObject.GetComponent<Ball>();
+            Ball ball = _col.gameObject.GetComponent<Ball>();
             if (horizontal)
             {
                 if (plus)
                 {
-                    if (temp.ownBody.velocity.x > 0)
+                    if (ball.ownBody.velocity.x > 0)
                     {
-                        temp.ownBody.velocity = new Vector2(-temp.ownBody.velocity.x, temp.ownBody.velocity.y);
+                        ball.ownBody.velocity = new Vector2(-ball.ownBody.velocity.x, ball.ownBody.velocity.y);
                     }
                 }
                 else
                 {
-                    if (temp.ownBody.velocity.x < 0)
+                    if (ball.ownBody.velocity.x < 0)
                     {
-                        temp.ownBody.velocity = new Vector2(-temp.ownBody.velocity.x, temp.ownBody.velocity.y);
+                        ball.ownBody.velocity = new Vector2(-ball.ownBody.velocity.x, ball.ownBody.velocity.y);
                     }
                 }
             }
@@ -94,16 +94,16 @@ public class MirrorWall : MonoBehaviour
             {
                 if (plus)
                 {
-                    if (temp.ownBody.velocity.y > 0)
+                    if (ball.ownBody.velocity.y > 0)
                     {
-                        temp.ownBody.velocity = new Vector2(temp.ownBody.velocity.x, -temp.ownBody.velocity.y);
+                        ball.ownBody.velocity = new Vector2(ball.ownBody.velocity.x, -ball.ownBody.velocity.y);
                     }
                 }
                 else
                 {
-                    if (temp.ownBody.velocity.y < 0)
+                    if (ball.ownBody.velocity.y < 0)
                     {
-                        temp.ownBody.velocity = new Vector2(temp.ownBody.velocity.x, -temp.ownBody.velocity.y);
+                        ball.ownBody.velocity = new Vector2(ball.ownBody.velocity.x, -ball.ownBody.velocity.y);
                     }
                 }
             }

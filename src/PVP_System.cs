@@ -36,15 +36,15 @@ public class PVP_System : Singleton<PVP_System> {
 		MatchingData data = new MatchingData();
 
 		NetBattle pvpData = Net_ST.I.PVP_INFO;
-		MatchingUserData user1 = new MatchingUserData(STD.I.m_myNick, Net_ST.I.m_FLAG, pvpData.m_ME_score); 
+		MatchingUserData myData = new MatchingUserData(STD.I.m_myNick, Net_ST.I.m_FLAG, pvpData.m_ME_score); 
 
 		if(isAI) {
-			MatchingUserData user2 = new MatchingUserData("AI", "auto", string.Empty);
+			MatchingUserData enemyData = new MatchingUserData("AI", "auto", string.Empty);
 			State = PVP_SYSTEM_STATE.AI_BATTLE;
-			data.Init(user1, user2);
+			data.Init(myData, enemyData);
 		} else {
-			MatchingUserData user2 = new MatchingUserData(pvpData.m_ENEMY_nick, Net_ST.I.PVP_INFO.m_ENEMY_moreinfo, pvpData.m_ENEMY_score);
-			data.Init(user1, user2);
+			MatchingUserData enemyData = new MatchingUserData(pvpData.m_ENEMY_nick, Net_ST.I.PVP_INFO.m_ENEMY_moreinfo, pvpData.m_ENEMY_score);
+			data.Init(myData, enemyData);
 		}
 		Singleton<PVP_SystemSupport>.Instance.matchingData = data;
 	}

@@ -320,19 +320,18 @@ public class PVP_SystemSupport : Singleton<PVP_SystemSupport> {
 		JSONNode data = JSONNode.Parse(_data);
 
 		Dictionary<string, KeyValuePair<int, int>> rangeDic = new Dictionary<string, KeyValuePair<int, int>>();
-		string tempString = string.Empty;
+		string rangeName = string.Empty;
 		string arrayName = type + "_Range";
 
-		int tempInt = 0;
-		int tempInt2 = 0;
+		int min = 0;
+		int max = 0;
 		int maxCount = data[arrayName].Count;
 		try {
 			for(int i = 0; i < maxCount; i++) {
-				tempString = data[arrayName][i]["Range_Name"].ToString();
-				tempInt = data[arrayName][i]["min"].AsInt;
-				tempInt2 = data[arrayName][i]["max"].AsInt;
-				KeyValuePair<int, int> value = new KeyValuePair<int, int>(tempInt, tempInt2);
-				rangeDic.Add(tempString, value);
+				rangeName = data[arrayName][i]["Range_Name"].ToString();
+				min = data[arrayName][i]["min"].AsInt;
+				max = data[arrayName][i]["max"].AsInt;
+				rangeDic.Add(rangeName, new KeyValuePair<int, int>(min, max));
 			}
 		} catch(System.Exception e) {
 			Debug.LogError(arrayName + "파싱 에러 " + e.ToString());

@@ -101,12 +101,12 @@ public class StageSlot : MonoBehaviour
         // every 25th stage, is a special slot.
         int bgIndex = (index + 1) / 25;
 
-        bool isHorseBack = ((index + 1) % 25) == 0;
+        bool isSpecialSlot = ((index + 1) % 25) == 0;
 
         string spriteName = string.Empty;
         string emptySpriteName = string.Empty;
 
-        if (!isHorseBack)
+        if (!isSpecialSlot)
         {
             stageLabel.gameObject.SetActive(true);
 

@@ -91,11 +91,11 @@ public class StageUI : MonoBehaviour
     public void Init()
     {
         // With 5 per line and stageMark 12, (12 - 5) / 5 = 1, so the panel moves up one row.
-        int chucknum = (Singleton<PlayerManager>.Instance.stageMark - GlobalDefines.g_MapSlotPerLine)/GlobalDefines.g_MapSlotPerLine ;
-        chucknum = chucknum < 0 ? 0 : chucknum;
-        ownPanel.transform.localPosition = new Vector3(0, chucknum * GlobalDefines.g_MapSlotTermY);
+        int rowOffset = (Singleton<PlayerManager>.Instance.stageMark - GlobalDefines.g_MapSlotPerLine)/GlobalDefines.g_MapSlotPerLine ;
+        rowOffset = rowOffset < 0 ? 0 : rowOffset;
+        ownPanel.transform.localPosition = new Vector3(0, rowOffset * GlobalDefines.g_MapSlotTermY);
         // The clip offset moves by the opposite amount, so the clipped area stays put on screen.
-        ownPanel.clipOffset = new Vector2(0, -1 * chucknum * GlobalDefines.g_MapSlotTermY);
+        ownPanel.clipOffset = new Vector2(0, -1 * rowOffset * GlobalDefines.g_MapSlotTermY);
     }
 
     /// <summary>
@@ -137,13 +137,13 @@ public class StageUI : MonoBehaviour
     /// <param name="_reposition"></param>
     void slotGridArrange(int _startNum,int _endNum ,bool _reposition = false)
     {
-        int chk = Mathf.Clamp(_startNum, 0, Singleton<MapDataManager>.Instance.data.Count);
-        int tolal = Mathf.Clamp(_endNum, 0, Singleton<MapDataManager>.Instance.data.Count);
+        int start = Mathf.Clamp(_startNum, 0, Singleton<MapDataManager>.Instance.data.Count);
+        int end = Mathf.Clamp(_endNum, 0, Singleton<MapDataManager>.Instance.data.Count);
 
         int count = 0;
         // On odd rows, order counts up while index counts down. With 5 per line, orders 5-9 show
         // stages 9, 8, 7, 6, 5.
-        for (int i = chk / GlobalDefines.g_MapSlotPerLine; i < tolal / GlobalDefines.g_MapSlotPerLine+1 ; i++)
+        for (int i = start / GlobalDefines.g_MapSlotPerLine; i < end / GlobalDefines.g_MapSlotPerLine+1 ; i++)
         {
             count = 0;
             if (i % 2 == 0)
@@ -152,7 +152,7 @@ public class StageUI : MonoBehaviour
                 {
                     // An even row stops at the total. An odd row fills its remaining orders with
                     // index -1 so the reversed indices still line up.
-                    if (i * GlobalDefines.g_MapSlotPerLine + count >= tolal)
+                    if (i * GlobalDefines.g_MapSlotPerLine + count >= end)
                     {
                         break;
                     }
@@ -164,7 +164,7 @@ public class StageUI : MonoBehaviour
             {
                 for (int k = GlobalDefines.g_MapSlotPerLine - 1; k >= 0; k--)
                 {
-                    if (i * GlobalDefines.g_MapSlotPerLine + k >= tolal)
+                    if (i * GlobalDefines.g_MapSlotPerLine + k >= end)
                     {
                         SlotInit(i * GlobalDefines.g_MapSlotPerLine + count, -1);
                         count++;
@@ -191,8 +191,7 @@ public class StageUI : MonoBehaviour
     {
         // The flag is placed on the current stage's slot, offset by the grid's own position.
         Vector3 position = slotGrid.transform.localPosition;
-        GameObject nowPoint = lastSlot;
-        position += nowPoint.transform.localPosition;
+        position += lastSlot.transform.localPosition;
         stageFlag.Init(position);
     }
 
@@ -205,7 +204,7 @@ public class StageUI : MonoBehaviour
     {
         // Order fixes the position, and index fixes which stage is shown.
         GameObject obj;
-        StageSlot scrp = null;
+        StageSlot slot = null;
 
         /*  예외처리 부분*/
         if (seeingLine - GlobalDefines.g_MapScrollWatch > _order / GlobalDefines.g_MapSlotPerLine ||
@@ -218,14 +217,14 @@ public class StageUI : MonoBehaviour
         if (slotList.Count < GlobalDefines.g_MapSlotPerLine * (GlobalDefines.g_MapScrollWatch * 2 + 1))
         {
             obj = Instantiate(slotSample);
-            scrp = obj.GetComponent<StageSlot>();
+            slot = obj.GetComponent<StageSlot>();
 
             obj.transform.parent = slotGrid.transform;
             obj.transform.localScale = slotSample.transform.localScale;
             obj.transform.localPosition = Vector3.zero;
             obj.name = "Slot_" + _order;
             ++makeSlots;
-            slotList.Add(scrp);
+            slotList.Add(slot);
         }
         else
         {
@@ -234,19 +233,19 @@ public class StageUI : MonoBehaviour
                 // A slot already showing this stage keeps its place.
                 if (slotList[i].id == _index)
                 {
-                    scrp = slotList[i];
+                    slot = slotList[i];
                     break;
                 }
             }
 
-            if (scrp == null)
+            if (slot == null)
             {
                 if (waitList.Count > 0)
                 {
-                    scrp = waitList[0];
+                    slot = waitList[0];
                     // With 5 per line and order 7, x = (2 - 2) * TermX = 0 and y = -TermY. The 5 /
                     // 2 is integer division.
-                    scrp.transform.localPosition = 
+                    slot.transform.localPosition = 
                         new Vector3(_order % GlobalDefines.g_MapSlotPerLine * GlobalDefines.g_MapSlotTermX
                         - GlobalDefines.g_MapSlotPerLine / 2 * GlobalDefines.g_MapSlotTermX,
                         (_order / GlobalDefines.g_MapSlotPerLine) * (-GlobalDefines.g_MapSlotTermY));
@@ -256,7 +255,7 @@ public class StageUI : MonoBehaviour
             }
         }
 
-        if (scrp != null)
+        if (slot != null)
         {
             // Index -1 places the slot but leaves its content as it was.
             if (_index != -1)
@@ -265,16 +264,16 @@ public class StageUI : MonoBehaviour
                 // is current.
                 if (_index < Singleton<PlayerManager>.Instance.stageMark)
                 {
-                    scrp.Init(_index, 1);
+                    slot.Init(_index, 1);
                 }
                 if (_index > Singleton<PlayerManager>.Instance.stageMark)
                 {
-                    scrp.Init(_index, 0);
+                    slot.Init(_index, 0);
                 }
                 if (_index == Singleton<PlayerManager>.Instance.stageMark)
                 {
-                    scrp.Init(_index, 2);
-                    lastSlot = scrp.gameObject;
+                    slot.Init(_index, 2);
+                    lastSlot = slot.gameObject;
                 }
             }
         }

@@ -5,7 +5,7 @@ public class WarnUI : MonoBehaviour
     public AF_SPRITE_ANI ownAni;
     public GameObject WarnBack;
 
-    private int warnStage;
+    private int warnTurn;
     void Start()
     {
 
@@ -14,14 +14,14 @@ public class WarnUI : MonoBehaviour
     void Update()
     {
         WarnBack.SetActive(Singleton<BlockManager>.Instance.DangerousCheck(1));
-        // warnStage holds the turn the warning last played on, so the animation restarts at most
+        // warnTurn holds the turn the warning last played on, so the animation restarts at most
         // once per turn while danger lasts.
-        if(warnStage != Singleton<BlockManager>.Instance.Turn && Singleton<BlockManager>.Instance.DangerousCheck(1))
+        if(warnTurn != Singleton<BlockManager>.Instance.Turn && Singleton<BlockManager>.Instance.DangerousCheck(1))
         {
             ownAni.gameObject.SetActive(true);
             ownAni.SetFrame(0.0f);
             ownAni.m_isPause = false;
-            warnStage = Singleton<BlockManager>.Instance.Turn;
+            warnTurn = Singleton<BlockManager>.Instance.Turn;
         }
 
         // Once the animation pauses it is hidden, while the background stays for as long as danger

@@ -91,13 +91,13 @@ public class ItemTests
         Assert.Equal(2, Core.BM.blockHolders.Count);
         Core.BM.itemAvaliable = true;
 
-        a.AddGlood(-9);
-        b.AddGlood(-4);
+        a.AddHP(-9);
+        b.AddHP(-4);
         TestHost.Tap("ItemSlot1", "DoYourJob");
         Assert.True(PanelOpen);
         Assert.False(Singleton<PlayerManager>.Instance.SkillHpHalf_Used);
 
-        a.AddGlood(5);
+        a.AddHP(5);
         Core.Balls.itemPanel.SetActive(false);
         Net_ST.I.SAVETEXT("itemId1Used", "true");
         Net_ST.I.INVEN_GEM = 10;

@@ -61,7 +61,7 @@ public class StageTests
     {
         TestHost.Start();
         PlayStage(0);
-        Core.BM.blockHolders[0].AddGlood(-1);
+        Core.BM.blockHolders[0].AddHP(-1);
         Singleton<PlayerManager>.Instance.ContinueChance_Stage = 0;
         Core.BM.GameOver();
         TestHost.Frames(2);

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class elknkcEEE : MonoBehaviour {
+public class FXSoundOption : MonoBehaviour {
 	UIPlaySound m_target = null;
 	bool m_beforeState = true;
 
