@@ -45,12 +45,12 @@ public class AI_BalanceData
     /// </summary>
     public bool Inited()
     {
-        if (timeInited == true &&
-            chainDataCountInited == true &&
-            patternCountInited == true &&
-            listInited == true &&
-            rangeInited == true &&
-            mapInited == true)
+        if (timeInited &&
+            chainDataCountInited &&
+            patternCountInited &&
+            listInited &&
+            rangeInited &&
+            mapInited)
             return true;
 
         return false;

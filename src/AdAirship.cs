@@ -48,7 +48,7 @@ public class AdAirship : MonoBehaviour
 
     private void Update()
     {
-        if(Singleton<BlockManager>.Instance.gameCleared == true)
+        if(Singleton<BlockManager>.Instance.gameCleared)
         {
             Destroy(gameObject);
             return;
@@ -66,7 +66,7 @@ public class AdAirship : MonoBehaviour
         float imageChangeDelay = 1.5f;
 
         // Unscaled waits keep the icon cycle running while time scale is 0.
-        while (gameObject.activeSelf == true)
+        while (gameObject.activeSelf)
         {
             TvIcon_1.SetActive(true);
             TvIcon_2.SetActive(false);
@@ -105,7 +105,7 @@ public class AdAirship : MonoBehaviour
     public void ShowAd()
     {
         // Further taps are ignored once an ad has been requested.
-        if (AdShowed == true)
+        if (AdShowed)
             return;
 
         AdShowed = true;

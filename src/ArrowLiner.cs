@@ -58,7 +58,7 @@ public class ArrowLiner : MonoBehaviour
 			cap = g;
 			ResetDemoImage ();
 		} else {
-			cap.gameObject.SetActive (true);
+			cap.SetActive (true);
 			cap.transform.localPosition = new Vector3 (0f, goal);
 			// Only z comes from nowAngle; x and y copy raw quaternion components, not Euler
 			// angles.
@@ -67,7 +67,7 @@ public class ArrowLiner : MonoBehaviour
 			tempVector3.z = Singleton<BallManager>.Instance.nowAngle;
 			cap.transform.localEulerAngles = tempVector3;
 		}
-		SubLineRotate (hit, (Vector3)_direction);
+		SubLineRotate (hit, _direction);
 		
 	}
 

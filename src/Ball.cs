@@ -191,7 +191,7 @@ public class Ball : MonoBehaviour
 
             // Only a free-moving ball counts toward the stop: rolling and frozen balls are slow on
             // purpose.
-            if (rolled == false && freeze == false && stoped == false)
+            if (!rolled && !freeze && !stoped)
             {
                 if (ownBody.velocity.sqrMagnitude < 5.0f)
                 {
@@ -237,7 +237,7 @@ public class Ball : MonoBehaviour
         float rollTime = direction.magnitude / rollSpeed - 0.01f;
         while (rollTime > 0.0f)
         {
-            if (Singleton<BallManager>.Instance.shootFreeze == false)
+            if (!Singleton<BallManager>.Instance.shootFreeze)
             {
                 transform.localPosition += direction.normalized * Time.deltaTime * rollSpeed;
                 rollTime -= Time.deltaTime;

@@ -56,7 +56,7 @@ public class BlockSupport : MonoBehaviour {
         {
             // Map tables may not be loaded yet when this scene is opened directly; Table_Load
             // returns at once if it already ran.
-            if ( Singleton<MapDataManager>.Instance.loaded == false )
+            if ( !Singleton<MapDataManager>.Instance.loaded )
                 Singleton<DataManager>.Instance.Table_Load();
 
             // furtureStage indexes the non-PvP map list, so it must be below data.Count or this

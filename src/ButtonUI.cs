@@ -45,7 +45,7 @@ public class ButtonUI : MonoBehaviour
 		// Once user1's turn has ended, the surrender button and waiting text replace the shoot
 		// bar.
 		surrenderButton_WaitUI.SetActive(Singleton<PVP_System>.Instance.user1.turnEnd);
-		shootBar.gameObject.SetActive(!Singleton<PVP_System>.Instance.user1.turnEnd);
+		shootBar.SetActive(!Singleton<PVP_System>.Instance.user1.turnEnd);
 		waitingTextObject.SetActive(Singleton<PVP_System>.Instance.user1.turnEnd);
 	}
 	

@@ -102,7 +102,7 @@ public class CollectionRotateEffect : MonoBehaviour
 	/// </summary>
 	public void Finish()
 	{
-		if(Inited == false)
+		if(!Inited)
 		{
 			currentSpriteNum = 1;
 			return;
@@ -119,7 +119,7 @@ public class CollectionRotateEffect : MonoBehaviour
 
 	public void Pause()
 	{
-		if(Inited == false)
+		if(!Inited)
 		{
 			return;
 		}
@@ -129,7 +129,7 @@ public class CollectionRotateEffect : MonoBehaviour
 
 	public void Restart()
 	{
-		if(Inited == false)
+		if(!Inited)
 		{
 			return;
 		}
@@ -143,7 +143,7 @@ public class CollectionRotateEffect : MonoBehaviour
 	/// </summary>
 	public void EffectStart()
 	{
-		if(Inited == false)
+		if(!Inited)
 		{
 			Init();
 		}

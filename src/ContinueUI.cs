@@ -155,8 +155,6 @@ public class ContinueUI : MonoBehaviour
 			poorPause = true;
 			
 			PopPa.PoorPopup();
-			
-			return;
 		}
 	}
 	
@@ -169,9 +167,6 @@ public class ContinueUI : MonoBehaviour
 		pause = true;
 		
 		
-		
-		VideoCallback cb = new VideoCallback(VideoSuccess);
-		VideoCallback cb2 = new VideoCallback(VideoFalse);
 		
 		string mode = string.Empty;
 		switch(Singleton<BlockManager>.Instance.NowMode)
@@ -188,7 +183,7 @@ public class ContinueUI : MonoBehaviour
 		}
 		TrackingDataReport.Report.LogAdd(string.Format("{0}_게임_이어하기_광고", mode), 1);
 		
-		Singleton<PersonalADManager>.Instance.RewardVideoAd(PopPa.transform, cb, cb2, "이어하기");
+		Singleton<PersonalADManager>.Instance.RewardVideoAd(PopPa.transform, VideoSuccess, VideoFalse, "이어하기");
 	}
 	
 	public void VideoSuccess()

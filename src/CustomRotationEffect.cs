@@ -33,7 +33,7 @@ public class CustomRotationEffect : ImageRotationEffect
 	/// </summary>
 	public void EffectStart()
 	{
-		if (Inited == false)
+		if (!Inited)
 		{
 			Init();
 		}

@@ -22,7 +22,7 @@ public class DataManager : Singleton<DataManager>
     public void Table_Load()
     {
         // Guards against appending every map a second time to MapDataManager's lists.
-        if(tableLoaded == true)
+        if(tableLoaded)
             return;
 
         string foldername = "Json/Map";
@@ -118,28 +118,25 @@ public class DataManager : Singleton<DataManager>
     {
         if (currentMode == BlockManager.GameMode.CLASSIC)
         {
-            if (classicLoadTry == true) return;
+            if (classicLoadTry) return;
             else
                 classicLoadTry = true;
         }
         else if (currentMode == BlockManager.GameMode.STAGE)
         {
-            if (stageLoadTry == true) return;
+            if (stageLoadTry) return;
             else
                 stageLoadTry = true;
         }
 
         string strUserdata = string.Empty;
-        string NowPlaying = string.Empty;
         if (currentMode == BlockManager.GameMode.CLASSIC)
         {
             strUserdata = Net_ST.I.LOADTEXT("classicUserData", string.Empty);
-            NowPlaying = "Classic";
         }
         else if (currentMode == BlockManager.GameMode.STAGE)
         {
             strUserdata = Net_ST.I.LOADTEXT("stageUserData", string.Empty);
-            NowPlaying = "Stage";
         }
 
         // No saved text means a first run; the LoadUserdata calls are skipped and the success flag

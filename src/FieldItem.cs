@@ -36,7 +36,7 @@ public class FieldItem : MonoBehaviour {
 
             if (playSound != null)
             {
-                if (playSound.enabled == true)
+                if (playSound.enabled)
                 {
                     playSound.Play();
                 }

@@ -76,7 +76,7 @@ public class FieldItemManager : Singleton<FieldItemManager> {
     public void CreateStarEffect(Vector3 _position, int _starValue = 0,float _starScale = 1.5f)
     {
         GameObject starLabel;
-        GameObject starEffect = (GameObject)Instantiate(starEffectSample);
+        GameObject starEffect = Instantiate(starEffectSample);
         starEffect.transform.parent = itemParent;
         // The scale default 1.5 gives a 150 by 150 effect.
         starEffect.transform.localScale = new Vector3(100f, 100f)* _starScale;
@@ -88,7 +88,7 @@ public class FieldItemManager : Singleton<FieldItemManager> {
             return;
         }
 
-        starLabel = (GameObject)Instantiate(starLabelSample);
+        starLabel = Instantiate(starLabelSample);
         starLabel.transform.parent = itemParent;
         starLabel.transform.localScale = new Vector3(10f, 10f);
         starLabel.transform.localPosition = _position;
@@ -98,7 +98,7 @@ public class FieldItemManager : Singleton<FieldItemManager> {
     public void CreateStarEffectDelay(Vector3 _position, int _starValue, float _starScale, float _delayTime, Vector3 _delayMove)
     {
         GameObject starLabel;
-        GameObject starEffect = (GameObject)Instantiate(starEffectSample);
+        GameObject starEffect = Instantiate(starEffectSample);
         starEffect.transform.parent = itemParent;
         starEffect.transform.localScale = new Vector3(100f, 100f) * _starScale;
         starEffect.transform.localPosition = _position;
@@ -114,7 +114,7 @@ public class FieldItemManager : Singleton<FieldItemManager> {
 
         // Unlike CreateStarEffect, this label goes under starLabelParent at its origin. It shows
         // the value, e.g. "+3".
-        starLabel = (GameObject)Instantiate(starLabelSample);
+        starLabel = Instantiate(starLabelSample);
         starLabel.transform.parent = starLabelParent;
         starLabel.transform.localScale = new Vector3(1f, 1f);
         starLabel.transform.localPosition = Vector3.zero;
@@ -157,7 +157,7 @@ public class FieldItemManager : Singleton<FieldItemManager> {
         }
         if (!created)
         {
-            newObject = (GameObject)Instantiate(holderSample);
+            newObject = Instantiate(holderSample);
             newObject.transform.parent = itemParent;
             newObject.transform.localScale = new Vector3(100f, 100f);
             newObject.transform.localPosition = new Vector3(GlobalDefines.g_BlockStartX + _xPoint * GlobalDefines.g_BlockTermX, GlobalDefines.g_BlockStartY + _yPoint * GlobalDefines.g_BlockTermY);

@@ -111,7 +111,7 @@ public class ImageRotationEffect : MonoBehaviour
 	/// </summary>
 	public void Finish()
 	{
-		if(Inited == false)
+		if(!Inited)
 		{
 			currentSpriteNum = 1;
 			return;
@@ -128,7 +128,7 @@ public class ImageRotationEffect : MonoBehaviour
 
 	public void Pause()
 	{
-		if(Inited == false)
+		if(!Inited)
 		{
 			return;
 		}
@@ -138,7 +138,7 @@ public class ImageRotationEffect : MonoBehaviour
 
 	public void Restart()
 	{
-		if(Inited == false)
+		if(!Inited)
 		{
 			return;
 		}
@@ -152,7 +152,7 @@ public class ImageRotationEffect : MonoBehaviour
 	/// </summary>
 	public void EffectStart()
 	{
-		if(Inited == false)
+		if(!Inited)
 		{
 			Init();
 		}

@@ -32,7 +32,7 @@ public class ItemHolder : MapHolder {
 	protected override void MoveVisualize()
 	{
         // A coroutine cannot start on an inactive object, so the visual move is skipped.
-        if (gameObject.activeInHierarchy == false)
+        if (!gameObject.activeInHierarchy)
         {
             return;
         }
@@ -78,7 +78,7 @@ public class ItemHolder : MapHolder {
 		transform.localEulerAngles = Vector3.zero;
 
 		// _kind indexes Samples directly and must be within its range.
-		GameObject tItem = Instantiate(Singleton<FieldItemManager>.Instance.Samples[_kind]) as GameObject;
+		GameObject tItem = Instantiate(Singleton<FieldItemManager>.Instance.Samples[_kind]);
 		tItem.transform.parent = this.transform;
 		tItem.transform.localScale = Vector3.one;
 		tItem.transform.localEulerAngles = Vector3.zero;

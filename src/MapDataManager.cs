@@ -25,7 +25,6 @@ public class MapDataManager : Singleton<MapDataManager> {
         }
         JSONNode js = JSON.Parse(_data);
         TableData_Map temp;
-        temp = new TableData_Map();
         // Each file holds an array under "Map"; each entry is turned back into text and parsed
         // with JsonUtility into TableData_Map.
         int count = js["Map"].Count;

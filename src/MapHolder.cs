@@ -19,10 +19,10 @@ public class MapHolder : MonoBehaviour {
     /// Pending wave offsets are added to the requested move and cleared afterward.
     /// </summary>
     public void MovePos(int _xPos, int _yPos) {
-        if (fakeHolder == true || gameObject.activeInHierarchy == false)
+        if (fakeHolder || !gameObject.activeInHierarchy)
             return;
 
-        if (moving == true)
+        if (moving)
         {
             StopAllCoroutines();
             moving = false;

@@ -187,12 +187,7 @@ public class PVP_SystemSupport : Singleton<PVP_SystemSupport> {
 		List<KeyValuePair<string, KeyValuePair<int, int>>> li = BalanceData.PatternRange.ToList();
 		useRange = li[currentLeagueID-1].Value; //가지는 리그 아이디의 범위.
 
-		int listCount = BalanceData.PatternChainDataCount;
-		List<AI_Pattern> usePattern = BalanceData.PatternList;
-
-		AI_PatterChain pattern = new AI_PatterChain(listCount, usePattern, useRange.Key, useRange.Value, currentLeagueID);
-
-		this.PatternChain = pattern;
+		this.PatternChain = new AI_PatterChain(BalanceData.PatternChainDataCount, BalanceData.PatternList, useRange.Key, useRange.Value, currentLeagueID);
 	}
 
 	//기본 밸런스 데이터 불러오기
@@ -349,8 +344,6 @@ public class PVP_SystemSupport : Singleton<PVP_SystemSupport> {
 				arrayName = "PriceType";
 				nameParam = "PriceName";
 				valueParam = "Price";
-				if(EntryBalance.PriceDictionary == null)
-					EntryBalance.PriceDictionary = new Dictionary<string, int>();
 				EntryBalance.PriceDictionary = GetEntryData(JSON.Parse(_data), arrayName, nameParam, valueParam);
 				break;
 
@@ -358,8 +351,6 @@ public class PVP_SystemSupport : Singleton<PVP_SystemSupport> {
 				arrayName = "RewardType";
 				nameParam = "RewardName";
 				valueParam = "value";
-				if(EntryBalance.RewardDictionary == null) 
-					EntryBalance.RewardDictionary = new Dictionary<string, int>();
 				EntryBalance.RewardDictionary = GetEntryData(JSON.Parse(_data), arrayName, nameParam, valueParam);
 				break;
 
@@ -367,9 +358,6 @@ public class PVP_SystemSupport : Singleton<PVP_SystemSupport> {
 				arrayName = "EntryType";
 				nameParam = "Type";
 				valueParam = "value";
-
-				if(EntryBalance.EntryDictionary == null)
-					EntryBalance.EntryDictionary = new Dictionary<string, int>();
 
 				EntryBalance.EntryDictionary = GetEntryData(JSON.Parse(_data), arrayName, nameParam, valueParam);
 				break;

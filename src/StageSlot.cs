@@ -136,7 +136,7 @@ public class StageSlot : MonoBehaviour
             }
 
             
-            crownObject.gameObject.GetComponent<UISprite>().spriteName = "icon_perfect_" + numberString;
+            crownObject.GetComponent<UISprite>().spriteName = "icon_perfect_" + numberString;
         }
         else
         {
@@ -172,7 +172,7 @@ public class StageSlot : MonoBehaviour
             {
                 sp.spriteName = "stage_star_empty_" + numberString;
             }
-            crownObject.gameObject.GetComponent<UISprite>().spriteName = "icon_perfect_" + numberString;
+            crownObject.GetComponent<UISprite>().spriteName = "icon_perfect_" + numberString;
         }
 
 

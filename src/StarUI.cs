@@ -16,7 +16,7 @@ public class StarUI : MonoBehaviour
 	void Update ()
     {
         // While UpdateLater is set, the label keeps its last text instead of following INVEN_GEM.
-        if(UpdateLater == true)
+        if(UpdateLater)
         {
             return;
         }

@@ -25,7 +25,7 @@ public class TempStageSelector : MonoBehaviour
 
     private void Start()
     {
-        if(IsMultiButton == true)
+        if(IsMultiButton)
         {
             StartCoroutine(MultiButtonEffect());
         }
@@ -60,7 +60,7 @@ public class TempStageSelector : MonoBehaviour
         }
 
         GameObject.Destroy(loading);
-        GameObject _popup = Make_Popup(PVP_Popup);
+        Make_Popup(PVP_Popup);
         // The coroutine is cleared only after the popup exists, so repeat calls stay blocked while
         // loading.
         pvpPopupCoroutine = null;
@@ -91,7 +91,7 @@ public class TempStageSelector : MonoBehaviour
 
         // Loops until this object is deactivated. It fades in, then out, each over five real-time
         // seconds.
-        while (gameObject.activeSelf == true)
+        while (gameObject.activeSelf)
         {
             multiButtonEffectAlpha.PlayForward();
             yield return new WaitForUnscaledSeconds(5f);

@@ -26,7 +26,7 @@ public class WarnUI : MonoBehaviour
 
         // Once the animation pauses it is hidden, while the background stays for as long as danger
         // lasts.
-        if(ownAni.m_isPause == true)
+        if(ownAni.m_isPause)
         {
             ownAni.gameObject.SetActive(false);
         }
