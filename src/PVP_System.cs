@@ -172,14 +172,10 @@ public class PVP_System : Singleton<PVP_System> {
 		
 		gameManager.Start_PVP_Game();
 
-		if(Singleton<PVP_SystemSupport>.Instance.AI_Matching) {
-			dataManager.GetComponent<PVP_UserDataManager>().Init(true);
-		} else {
-			dataManager.GetComponent<PVP_UserDataManager>().Init(false);
-		}
+		dataManager.Init(Singleton<PVP_SystemSupport>.Instance.AI_Matching);
 
-		user1 = dataManager.GetComponent<PVP_UserDataManager>().pvpUser1_Info;
-		user2 = dataManager.GetComponent<PVP_UserDataManager>().pvpUser2_Info;
+		user1 = dataManager.pvpUser1_Info;
+		user2 = dataManager.pvpUser2_Info;
 		dataInited = true;
 		
 		timer.Init();
