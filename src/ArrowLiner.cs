@@ -112,7 +112,6 @@ public class ArrowLiner : MonoBehaviour
 
 			float check_angle = 0.0f;
 			Quaternion rot;
-			rot = new Quaternion ();
 			bool angleCheck = false;
 
 

@@ -119,7 +119,7 @@ public class StageTests
             map.transform.localPosition = new Vector3(0, (row - 2) * GlobalDefines.g_MapSlotTermY);
             TestHost.Frames(1);
         }
-        for (int id = (9 - GlobalDefines.g_MapScrollWatch) * 5; id < (9 + 1 + GlobalDefines.g_MapScrollWatch) * 5; id++)
+        for (int id = (9 - GlobalDefines.g_MapScrollWatch) * GlobalDefines.g_MapSlotPerLine; id < (9 + 1 + GlobalDefines.g_MapScrollWatch) * GlobalDefines.g_MapSlotPerLine; id++)
             Assert.Single(Slots(id));
     }
 
